@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace TimeManagerEngine {
+		public class CreditsPanel : wqWindowCustomClip {
+
+				/// <summary>
+				/// Returns to the settings window instead of just closing.
+				/// </summary>
+				public void OnButtonOk_Clicked() {
+						wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo ("SettingsPanel");
+				}
+
+		}
+
+}

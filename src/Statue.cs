@@ -1,0 +1,29 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+	/// <summary>
+	/// Landmark that starts broken and switches to its intact sprite and signal once Restore is
+	/// called.
+	/// </summary>
+	public class Statue : BaseBuilding 
+	{
+	    [HideInInspector]
+	    public bool isRestore;
+		public GameObject signal;
+		public override void Init (ObjectType objType)
+		{
+			base.Init(objType);
+			spriteObject.SetSprite(objectsAtlas, "statue_broken");
+			spriteObject.ForceCreateCollider();
+		}
+
+	    public void Restore()
+	    {
+	        spriteObject.SetSprite(objectsAtlas, "statue");
+	        spriteObject.ForceCreateCollider();
+	        signal.SetActive(true);
+	        isRestore = true;
+	    }
+	}
+}

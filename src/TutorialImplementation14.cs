@@ -1,0 +1,74 @@
+namespace TimeManagerEngine
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Tutorial shown once a WorkSpeed boost is ready; it ends when that boost is used.
+    /// </summary>
+    public class TutorialImplementation14 : TutorialImplementation
+    {
+        private bool isUsedBonus = false;
+
+        private void OnEnable()
+        {
+            wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasDestroied_event += Next;
+        }
+
+        private void OnDisable()
+        {
+
+        }
+
+        public override void Launch()
+        {
+            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+
+            TimerPanel timerPanel = FindObjectOfType<TimerPanel>();
+            if (timerPanel)
+            {
+                timerPanel.PauseTimer = false;
+            }
+        }
+
+        public void OnActionOKButton_Clicked(tk2dUIItem btn)
+        {
+            HideCurrent();
+            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+        }
+
+        /// <summary>
+        /// Polls every frame until the boost is used. While a ready WorkSpeed boost exists, each
+        /// frame calls base.Launch and adds another boostUsed subscription.
+        /// </summary>
+        private void Update()
+        {
+            if (!isUsedBonus)
+            {
+                foreach (var item in wqLocalSingletonBehaviour<BoostsManager>.I.boosts.Values)
+                {
+                    if ((item.type == BoostsManager.BoostType.WorkSpeed) && (item.isReadyToUse))
+                    {
+                        base.Launch();
+                        wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed += Handleevent_boostUsed;
+                    }
+                }
+            }
+           
+        }
+
+        /// <summary>
+        /// Other boost types are ignored; only WorkSpeed ends this tutorial and removes a
+        /// subscription.
+        /// </summary>
+        private void Handleevent_boostUsed(BoostsManager.BoostType boostType)
+        {
+            if (boostType == BoostsManager.BoostType.WorkSpeed)
+            {
+                isUsedBonus = true;
+                HideCurrent();
+                wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+                wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed -= Handleevent_boostUsed;
+            }
+        }
+    }
+}

@@ -1,0 +1,74 @@
+namespace TimeManagerEngine
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Same flow as the WorkSpeed boost tutorial, but waits for a ready FreezeTime boost.
+    /// </summary>
+    public class TutorialImplementation19 : TutorialImplementation
+    {
+        private bool isUsedBonus = false;
+
+        private void OnEnable()
+        {
+            wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasDestroied_event += Next;
+        }
+
+        private void OnDisable()
+        {
+            
+        }
+
+        public override void Launch()
+        {
+            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+
+            TimerPanel timerPanel = FindObjectOfType<TimerPanel>();
+            if (timerPanel)
+            {
+                timerPanel.PauseTimer = false;
+            }
+        }
+
+        public void OnActionOKButton_Clicked(tk2dUIItem btn)
+        {
+            HideCurrent();
+            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+        }
+
+        /// <summary>
+        /// Polls every frame until FreezeTime is used; each frame with a ready FreezeTime boost
+        /// launches again and adds another boostUsed subscription.
+        /// </summary>
+        private void Update()
+        {
+            if (!isUsedBonus)
+            {
+                foreach (var item in wqLocalSingletonBehaviour<BoostsManager>.I.boosts.Values)
+                {
+                    if ((item.type == BoostsManager.BoostType.FreezeTime) && (item.isReadyToUse))
+                    {
+                        base.Launch();
+                        wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed += Handleevent_boostUsed;
+                    }
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// Only a FreezeTime use sets isUsedBonus, which stops the polling in Update.
+        /// </summary>
+        private void Handleevent_boostUsed(BoostsManager.BoostType boostType)
+        {
+            if (boostType == BoostsManager.BoostType.FreezeTime)
+            {
+                isUsedBonus = true;
+                HideCurrent();
+                wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+                wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed -= Handleevent_boostUsed;
+            }
+        }
+
+    }
+}

@@ -1,0 +1,73 @@
+namespace TimeManagerEngine
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Waits for a ready FreezeTime boost, shows its step, and closes it when that boost is used.
+    /// </summary>
+    public class TutorialImplementation22 : TutorialImplementation
+    {
+        private bool isUsedBonus = false;
+
+        private void OnEnable()
+        {
+            wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasDestroied_event += Next;
+        }
+
+        private void OnDisable()
+        {
+
+        }
+
+        public override void Launch()
+        {
+            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+
+            TimerPanel timerPanel = FindObjectOfType<TimerPanel>();
+            if (timerPanel)
+            {
+                timerPanel.PauseTimer = false;
+            }
+        }
+
+        public void OnActionOKButton_Clicked(tk2dUIItem btn)
+        {
+            HideCurrent();
+            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+        }
+
+        /// <summary>
+        /// Each frame with a ready FreezeTime boost calls base.Launch and adds another boostUsed
+        /// subscription, until the boost is used.
+        /// </summary>
+        private void Update()
+        {
+            if (!isUsedBonus)
+            {
+                foreach (var item in wqLocalSingletonBehaviour<BoostsManager>.I.boosts.Values)
+                {
+                    if ((item.type == BoostsManager.BoostType.FreezeTime) && (item.isReadyToUse))
+                    {
+                        base.Launch();
+                        wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed += Handleevent_boostUsed;
+                    }
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// Other boost types leave the tutorial open and the polling running.
+        /// </summary>
+        private void Handleevent_boostUsed(BoostsManager.BoostType boostType)
+        {
+            if (boostType == BoostsManager.BoostType.FreezeTime)
+            {
+                isUsedBonus = true;
+                HideCurrent();
+                wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+                wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed -= Handleevent_boostUsed;
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+	/// <summary>
+	/// Port landmark that shows its broken sprite until Restore is called.
+	/// </summary>
+	public class Wharf : BaseBuilding 
+	{
+	    [HideInInspector]
+	    public bool isRestore;
+
+
+	    public override void Init (ObjectType objType)
+		{
+			base.Init(objType);
+			spriteObject.SetSprite(objectsAtlas, "port_broken");
+			spriteObject.ForceCreateCollider();
+		}
+
+	    public void Restore()
+	    {
+	        spriteObject.SetSprite(objectsAtlas, "port");
+	        spriteObject.ForceCreateCollider();
+	        isRestore = true;
+	    }
+	}
+}
