@@ -41,7 +41,7 @@ namespace TimeManagerEngine
         {
             objectType = objType;
 
-            if (objType == EnvironmentType.Empty)
+            if (objType == EnvironmentType.Env_None)
             {
                 GetComponent<Renderer>().enabled = false;
                 return;

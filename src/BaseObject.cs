@@ -88,7 +88,7 @@ namespace TimeManagerEngine
         }
 
         /// <summary>
-        /// ObjectType.None hides the renderer. Other types get their sprite only when GetSpriteName
+        /// ObjectType.Obj_None hides the renderer. Other types get their sprite only when GetSpriteName
         /// returns a non-empty name.
         /// </summary>
         public virtual void Init(ObjectType objType)
@@ -96,7 +96,7 @@ namespace TimeManagerEngine
 
             objectType = objType;
 
-            if (objType == ObjectType.None)
+            if (objType == ObjectType.Obj_None)
             {
                 GetComponent<UnityEngine.Renderer>().enabled = false;
             }

@@ -2,9 +2,7 @@ namespace TimeManagerEngine
 {
     using System;
     using System.Collections;
-    using tk2dRuntime.TileMap;
-    using wq;
-    using OBSOLETE;
+    using System.Linq;
     using UnityEngine;
     using System.Collections.Generic;
 

@@ -1,8 +1,5 @@
 namespace TimeManagerEngine
 {
-    using tk2dRuntime.TileMap;
-    using wq;
-    using OBSOLETE;
     using UnityEngine;
     using System.Collections;
 

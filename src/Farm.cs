@@ -1,7 +1,5 @@
 namespace TimeManagerEngine
 {
-    using wq;
-    using OBSOLETE;
     using UnityEngine;
 
 

@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using System;
 using TimeManagerEngine;
-using DG.Tweening;
 
 namespace TimeManagerEngine
 {
@@ -281,7 +280,7 @@ namespace TimeManagerEngine
                                     {
                                         // A Christmas tree checks for a well at its seed stage,
                                         // not at sprout as the other plants do.
-                                        if ((obj as ChristmasTree).state == ChristmasTree.State.seed)
+                                        if ((obj as ChristmasTree).state == ChristmasTree.State.bed)
                                         {
                                             List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
                                             if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
@@ -834,7 +833,7 @@ namespace TimeManagerEngine
             else if (obj.IsGardenTree)
             {
                 GardenTree tree = (GardenTree)obj;
-            if (tree.state == GardenTree.State.seed)
+            if (tree.state == GardenTree.State.bed)
                 {
                     availableAction = ActionType.Act_Obj_Build;
                     
@@ -847,7 +846,7 @@ namespace TimeManagerEngine
             else if (obj.IsBarn)
             {
                 Barn tree = (Barn)obj;
-                if (tree.state == Barn.State.seed)
+                if (tree.state == Barn.State.destroyed)
                 {
                     availableAction = ActionType.Act_Obj_Build;
 
@@ -860,7 +859,7 @@ namespace TimeManagerEngine
             else if (obj.IsQuest_tables)
             {
                 QuestTables tree = (QuestTables)obj;
-                if (tree.state == QuestTables.State.seed)
+                if (tree.state == QuestTables.State.bed)
                 {
                     availableAction = ActionType.Act_Obj_Build;
 
@@ -869,7 +868,7 @@ namespace TimeManagerEngine
             else if (obj.IsObst_gapr)
             {
                 QuestTables tree = (QuestTables)obj;
-                if (tree.state == QuestTables.State.seed)
+                if (tree.state == QuestTables.State.bed)
                 {
                     availableAction = ActionType.Act_Obj_Build;
 
@@ -878,7 +877,7 @@ namespace TimeManagerEngine
             else if (obj.IsObst_crystalr)
             {
                 QuestTables tree = (QuestTables)obj;
-                if (tree.state == QuestTables.State.seed)
+                if (tree.state == QuestTables.State.bed)
                 {
                     availableAction = ActionType.Act_Obj_Build;
 
@@ -1000,7 +999,7 @@ namespace TimeManagerEngine
             else if (obj.IsJackLantern)
             {
                 JackLantern tree = (JackLantern)obj;
-                if (tree.state == JackLantern.State.seed)
+                if (tree.state == JackLantern.State.bed)
                 {
                     availableAction = ActionType.Act_Obj_Build;
 
@@ -1021,7 +1020,7 @@ namespace TimeManagerEngine
             else if (obj.IsChestProduct)
             {
                 ChestProduct tree = (ChestProduct)obj;
-                if (tree.state == ChestProduct.State.seed)
+                if (tree.state == ChestProduct.State.close)
                 {
                     availableAction = ActionType.Acr_Obj_Enable;
 
@@ -1031,7 +1030,7 @@ namespace TimeManagerEngine
             else if (obj.IsChristmasTree)
             {
                 ChristmasTree tree = (ChristmasTree)obj;
-                if (tree.state == ChristmasTree.State.seed)
+                if (tree.state == ChristmasTree.State.bed)
                 {
                     availableAction = ActionType.Act_Obj_Build;
                 }
@@ -1048,7 +1047,7 @@ namespace TimeManagerEngine
             else if (obj.IsChristmasBall)
             {
                 ChristmasBall tree = (ChristmasBall)obj;
-                if (tree.state == ChristmasBall.State.seed)
+                if (tree.state == ChristmasBall.State.bed)
                 {
                     availableAction = ActionType.Act_Obj_Build;
                 }
@@ -1082,7 +1081,7 @@ namespace TimeManagerEngine
             else if (obj.IsChestProduct)
             {
                 ChestProduct tree = (ChestProduct)obj;
-                if (tree.state == ChestProduct.State.seed)
+                if (tree.state == ChestProduct.State.close)
                 {
                     availableAction = ActionType.Acr_Obj_Enable;
 

@@ -181,7 +181,7 @@ namespace TimeManagerEngine
 
 			this.ObjectPathPoint = curPoint;
 			curPath = GetPathToPoint(nextPoint);
-			StartRunToObject (temp, curPath);
+			StartRunToObject (temp, curPath, null);
 		}
 
 
@@ -239,7 +239,7 @@ namespace TimeManagerEngine
 			aCollider.gameObject.SetActive (false);
 			uiItem.gameObject.SetActive (false);
 			curPath = GetPathToPoint (info.path.points [0].point);
-			StartRunToObject (()=>{DeInit(true, 0.1f);}, curPath);
+			StartRunToObject (()=>{DeInit(true, 0.1f);}, curPath, null);
 			animator.Play (kReturnToSpawnAnimationName);
 		}
 
@@ -332,7 +332,7 @@ namespace TimeManagerEngine
             }
             isRunPaused = false;
 			curPath = GetPathToPoint (info.path.points [0].point);
-			StartRunToObject (() => {DeInit(true, 14.1f);}, curPath);
+			StartRunToObject (() => {DeInit(true, 14.1f);}, curPath, null);
 			animator.Play (kReturnToSpawnAnimationName);
 		}
 

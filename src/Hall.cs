@@ -1,13 +1,8 @@
 namespace TimeManagerEngine
 {
-    using hg.ApiWebKit.core.attributes;
-    using tk2dRuntime.TileMap;
-    using wq;
-    using OBSOLETE;
     using UnityEngine;
     using System.Collections.Generic;
     using System;
-    using DG.Tweening;
 
 
     /// <summary>

@@ -397,7 +397,7 @@ namespace TimeManagerEngine
 			}
 			case ObjectType.Obj_chest_product:
 			{
-				if ((obj as ChestProduct).state == ChestProduct.State.enable)
+				if ((obj as ChestProduct).state == ChestProduct.State.close)
 				{
 					InfoGiveResources(obj);
 				}
@@ -638,7 +638,7 @@ namespace TimeManagerEngine
 				{
 					// Healing a top-level house is shown as costing one gem, replacing whatever
 					// the action lookup returned for that kind.
-					resNeed[(int)ResurceType.Gem] = 1;
+					resNeed[(int)ResourceType.Res_Gem] = 1;
 				}
 				else
 				{
@@ -658,7 +658,7 @@ namespace TimeManagerEngine
 				if (needlabel == "game_hnt_repair")
 				{
 					// Repair is shown as one stone on top of what the action lookup returned.
-					resNeed[(int)ResurceType.Stone] = 1;
+					resNeed[(int)ResourceType.Res_Stone] = 1;
 				}
 				else if (LevelDataManager.I.IsBuildingPresent(obj.ObjectType+1))
 				{
@@ -680,7 +680,7 @@ namespace TimeManagerEngine
 			{
 				if (needlabel == "game_hnt_repair")
 				{
-					resNeed[(int)ResurceType.Stone] = 1;
+					resNeed[(int)ResourceType.Res_Stone] = 1;
 				}
 				else
 				{
@@ -695,7 +695,7 @@ namespace TimeManagerEngine
 			{
 				resGive.AddResources(ObjectsDataManager.I.GetReward(obj.ObjectType, ActionType.Act_Obj_Work));
 			}
-			else if (obj as Obstacle != null && (obj as Obstacle).creator != ObjectType.Null)
+			else if (obj as Obstacle != null && (obj as Obstacle).creator != ObjectType.Obj_None)
 			{
 				if ((obj as Obstacle).creator == ObjectType.Obj_Altar)
 				{
@@ -749,7 +749,7 @@ namespace TimeManagerEngine
 			// Counts the resource kinds with a positive need to choose the panel layout; the floor
 			// of 1 keeps the index at 0 when nothing is needed.
 			counter = 0;
-			for (i = 0; i < (int)ResurceType.Count; i++)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
 				if (resNeed[i]>0)
 				{

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using w;
-using wa;
-using wdata;
-using w.react;
+using System.Linq;
 
 /*
  * Объекты существуют в 2D пространстве (x и y).
@@ -296,9 +293,9 @@ namespace TimeManagerEngine
 			}
 			else if(GameConsts.IsHouse(objType))
 			{
-				// House prefabs are indexed by offset from House_1, so prefabs_houses must list
+				// House prefabs are indexed by offset from Obj_House01, so prefabs_houses must list
 				// one entry per house level in enum order; a type past the list end throws.
-				return prefabs_houses[(int)objType - (int)ObjectType.House_1];
+				return prefabs_houses[(int)objType - (int)ObjectType.Obj_House01];
 			}
 			else if(GameConsts.IsWizardHouse(objType))
 			{
@@ -327,19 +324,19 @@ namespace TimeManagerEngine
 			{
 				if(GameConsts.IsMill(objType))
 				{
-					return prefabs_mills[(int)objType - (int)ObjectType.Mill_1];
+					return prefabs_mills[(int)objType - (int)ObjectType.Obj_Mill01];
 				}
 				else if(GameConsts.IsSawmill(objType))
 				{
-					return prefabs_sawmills[(int)objType - (int)ObjectType.Saw_mill_1];
+					return prefabs_sawmills[(int)objType - (int)ObjectType.Obj_Sawmill01];
 				}
 				else if(GameConsts.IsQuarry(objType))
 				{
-					return prefabs_quarries[(int)objType - (int)ObjectType.Quarry_1];
+					return prefabs_quarries[(int)objType - (int)ObjectType.Obj_Quarry01];
 				}
 				else if(GameConsts.IsMine(objType))
 				{
-					return prefabs_mines[(int)objType - (int)ObjectType.Mine_1];
+					return prefabs_mines[(int)objType - (int)ObjectType.Obj_Mine01];
 				}
 			}
 
@@ -742,7 +739,7 @@ namespace TimeManagerEngine
 
 			// Obstacles produced by another object give that creator's product reward, or the
 			// altar reward when the creator is an altar.
-			if(action == ActionType.Act_Res_Take && !obj.IsHall && (ObjectType)((obj as Obstacle).creator) !=ObjectType.None)
+			if(action == ActionType.Act_Res_Take && !obj.IsHall && (ObjectType)((obj as Obstacle).creator) !=ObjectType.Obj_None)
 			{
 				if((obj as Obstacle).creator == ObjectType.Obj_Altar)
 				{
@@ -1025,7 +1022,7 @@ namespace TimeManagerEngine
 				else if(obj.IsJackLantern)
 				{
 					JackLantern JackLant = obj as JackLantern;
-					if(JackLant.state ==JackLantern.State.harvest)
+					if(JackLant.state ==JackLantern.State.bed)
 					{
 						JackLant.SetState(JackLantern.State.sprout);
 					}
@@ -1038,7 +1035,7 @@ namespace TimeManagerEngine
 				else if(obj.IsChristmasTree)
 				{
 					ChristmasTree ChristTree = obj as ChristmasTree;
-					if(ChristTree.state ==ChristmasTree.State.harvest)
+					if(ChristTree.state ==ChristmasTree.State.bed)
 					{
 						ChristTree.SetState(ChristmasTree.State.sprout);
 					}

@@ -1,9 +1,8 @@
 using System;
 using UnityEngine;
-using SimpleJSON;
+using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using TimeManagerEngine.Descriptions;
 
 namespace TimeManagerEngine
 {

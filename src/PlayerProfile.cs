@@ -3,7 +3,6 @@ using System.IO;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Runtime.Serialization.Formatters.Binary;
-using SimpleJSON;
 
 namespace TimeManagerEngine
 {

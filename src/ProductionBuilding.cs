@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Velbevex.SBLibrary;
+using System.Linq;
 
 namespace TimeManagerEngine
 {
@@ -247,7 +247,7 @@ namespace TimeManagerEngine
 		/// </summary>
 		protected virtual bool ShouldProduce ()
 		{
-         return product == null && !isProductionAnimationPlaying && Velbevex.SBLibrary.AppTimer.Instance.gameTimeScale > 0 && !isBroken;
+         return product == null && !isProductionAnimationPlaying && AppTimer.Instance.gameTimeScale > 0 && !isBroken;
         }
 
         /// <summary>

@@ -1,7 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using DG.Tweening;
-using tk2dRuntime.TileMap;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -10,7 +10,7 @@ namespace TimeManagerEngine {
 		/// </summary>
 		private int i;
 		/// <summary>
-		/// Fixed at 28 slots; loops that stop at ResourceType.count rely on count being at most 28,
+		/// Fixed at 28 slots; loops that stop at ResourceType.Res_MaxIndex rely on count being at most 28,
 		/// while Clear and the copy constructor always touch all 28.
 		/// </summary>
 		private int[] resources = new int[28];
@@ -96,7 +96,7 @@ namespace TimeManagerEngine {
 		{
 			// Returns false on the first kind where this amount is smaller than the requested one;
 			// equal amounts count as enough.
-			for (i = 0; i < (int)ResourceType.count; i++)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 				if (resources[i] < resourcesToDecrease[i])
 				{
 					// With ignoreWorkers, a shortage of any of the five worker kinds is skipped,
@@ -128,7 +128,7 @@ namespace TimeManagerEngine {
 		{
 			// Adds without any overflow or upper-bound check; negative amounts in the argument
 			// subtract.
-			for (i = 0; i < (int)ResourceType.count; i++)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 				resources[i] += resourcesToAdd[i];		
 		}
 		
@@ -145,7 +145,7 @@ namespace TimeManagerEngine {
 			if (ok || forced)
 			{
 				// When forced, amounts may go below zero; e.g. 3 wood minus 5 wood leaves -2.
-				for (i = 0; i < (int)ResourceType.count; i++)
+				for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 					resources[i] -= resourcesToDecrease[i];
 
 				return true;
@@ -175,8 +175,8 @@ namespace TimeManagerEngine {
 		
 		public ResourcesAmount ResetAllButWorkers()
 		{
-			// Keeps the five worker kinds and zeroes every other kind below ResourceType.count.
-			for (i = 0; i < (int)ResourceType.count; i++)
+			// Keeps the five worker kinds and zeroes every other kind below ResourceType.Res_MaxIndex.
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 				if (i != (int)ResourceType.Res_Worker && i != (int)ResourceType.Res_Wizard &&
 				    i != (int)ResourceType.Res_Fireman && i != (int)ResourceType.Res_Humorist &&
 				    i != (int)ResourceType.Res_Healer )
@@ -257,103 +257,103 @@ namespace TimeManagerEngine {
 		}
 		
 		/// <summary>
-		/// Named table but stored in the Res_Board slot.
+		/// Named table but stored in the Res_table slot.
 		/// </summary>
 		public int table
 		{
-			get { return resources[(int)ResourceType.Res_Board]; }
-			set { resources[(int)ResourceType.Res_Board] = value; }
+			get { return resources[(int)ResourceType.Res_table]; }
+			set { resources[(int)ResourceType.Res_table] = value; }
 		}
 		public int octopus
 		{
-			get { return resources[(int)ResourceType.Res_Octopus]; }
-			set { resources[(int)ResourceType.Res_Octopus] = value; }
+			get { return resources[(int)ResourceType.Res_octopus]; }
+			set { resources[(int)ResourceType.Res_octopus] = value; }
 		}
 		public int obelus
 		{
-			get { return resources[(int)ResourceType.Res_Obelus]; }
-			set { resources[(int)ResourceType.Res_Obelus] = value; }
+			get { return resources[(int)ResourceType.Res_obelus]; }
+			set { resources[(int)ResourceType.Res_obelus] = value; }
 		}
 		public int gapr
 		{
-			get { return resources[(int)ResourceType.Res_GAParasites]; }
-			set { resources[(int)ResourceType.Res_GAParasites] = value; }
+			get { return resources[(int)ResourceType.Res_gapr]; }
+			set { resources[(int)ResourceType.Res_gapr] = value; }
 		}
 		public int crystalr
 		{
-			get { return resources[(int)ResourceType.Res_Radiation]; }
-			set { resources[(int)ResourceType.Res_Radiation] = value; }
+			get { return resources[(int)ResourceType.Res_crystalr]; }
+			set { resources[(int)ResourceType.Res_crystalr] = value; }
 		}
 
 		public int coll_anchor
 		{
-			get { return resources[(int)ResourceType.Res_Anchor]; }
-			set { resources[(int)ResourceType.Res_Anchor] = value; }
+			get { return resources[(int)ResourceType.Res_coll_anchor]; }
+			set { resources[(int)ResourceType.Res_coll_anchor] = value; }
 		}
 		public int coll_crystal_ball
 		{
-			get { return resources[(int)ResourceType.Res_CrystalBall]; }
-			set { resources[(int)ResourceType.Res_CrystalBall] = value; }
+			get { return resources[(int)ResourceType.Res_coll_crystal_ball]; }
+			set { resources[(int)ResourceType.Res_coll_crystal_ball] = value; }
 		}
 		public int coll_figurinegnome
 		{
-			get { return resources[(int)ResourceType.Res_FigurineGnome]; }
-			set { resources[(int)ResourceType.Res_FigurineGnome] = value; }
+			get { return resources[(int)ResourceType.Res_coll_figurinegnome]; }
+			set { resources[(int)ResourceType.Res_coll_figurinegnome] = value; }
 		}
 		public int coll_fortification_book
 		{
-			get { return resources[(int)ResourceType.Res_FortificationBook]; }
-			set { resources[(int)ResourceType.Res_FortificationBook] = value; }
+			get { return resources[(int)ResourceType.Res_coll_fortification_book]; }
+			set { resources[(int)ResourceType.Res_coll_fortification_book] = value; }
 		}
 		public int coll_harpy_helmet
 		{
-			get { return resources[(int)ResourceType.Res_HarpyHelmet]; }
-			set { resources[(int)ResourceType.Res_HarpyHelmet] = value; }
+			get { return resources[(int)ResourceType.Res_coll_harpy_helmet]; }
+			set { resources[(int)ResourceType.Res_coll_harpy_helmet] = value; }
 		}
 		public int coll_kraken_tentacle
 		{
-			get { return resources[(int)ResourceType.Res_KrakenTentacle]; }
-			set { resources[(int)ResourceType.Res_KrakenTentacle] = value; }
+			get { return resources[(int)ResourceType.Res_coll_kraken_tentacle]; }
+			set { resources[(int)ResourceType.Res_coll_kraken_tentacle] = value; }
 		}
 		public int coll_magic_coral
 		{
-			get { return resources[(int)ResourceType.Res_MagicCoral]; }
-			set { resources[(int)ResourceType.Res_MagicCoral] = value; }
+			get { return resources[(int)ResourceType.Res_coll_magic_coral]; }
+			set { resources[(int)ResourceType.Res_coll_magic_coral] = value; }
 		}
 		public int coll_magic_wand
 		{
-			get { return resources[(int)ResourceType.Res_MagicWand]; }
-			set { resources[(int)ResourceType.Res_MagicWand] = value; }
+			get { return resources[(int)ResourceType.Res_coll_magic_wand]; }
+			set { resources[(int)ResourceType.Res_coll_magic_wand] = value; }
 		}
 		public int coll_shark_jaws
 		{
-			get { return resources[(int)ResourceType.Res_SharkJaws]; }
-			set { resources[(int)ResourceType.Res_SharkJaws] = value; }
+			get { return resources[(int)ResourceType.Res_coll_shark_jaws]; }
+			set { resources[(int)ResourceType.Res_coll_shark_jaws] = value; }
 		}
 		public int coll_standardvictory
 		{
-			get { return resources[(int)ResourceType.Res_StandardOfVictory]; }
-			set { resources[(int)ResourceType.Res_StandardOfVictory] = value; }
+			get { return resources[(int)ResourceType.Res_coll_standardvictory]; }
+			set { resources[(int)ResourceType.Res_coll_standardvictory] = value; }
 		}
 		public int coll_troll_club
 		{
-			get { return resources[(int)ResourceType.Res_TrollClub]; }
-			set { resources[(int)ResourceType.Res_TrollClub] = value; }
+			get { return resources[(int)ResourceType.Res_coll_troll_club]; }
+			set { resources[(int)ResourceType.Res_coll_troll_club] = value; }
 		}
 		public int coll_troll_crown
 		{
-			get { return resources[(int)ResourceType.Res_TrollCrown]; }
-			set { resources[(int)ResourceType.Res_TrollCrown] = value; }
+			get { return resources[(int)ResourceType.Res_coll_troll_crown]; }
+			set { resources[(int)ResourceType.Res_coll_troll_crown] = value; }
 		}
 		public int coll_troll_shield
 		{
-			get { return resources[(int)ResourceType.Res_TrollShield]; }
-			set { resources[(int)ResourceType.Res_TrollShield] = value; }
+			get { return resources[(int)ResourceType.Res_coll_troll_shield]; }
+			set { resources[(int)ResourceType.Res_coll_troll_shield] = value; }
 		}
 		public int coll_wizards_hat
 		{
-			get { return resources[(int)ResourceType.Res_WizardsHat]; }
-			set { resources[(int)ResourceType.Res_WizardsHat] = value; }
+			get { return resources[(int)ResourceType.Res_coll_wizards_hat]; }
+			set { resources[(int)ResourceType.Res_coll_wizards_hat] = value; }
 		}
 		#endregion
 	}

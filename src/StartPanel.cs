@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using CommonResources;
 
 namespace TimeManagerEngine
 {
@@ -64,7 +63,7 @@ namespace TimeManagerEngine
                 // Every row is hidden first and only rows with a real goal are shown again, so
                 // goals left from an earlier level never stay visible.
                 tasks[i].gameObject.transform.parent.gameObject.SetActive(false);
-                if (wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i] != ResourceType.None)
+                if (wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i] != 0)
                 {
                     tasks[i].text = "^c620F" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i])) + "^c00DF (" + wqLocalSingletonBehaviour<TaskManager>.Instance.taskAmount[i] + ")";
                     tasks[i].Commit();

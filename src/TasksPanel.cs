@@ -52,7 +52,7 @@ namespace TimeManagerEngine
         {
             for (i = 0; i < wqLocalSingletonBehaviour<TaskManager>.Instance.taskType.Length; ++i)
             {
-                if (!isTaskFinished[i] && wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i] != ResourceType.None)
+                if (!isTaskFinished[i] && wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i] != 0)
                 {
                     // Clamped at zero so collecting more than required still counts as done
                     // instead of showing a negative amount.

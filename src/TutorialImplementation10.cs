@@ -1,7 +1,6 @@
 namespace TimeManagerEngine
 {
     using UnityEngine;
-    using DG.Tweening;
 
     /// <summary>
     /// Tutorial step that waits for the player to pick a hall, then advances once that hall reports

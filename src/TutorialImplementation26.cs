@@ -1,7 +1,6 @@
 namespace TimeManagerEngine
 {
     using UnityEngine;
-    using UsingModels;
 
     /// <summary>
     /// Tutorial driven by building restores and the first broken building.

@@ -1,7 +1,6 @@
 namespace TimeManagerEngine
 {
     using UnityEngine;
-    using UsingModels;
 
     /// <summary>
     /// Tutorial driven by building restores, food amount and the first diseased unit.

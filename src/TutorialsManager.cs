@@ -2,6 +2,7 @@ namespace TimeManagerEngine
 {
     using UnityEngine;
     using System;
+    using System.Linq;
 
     /// <summary>
     /// Creates the tutorial prefab for the current level and launches it once game time scale

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using SampleClassLibrary;
 using UnityEngine;
 
 namespace TimeManagerEngine
@@ -114,7 +113,7 @@ namespace TimeManagerEngine
             currReward.Clear();
             ActionsQueueManager.I.WorkerFinishedWork(this, currentAction, target);
 
-            if (target is Obstacle && (target as Obstacle).creator != ObjectType.Invalid)
+            if (target is Obstacle && (target as Obstacle).creator != ObjectType.Obj_None)
             {
                 if ((target as Obstacle).creator == ObjectType.Obj_Altar)
                 {

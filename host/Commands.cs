@@ -1,0 +1,136 @@
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TimeManagerEngine.Host
+{
+    /// <summary>
+    /// The typed commands, one a line: click X, wait S, set X V, screen, quit. Each is echoed as
+    /// "> command" and followed by one frame; the run ends at quit, at the end of input, or when the
+    /// game quits.
+    /// </summary>
+    public static class Commands
+    {
+        public const string Help = "commands: click X, wait S, set X V, screen, quit";
+
+        public static void Run(TextReader input, TextWriter output)
+        {
+            string line;
+            while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0)
+                {
+                    continue;
+                }
+                output.WriteLine("> " + line);
+                if (!Execute(line, output))
+                {
+                    break;
+                }
+                EngineHost.Step();
+            }
+        }
+
+        /// <summary>Runs one command; false for quit.</summary>
+        public static bool Execute(string line, TextWriter output)
+        {
+            string verb = First(line, out string rest);
+            switch (verb)
+            {
+                case "quit":
+                    return false;
+                case "click":
+                    Click(rest, output);
+                    break;
+                case "wait":
+                    if (float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                    {
+                        EngineHost.Run(seconds);
+                    }
+                    else
+                    {
+                        output.WriteLine("wait takes seconds, e.g. wait 1.5");
+                    }
+                    break;
+                case "set":
+                    string name = First(rest, out string value);
+                    Set(name, value, output);
+                    break;
+                case "screen":
+                    ScreenPrinter.Print(output);
+                    break;
+                default:
+                    output.WriteLine(Help);
+                    break;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Clicks as a pointer would: nothing happens on an object that is not shown, on a disabled
+        /// collider, or on a tk2d item while the tk2d UI manager is switched off.
+        /// </summary>
+        private static void Click(string name, TextWriter output)
+        {
+            GameObject go = Controls.Find(name);
+            if (go == null || !Controls.IsClickable(go))
+            {
+                output.WriteLine("nothing to click named " + name);
+                return;
+            }
+            Collider collider = go.GetComponent<Collider>();
+            tk2dUIItem item = go.GetComponent<tk2dUIItem>();
+            if (!go.activeInHierarchy || (collider != null && !collider.enabled)
+                || (item != null && tk2dUIManager.Instance__NoCreate != null && !tk2dUIManager.Instance__NoCreate.enabled))
+            {
+                output.WriteLine("(" + name + " takes no click now)");
+                return;
+            }
+            if (item != null)
+            {
+                item.SimulateClick();
+            }
+            else
+            {
+                go.GetComponent<Button>().onClick.Invoke();
+            }
+        }
+
+        private static void Set(string name, string value, TextWriter output)
+        {
+            GameObject go = Controls.Find(name);
+            if (go == null || !Controls.IsSettable(go))
+            {
+                output.WriteLine("nothing to set named " + name);
+                return;
+            }
+            if (!go.activeInHierarchy)
+            {
+                output.WriteLine("(" + name + " is not shown)");
+                return;
+            }
+            tk2dUIScrollbar scrollbar = go.GetComponent<tk2dUIScrollbar>();
+            if (scrollbar == null)
+            {
+                go.GetComponent<tk2dUITextInput>().Text = value;
+            }
+            else if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float number))
+            {
+                scrollbar.Value = number;
+            }
+            else
+            {
+                output.WriteLine("a slider takes a value from 0 to 1");
+            }
+        }
+
+        private static string First(string text, out string rest)
+        {
+            int space = text.IndexOf(' ');
+            rest = space < 0 ? "" : text.Substring(space + 1).Trim();
+            return space < 0 ? text : text.Substring(0, space);
+        }
+    }
+}

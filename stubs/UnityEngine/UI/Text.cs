@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.UI.Text (Unity UI): keeps its text; nothing is drawn.
+namespace UnityEngine.UI
+{
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+}
