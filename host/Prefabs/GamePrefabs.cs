@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace TimeManagerEngine.Host.Prefabs
+{
+    public static class GamePrefabs
+    {
+        public static void Fill(GameObject sceneRoot)
+        {
+        }
+    }
+}
