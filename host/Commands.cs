@@ -6,13 +6,16 @@ using UnityEngine.UI;
 namespace TimeManagerEngine.Host
 {
     /// <summary>
-    /// The typed commands, one a line: click X, wait S, set X V, screen, quit. Each is echoed as
+    /// The typed commands, one a line: click X, press X, wait S, set X V, screen, quit. Each is echoed as
     /// "> command" and followed by one frame; the run ends at quit, at the end of input, or when the
     /// game quits.
     /// </summary>
     public static class Commands
     {
-        public const string Help = "commands: click X, wait S, set X V, screen, quit";
+        public const string Help = "commands: click X, press X, wait S, set X V, screen, quit";
+
+        /// <summary>The item that press holds down until a command other than screen or wait.</summary>
+        private static tk2dUIItem pressed;
 
         public static void Run(TextReader input, TextWriter output)
         {
@@ -37,12 +40,20 @@ namespace TimeManagerEngine.Host
         public static bool Execute(string line, TextWriter output)
         {
             string verb = First(line, out string rest);
+            if (pressed != null && verb != "screen" && verb != "wait")
+            {
+                Send(pressed, pressed.SendMessageOnUpMethodName);
+                pressed = null;
+            }
             switch (verb)
             {
                 case "quit":
                     return false;
                 case "click":
                     Click(rest, output);
+                    break;
+                case "press":
+                    Press(rest, output);
                     break;
                 case "wait":
                     if (float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
@@ -74,20 +85,12 @@ namespace TimeManagerEngine.Host
         /// </summary>
         private static void Click(string name, TextWriter output)
         {
-            GameObject go = Controls.Find(name);
-            if (go == null || !Controls.IsClickable(go))
+            GameObject go = Clickable(name, output);
+            if (go == null)
             {
-                output.WriteLine("nothing to click named " + name);
                 return;
             }
-            Collider collider = go.GetComponent<Collider>();
             tk2dUIItem item = go.GetComponent<tk2dUIItem>();
-            if (!go.activeInHierarchy || (collider != null && !collider.enabled)
-                || (item != null && tk2dUIManager.Instance__NoCreate != null && !tk2dUIManager.Instance__NoCreate.enabled))
-            {
-                output.WriteLine("(" + name + " takes no click now)");
-                return;
-            }
             if (item != null)
             {
                 item.SimulateClick();
@@ -96,6 +99,49 @@ namespace TimeManagerEngine.Host
             {
                 go.GetComponent<Button>().onClick.Invoke();
             }
+        }
+
+        /// <summary>
+        /// Holds the pointer down on a tk2d item (its Down message, e.g. a tooltip shows); the next
+        /// command other than screen or wait releases it (its Up message).
+        /// </summary>
+        private static void Press(string name, TextWriter output)
+        {
+            GameObject go = Clickable(name, output);
+            tk2dUIItem item = go == null ? null : go.GetComponent<tk2dUIItem>();
+            if (item != null)
+            {
+                Send(item, item.SendMessageOnDownMethodName);
+                pressed = item;
+            }
+        }
+
+        private static void Send(tk2dUIItem item, string method)
+        {
+            if (item != null && item.sendMessageTarget != null && !string.IsNullOrEmpty(method))
+            {
+                item.sendMessageTarget.SendMessage(method, item, SendMessageOptions.DontRequireReceiver);
+            }
+        }
+
+        /// <summary>The control named name when a pointer can reach it now, else null (and why).</summary>
+        private static GameObject Clickable(string name, TextWriter output)
+        {
+            GameObject go = Controls.Find(name);
+            if (go == null || !Controls.IsClickable(go))
+            {
+                output.WriteLine("nothing to click named " + name);
+                return null;
+            }
+            Collider collider = go.GetComponent<Collider>();
+            tk2dUIItem item = go.GetComponent<tk2dUIItem>();
+            if (!go.activeInHierarchy || (collider != null && !collider.enabled)
+                || (item != null && tk2dUIManager.Instance__NoCreate != null && !tk2dUIManager.Instance__NoCreate.enabled))
+            {
+                output.WriteLine("(" + name + " takes no click now)");
+                return null;
+            }
+            return go;
         }
 
         private static void Set(string name, string value, TextWriter output)

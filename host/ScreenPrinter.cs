@@ -9,10 +9,11 @@ namespace TimeManagerEngine.Host
 {
     /// <summary>
     /// Prints what a person would see: the loaded scene, then each shown object that has something
-    /// visible (text, sprite, image, slider, toggle, input, animator state), indented under the
-    /// shown objects above it, with the names to click ([click: X]) or set ([set: X]). Objects with
-    /// nothing visible are left out but their children are not; a visible object left or right of
-    /// what the main camera sees is left out with its children.
+    /// visible (text, sprite, image, slider, toggle, input, animator state) or a clip that it plays
+    /// (the AudioManager's music and sounds left out), indented under the shown objects above it,
+    /// with the names to click ([click: X]) or set ([set: X]). Objects with nothing visible are left
+    /// out but their children are not; a visible object left or right of what the main camera sees
+    /// is left out with its children.
     /// </summary>
     public static class ScreenPrinter
     {
@@ -115,6 +116,11 @@ namespace TimeManagerEngine.Host
             if (input != null)
             {
                 parts.Add("input " + Quote(input.Text));
+            }
+            AudioSource audio = go.GetComponent<AudioSource>();
+            if (audio != null && audio.isPlaying && go.GetComponent<AudioManager>() == null)
+            {
+                parts.Add("playing " + audio.clip.name);
             }
             Animator animator = go.GetComponent<Animator>();
             if (animator != null)

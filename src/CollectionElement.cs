@@ -106,8 +106,6 @@ public class CollectionElement : MonoBehaviour
     public void OnButtonAchievement_Up()
     {
         AchievementDescription.Instance.Hide();
-        // Clearing objType on release means a second press without Init carries Obj_None.
-        objType = ObjectType.Obj_None;
     }
 }
 }

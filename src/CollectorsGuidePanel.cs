@@ -180,6 +180,7 @@ namespace TimeManagerEngine {
 		public void CloseGuidePanel() {
 
 			wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd(this);
+			wqLocalSingletonBehaviour<MainMenuManager>.I.SetExitButtonActive(true);
 			gameObject.SetActive(false);
 			CheckDisplaySize ();
 		}

@@ -93,9 +93,9 @@ namespace TimeManagerEngine {
 						Player.Instance.Fullscreen = fullscreenCachedValue;
 						Player.Instance.Save ();
 
-						// In the main menu the window simply closes; elsewhere the pause panel
-						// comes back.
-						if (Application.loadedLevelName.Equals ("MainMenu")) {
+						// In the main menu and the map the window simply closes; elsewhere the pause
+						// panel comes back.
+						if (Application.loadedLevelName.Equals ("MetaMap") || Application.loadedLevelName.Equals ("MainMenu")) {
 								wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd (this);
 						} else {
 								wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo ("PausePanel");

@@ -80,7 +80,6 @@ namespace TimeManagerEngine
             wqLocalSingletonBehaviour<GameGUIManager>.Instance.ShowGamePanel();
             // The timer panel only takes stars away once _levelstart is set here.
             wqLocalSingletonBehaviour<TimerPanel>.I._levelstart = true;
-            wqLocalSingletonBehaviour<TimerPanel>.I.StartCoroutine(wqLocalSingletonBehaviour<TimerPanel>.I.IE_UpdateTimer());
         }
     }
 }

@@ -20,7 +20,7 @@ namespace TimeManagerEngine.Host.Scenes
         {
             CollectorsMusicPanel panel = windows.Add<CollectorsMusicPanel>("CollectorsMusicPanel", "Soundtrack");
             GameObject go = panel.gameObject;
-            panel.AudioPlayer = go.AddComponent<AudioSource>();
+            panel.AudioPlayer = SceneKit.Obj("TrackPlayer", go, 0, -200).AddComponent<AudioSource>();
             panel.AudioClips = new AudioClip[TrackCount];
             for (int i = 1; i <= TrackCount; i++)
             {
@@ -111,6 +111,7 @@ namespace TimeManagerEngine.Host.Scenes
             panel.FullSizePrevButton = SceneKit.UButton("GuideFullSizePrev", panel.FullSizePanel, "<", panel.OnFullSizeButtonPrev_Clicked, -450, 0);
             panel.FullSizeNextButton = SceneKit.UButton("GuideFullSizeNext", panel.FullSizePanel, ">", panel.OnFullSizeButtonNext_Clicked, 450, 0);
             SceneKit.UButton("GuideFullSizeBack", panel.FullSizePanel, "Back", panel.CloseFullSizePanel, 0, -250);
+            SceneKit.UButton("GuideExit", go, "X", panel.CloseGuidePanel, 450, 250);
             return go;
         }
     }

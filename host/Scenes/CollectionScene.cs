@@ -21,6 +21,12 @@ namespace TimeManagerEngine.Host.Scenes
         };
 
         /// <summary>
+        /// The CollectionInfoPanel.ShowInfo_itemN that tells of each collectible, in collection id
+        /// order: the methods follow the ids only from the sixth collectible on.
+        /// </summary>
+        private static readonly int[] InfoMethods = { 3, 1, 0, 4, 2, 5, 6, 7, 8, 9, 10, 11, 12, 13 };
+
+        /// <summary>
         /// CollectionSceneManager scales the main panel by 67 on a wide screen (51 on a narrower one),
         /// so its entries are placed in those small units.
         /// </summary>
@@ -55,7 +61,7 @@ namespace TimeManagerEngine.Host.Scenes
             for (int i = 0; i < ItemSprites.Length; i++)
             {
                 ObjectType type = ObjectType.Res_coll_anchor + i;
-                tk2dUIItem item = SceneKit.Button("Item_" + ItemSprites[i], room, null, info, "ShowInfo_item" + i, -420 + 130 * (i % 7), 100 - 150 * (i / 7));
+                tk2dUIItem item = SceneKit.Button("Item_" + ItemSprites[i], room, null, info, "ShowInfo_item" + InfoMethods[i], -420 + 130 * (i % 7), 100 - 150 * (i / 7));
                 item.gameObject.AddComponent<tk2dSprite>().SetSprite(SceneKit.Atlas, "coll_" + ItemSprites[i]);
                 CollectionItem collectionItem = item.gameObject.AddComponent<CollectionItem>();
                 SceneKit.Set(collectionItem, "id", i);

@@ -5,7 +5,7 @@ namespace TimeManagerEngine.Host.Scenes
 {
     /// <summary>
     /// The windows that more than one scene holds: settings with difficulty and credits (main menu,
-    /// map), the confirm dialog, and the new-player window (main menu, comics).
+    /// map), the confirm and message dialogs, and the new-player window (main menu, comics).
     /// </summary>
     public static class CommonWindows
     {
@@ -50,6 +50,16 @@ namespace TimeManagerEngine.Host.Scenes
             SceneKit.Set(panel, "textBody", SceneKit.Text("ConfirmBody", go, "", 0, 50));
             SceneKit.Button("ConfirmYes", go, "Yes", panel, "OnButtonClick_Yes", -100, -150);
             SceneKit.Button("ConfirmNo", go, "No", panel, "OnButtonClick_No", 100, -150);
+        }
+
+        /// <summary>The one-button message; its title and body come from GUIPanelsParams when shown.</summary>
+        public static void Message(Windows windows)
+        {
+            MessagePanel panel = windows.Add<MessagePanel>("MessagePanel", null);
+            GameObject go = panel.gameObject;
+            SceneKit.Set(panel, "textTitle", SceneKit.Text("MessageTitle", go, "", 0, 150));
+            SceneKit.Set(panel, "textBody", SceneKit.Text("MessageBody", go, "", 0, 50));
+            SceneKit.Button("MessageOk", go, "OK", panel, "OnButtonClick_Ok", 0, -150);
         }
 
         public static void NewPlayer(Windows windows)

@@ -46,6 +46,7 @@ namespace TimeManagerEngine.Host.Scenes
             GameObject sketch = BonusWindows.Sketch(windows);
             GameObject guide = BonusWindows.Guide(windows);
             CommonWindows.Confirm(windows);
+            CommonWindows.Message(windows);
             Players(players, bonusPanel);
             Bonus(bonusPanel, guide);
 

@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using TimeManagerEngine.Host;
+using UnityEngine;
+using Xunit;
+
+namespace TimeManagerEngine.Tests
+{
+    public class LevelStartTests
+    {
+        /// <summary>
+        /// A new profile in a fresh folder (Player keeps one profile for the process and reloads it
+        /// from the folder in Load), at that level, and the level scene loaded as the Loader does.
+        /// </summary>
+        private static void LoadLevel(int level)
+        {
+            EngineHost.Reset();
+            string path = Path.Combine(Path.GetTempPath(), "tme-level-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", path);
+            Player.I.Load();
+            Player.I.AddPlayer("Tester");
+            Player.I.CurrentLevel = level;
+            Program.RegisterScenes();
+            EngineHost.LoadScene("Game_temp");
+            // LevelDataManager hands the file to the managers one frame after its Start.
+            EngineHost.Run(0.1f);
+        }
+
+        private static float LevelTime()
+        {
+            FieldInfo levelTime = typeof(TimerPanel).GetField("levelTime", BindingFlags.Instance | BindingFlags.NonPublic);
+            return (float)levelTime.GetValue(TimerPanel.I);
+        }
+
+        [Fact]
+        public void LevelOneLoadsItsObjectsTasksAndPathsFromItsFile()
+        {
+            LoadLevel(1);
+            LDLevel file = Newtonsoft.Json.JsonConvert.DeserializeObject<LDLevel>(
+                File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "Levels/level_01.txt")));
+
+            Assert.Equal(file.objects.Select(o => o.id), ObjectsManager.I.objectsList.Select(o => o.ObjectID));
+            Assert.Equal(file.objects.Select(o => o.object_pointId), ObjectsManager.I.objectsList.Select(o => o.ObjectPathPoint.PointID));
+            Assert.Equal(file.objects.Select(o => (ObjectType)o.type), ObjectsManager.I.objectsList.Select(o => o.ObjectType));
+            Assert.Single(ObjectsManager.I.housesList);
+            Assert.Equal(file.tasks.Select(t => t.task_type), TaskManager.I.taskType.Take(file.tasks.Count));
+            Assert.Equal(file.tasks.Select(t => t.task_amount), TaskManager.I.taskAmount.Take(file.tasks.Count));
+            Assert.Equal(file.end_condition.end_condition_amount03, TaskManager.I.endCodtitionAmount03);
+            Assert.Equal(new[] { 2, 4, 5, 6 }, PathGraph.I.GetPathPointById(3).LinkedPoints.Select(p => p.PointID).OrderBy(id => id));
+        }
+
+        [Fact]
+        public void TheStartSequenceRunsGameTimeAndTheTimerAtHalfSpeed()
+        {
+            LoadLevel(1);
+            Assert.Equal(0f, AppTimer.I.gameTimeScale);
+            string startPanel = Game.Do("wait 1", "screen");
+            Assert.Contains("\"Goals of level 1\"", startPanel);
+            Assert.Contains("[click: StartOk]", startPanel);
+
+            Game.Do("click StartOk", "wait 1");
+            DialogImplementation01 dialog = UnityEngine.Object.FindObjectOfType<DialogImplementation01>();
+            Assert.True(dialog.clickZONE.activeInHierarchy);
+            while (dialog.clickZONE.activeInHierarchy)
+            {
+                dialog.clickZONE.GetComponent<tk2dUIItem>().SimulateClick();
+                Game.Do("wait 0.5");
+            }
+            Assert.True(UnityEngine.Object.FindObjectOfType<StartMessage>().IsShowed);
+
+            Game.Do("click StartMessageOk", "wait 1");
+            Assert.Equal(1f, AppTimer.I.gameTimeScale);
+            Assert.False(TimerPanel.I.PauseTimer);
+            Assert.True(TimerPanel.I._levelstart);
+
+            // Every 0.2 s the timer adds 0.1 at game time scale 1: half a unit a second.
+            float start = LevelTime();
+            Game.Do("wait 10");
+            Assert.InRange(LevelTime() - start, 4.8f, 5.2f);
+            Assert.Equal(1 - 0.5f * LevelTime() / TaskManager.I.endCodtitionAmount03, TimerPanel.I.timeProgress.Value, 3);
+        }
+
+        [Fact]
+        public void APathRunsAlongTheLinksButNotThroughAStone()
+        {
+            LoadLevel(1);
+            PathPoint house = PathGraph.I.GetPathPointById(2);
+            PathPoint stone = PathGraph.I.GetPathPointById(6);
+            Assert.Contains(stone.PointObjects, o => o.ObjectType == ObjectType.Obst_Stone01);
+
+            PathInfo toFood = PathGraph.I.CalculatePath(house, PathGraph.I.GetPathPointById(4), false);
+            Assert.Equal(new[] { 2, 3, 4 }, toFood.Select(p => p.PointID));
+            Assert.Equal(300f, toFood.length, 3);
+            Assert.Equal(new[] { 2, 3, 6 }, PathGraph.I.CalculatePath(house, stone, false).Select(p => p.PointID));
+
+            PathPoint beyond = PathGraph.I.GetPathPointById(9);
+            PathInfo blocked = PathGraph.I.CalculatePath(house, beyond, false);
+            Assert.Empty(blocked);
+            Assert.Equal(PathPointToFind.PNT_NO_WAY, blocked.length);
+            Assert.Equal(new[] { 2, 3, 6, 7, 9 }, PathGraph.I.CalculatePath(house, beyond, true).Select(p => p.PointID));
+        }
+    }
+}
