@@ -42,10 +42,6 @@ namespace TimeManagerEngine
             Player.I.disease_minTime = start.disease.min_time;
             Player.I.disease_maxTime = start.disease.max_time;
 
-            // ObjectsDataManager loads the action table in its own Start; one frame later every
-            // Start of the scene has run, so costs can be read while the objects are created.
-            yield return null;
-
             LoadLevel();
         }
 

@@ -21,6 +21,30 @@ namespace TimeManagerEngine.Tests
             EngineHost.Step();
         }
 
+        /// <summary>
+        /// A new profile in a fresh folder (Player keeps one profile for the process and reloads it
+        /// from the folder in Load), at that level, and the level scene loaded as the Loader does.
+        /// </summary>
+        public static void LoadLevel(int level)
+        {
+            EngineHost.Reset();
+            string path = Path.Combine(Path.GetTempPath(), "tme-level-" + System.Guid.NewGuid().ToString("N"));
+            System.Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", path);
+            Player.I.Load();
+            Player.I.AddPlayer("Tester");
+            Player.I.CurrentLevel = level;
+            Program.RegisterScenes();
+            EngineHost.LoadScene("Game_temp");
+            EngineHost.Run(0.1f);
+        }
+
+        /// <summary>The level loaded and started as a player does: goals OK, the dialog skipped, the start message OK.</summary>
+        public static void Level(int level)
+        {
+            LoadLevel(level);
+            Do("wait 1", "click StartOk", "wait 1", "click DialogSkipButton", "wait 1", "click StartMessageOk", "wait 1");
+        }
+
         /// <summary>Runs the commands; returns what they printed.</summary>
         public static string Do(params string[] commands)
         {

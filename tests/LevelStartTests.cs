@@ -10,24 +10,6 @@ namespace TimeManagerEngine.Tests
 {
     public class LevelStartTests
     {
-        /// <summary>
-        /// A new profile in a fresh folder (Player keeps one profile for the process and reloads it
-        /// from the folder in Load), at that level, and the level scene loaded as the Loader does.
-        /// </summary>
-        private static void LoadLevel(int level)
-        {
-            EngineHost.Reset();
-            string path = Path.Combine(Path.GetTempPath(), "tme-level-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", path);
-            Player.I.Load();
-            Player.I.AddPlayer("Tester");
-            Player.I.CurrentLevel = level;
-            Program.RegisterScenes();
-            EngineHost.LoadScene("Game_temp");
-            // LevelDataManager hands the file to the managers one frame after its Start.
-            EngineHost.Run(0.1f);
-        }
-
         private static float LevelTime()
         {
             FieldInfo levelTime = typeof(TimerPanel).GetField("levelTime", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -37,7 +19,7 @@ namespace TimeManagerEngine.Tests
         [Fact]
         public void LevelOneLoadsItsObjectsTasksAndPathsFromItsFile()
         {
-            LoadLevel(1);
+            Game.LoadLevel(1);
             LDLevel file = Newtonsoft.Json.JsonConvert.DeserializeObject<LDLevel>(
                 File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "Levels/level_01.txt")));
 
@@ -54,7 +36,7 @@ namespace TimeManagerEngine.Tests
         [Fact]
         public void TheStartSequenceRunsGameTimeAndTheTimerAtHalfSpeed()
         {
-            LoadLevel(1);
+            Game.LoadLevel(1);
             Assert.Equal(0f, AppTimer.I.gameTimeScale);
             string startPanel = Game.Do("wait 1", "screen");
             Assert.Contains("\"Goals of level 1\"", startPanel);
@@ -85,7 +67,7 @@ namespace TimeManagerEngine.Tests
         [Fact]
         public void APathRunsAlongTheLinksButNotThroughAStone()
         {
-            LoadLevel(1);
+            Game.LoadLevel(1);
             PathPoint house = PathGraph.I.GetPathPointById(2);
             PathPoint stone = PathGraph.I.GetPathPointById(6);
             Assert.Contains(stone.PointObjects, o => o.ObjectType == ObjectType.Obst_Stone01);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using TimeManagerEngine.Host.Scenes;
 using UnityEngine;
@@ -495,7 +494,8 @@ namespace TimeManagerEngine.Host.Prefabs
                 part.AddComponent<Animator>();
                 part.AddComponent<SpriteRenderer>();
                 part.AddComponent<LineRenderer>();
-                for (int j = 0; i < 2 && j < 3; j++)
+                int subParts = i < 2 ? 3 : 0;
+                for (int j = 0; j < subParts; j++)
                 {
                     GameObject sub = Child(part, "Sub" + j, -40 + 40 * j, 0, 0, false);
                     sub.AddComponent<ParticleSystem>();

@@ -27,12 +27,12 @@ namespace TimeManagerEngine.Host.Prefabs
                 Description(22, Get("Tutorial22", () => Boost<TutorialImplementation22>("Tutorial22", "Time can be frozen: use the freeze time bonus."))),
                 Description(26, Get("Tutorial26", () => Steps<TutorialImplementation26>("Tutorial26",
                     "Restore the mill to get food.",
-                    "The mill works. Buildings sometimes break down.",
-                    "A building broke down: send a worker to repair it."))),
+                    "Buildings sometimes break down: a worker can repair them.",
+                    "Keep your buildings working."))),
                 Description(38, Get("Tutorial38", () => Steps<TutorialImplementation38>("Tutorial38",
                     "Build the humorist house.",
-                    "Humorists make production buildings work twice as fast.",
-                    "A worker fell ill: a healer will cure him."))),
+                    "Humorists speed up production; a healer cures ill workers.",
+                    "Keep your workers healthy and your buildings busy."))),
             });
             PlaceHallButton(tutorials);
         }
@@ -122,7 +122,7 @@ namespace TimeManagerEngine.Host.Prefabs
             for (int i = 0; i < texts.Length; i++)
             {
                 GameObject step = Step(tutorial.gameObject, "Step" + (i + 1), texts[i]);
-                SceneKit.Button("TutorialOkButton", step, "OK", tutorial, HideMethod, 0, 100);
+                SceneKit.Button("TutorialOk" + (i + 1), step, "OK", tutorial, HideMethod, 0, 100);
             }
             return tutorial.gameObject;
         }

@@ -32,7 +32,6 @@ namespace TimeManagerEngine.Host.Scenes
             camera.AddComponent<tk2dUIManager>();
 
             Map();
-            Add<LevelDataManager>();
             Add<PathGraph>();
             Add<PathesUtility>();
             Add<HexGrid>();
@@ -62,6 +61,8 @@ namespace TimeManagerEngine.Host.Scenes
             Add<AchievementManager>().panel = gui.AchievementPanel;
             gui.InfoPanels(Add<InfoPanelManager>());
             gui.ActionPanels(Add<ActionPanelsManager>());
+            // Last, so that every other Start of the scene has run when it loads the level in its own.
+            Add<LevelDataManager>();
 
             // Nothing in the level's code opens the goals window: it opens once the level is
             // loaded (its OnEnable lists the goals that TaskManager has by then).

@@ -11,7 +11,10 @@ namespace TimeManagerEngine.Host.Scenes
     /// </summary>
     public sealed class GameWindows
     {
-        /// <summary>The sizes of the per-kind hint panels and of the no-resources panel.</summary>
+        /// <summary>
+        /// The most kinds of resource in one cost (act_build_fireman_house03) and in one reward
+        /// (act_production_altar) of the action table, for the hint and no-resources slots.
+        /// </summary>
         private const int MaxCostKinds = 5;
         private const int MaxRewardKinds = 4;
         private const int GoalSlots = 6;
@@ -20,9 +23,6 @@ namespace TimeManagerEngine.Host.Scenes
         public readonly GameObject Root;
         public readonly Windows Windows;
         public readonly GameAchievementPanel AchievementPanel;
-
-        /// <summary>The bottom edge of the top panel, which the trade and no-resources panels stay under.</summary>
-        private readonly Transform topPanelLine;
 
         public GameWindows(Vector3 center)
         {
@@ -34,7 +34,7 @@ namespace TimeManagerEngine.Host.Scenes
             // tk2dCameraGUI/child 0/child 0/child 0.
             GameObject anchor = SceneKit.Obj("Anchor", gui);
             GameObject hud = SceneKit.Obj("HUD", anchor);
-            topPanelLine = TopPanel(hud);
+            TopPanel(hud);
             GameObject gamePanel = SceneKit.Obj("GamePanel", hud, 0, 0, false);
             AchievementPanel = Achievement(hud);
 
@@ -64,9 +64,10 @@ namespace TimeManagerEngine.Host.Scenes
 
         /// <summary>
         /// The top panel: its children 0 to 7 are the background, the four resources, the timer,
-        /// the goals and the line; returns the line.
+        /// the goals and the line (its bottom edge, which the trade and no-resources panels stay
+        /// under).
         /// </summary>
-        private static Transform TopPanel(GameObject hud)
+        private static void TopPanel(GameObject hud)
         {
             GameObject top = SceneKit.Obj("TopPanel", hud, 0, 690);
             SceneKit.Sprite("TopPanelBackground", top, "hud_top_panel");
@@ -77,7 +78,7 @@ namespace TimeManagerEngine.Host.Scenes
             resources.valueGem = Resource(top, "Gem", "resurses_cristall_1", -450);
             Timer(top);
             Goals(top);
-            return SceneKit.Obj("TopPanelLine", top, 0, -150).transform;
+            SceneKit.Obj("TopPanelLine", top, 0, -150);
         }
 
         private static tk2dTextMesh Resource(GameObject top, string name, string spriteName, float x)
@@ -180,7 +181,7 @@ namespace TimeManagerEngine.Host.Scenes
             popup.achievementIcon = trophy.AddComponent<AchievementElement>();
             popup.achievementIcon.trophieAtlas = SceneKit.Atlas;
             popup.achievementIcon.trophieSprite = trophy.AddComponent<tk2dSprite>();
-            popup.achievementIcon.OpenInLevel = true;
+            popup.achievementIcon.Onlevel = true;
             popup.collectionIcon = SceneKit.Sprite("CollectionIcon", popup.panel, "coll_anchor", -300, 30);
             popup.collectionAtlas = SceneKit.Atlas;
             return popup;
@@ -265,7 +266,6 @@ namespace TimeManagerEngine.Host.Scenes
             panel.transform.localPosition = new Vector3(0, 0, -50);
             SceneKit.Sprite("NoResourcesBackground", panel.gameObject, "no_resources_panel");
             Slots(panel.gameObject, "Missing", MaxCostKinds, out panel.icon, out panel.textValue);
-            panel.TopPanelLine = topPanelLine;
             manager.noResourcesPanel = panel;
             manager.messageText = SceneKit.Text("ActionMessage", manager.gameObject, "", 0, 0, false);
             manager.messageText.transform.localPosition = new Vector3(0, 0, -50);
