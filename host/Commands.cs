@@ -81,7 +81,8 @@ namespace TimeManagerEngine.Host
 
         /// <summary>
         /// Clicks as a pointer would: nothing happens on an object that is not shown, on a disabled
-        /// collider, or on a tk2d item while the tk2d UI manager is switched off.
+        /// collider, on a tk2d item while the tk2d UI manager is switched off or the level's UI
+        /// blocker is up in front of it.
         /// </summary>
         private static void Click(string name, TextWriter output)
         {
@@ -136,12 +137,45 @@ namespace TimeManagerEngine.Host
             Collider collider = go.GetComponent<Collider>();
             tk2dUIItem item = go.GetComponent<tk2dUIItem>();
             if (!go.activeInHierarchy || (collider != null && !collider.enabled)
-                || (item != null && tk2dUIManager.Instance__NoCreate != null && !tk2dUIManager.Instance__NoCreate.enabled))
+                || (item != null && tk2dUIManager.Instance__NoCreate != null && !tk2dUIManager.Instance__NoCreate.enabled)
+                || (item != null && UnderBlocker(go)))
             {
                 output.WriteLine("(" + name + " takes no click now)");
                 return null;
             }
             return go;
+        }
+
+        /// <summary>
+        /// True when the level's UI blocker (GameGUIManager.uiBlocker) is up in front of the item
+        /// at its position: tk2d gives a press to the nearest collider under the pointer, so the
+        /// blocker takes the clicks of the map and the HUD behind it, while the tutorial and dialog
+        /// steps stand in front of it. Windows are stacked over the level's GUI by their manager.
+        /// </summary>
+        private static bool UnderBlocker(GameObject go)
+        {
+            if (!wqLocalSingletonBehaviour<GameGUIManager>.Inited || go.GetComponentInParent<wqWindow>() != null)
+            {
+                return false;
+            }
+            GameObject blocker = wqLocalSingletonBehaviour<GameGUIManager>.I.uiBlocker;
+            if (blocker == null || !blocker.activeInHierarchy)
+            {
+                return false;
+            }
+            Vector3 position = go.transform.position;
+            foreach (RaycastHit hit in Physics.RaycastAll(new Ray(new Vector3(position.x, position.y, -100000f), Vector3.forward)))
+            {
+                if (hit.collider.gameObject == go)
+                {
+                    return false;
+                }
+                if (hit.collider.gameObject == blocker)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private static void Set(string name, string value, TextWriter output)

@@ -1048,7 +1048,7 @@ namespace TimeManagerEngine
 				else if(obj.IsChristmasBall)
 				{
 					ChristmasBall ChristBall = obj as ChristmasBall;
-					if(ChristBall.state ==ChristmasBall.State.tree)
+					if(ChristBall.state ==ChristmasBall.State.bed)
 					{
 						ChristBall.SetState(ChristmasBall.State.sprout);
 					}

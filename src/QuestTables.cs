@@ -55,8 +55,7 @@ namespace TimeManagerEngine
                 if (ObjectType == ObjectType.Obj_Quest_tables)
                 {
 
-                    // The last sibling of type Obj_Rock_pass is used. QuestSpecialOperation runs
-                    // once per sibling, so the table resource is added childCount times.
+                    // The last sibling of type Obj_Rock_pass is used.
                     for (int i = 0; i < transform.parent.childCount; i++)
                     {
                         if (transform.parent.GetChild(i).GetComponent<QuestObject>() != null)
@@ -66,8 +65,8 @@ namespace TimeManagerEngine
                                 Rock_pass = transform.parent.GetChild(i).GetComponent<QuestObject>();
                             }
                         }
-                        QuestSpecialOperation();
                     }
+                    QuestSpecialOperation();
                     ShowTablesLight();
                 }
                 if(ObjectType == ObjectType.Obst_gapr)

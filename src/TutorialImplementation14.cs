@@ -37,12 +37,12 @@ namespace TimeManagerEngine
         }
 
         /// <summary>
-        /// Polls every frame until the boost is used. While a ready WorkSpeed boost exists, each
-        /// frame calls base.Launch and adds another boostUsed subscription.
+        /// Polls every frame until the boost is used. The first frame with a ready WorkSpeed boost
+        /// shows the step (base.Launch) and subscribes to boostUsed, once.
         /// </summary>
         private void Update()
         {
-            if (!isUsedBonus)
+            if (!isUsedBonus && (curStepIndex == -1))
             {
                 foreach (var item in wqLocalSingletonBehaviour<BoostsManager>.I.boosts.Values)
                 {

@@ -37,12 +37,12 @@ namespace TimeManagerEngine
         }
 
         /// <summary>
-        /// Polls every frame until FreezeTime is used; each frame with a ready FreezeTime boost
-        /// launches again and adds another boostUsed subscription.
+        /// Polls every frame until FreezeTime is used; the first frame with a ready FreezeTime
+        /// boost launches and subscribes to boostUsed, once.
         /// </summary>
         private void Update()
         {
-            if (!isUsedBonus)
+            if (!isUsedBonus && (curStepIndex == -1))
             {
                 foreach (var item in wqLocalSingletonBehaviour<BoostsManager>.I.boosts.Values)
                 {

@@ -37,12 +37,12 @@ namespace TimeManagerEngine
         }
 
         /// <summary>
-        /// Each frame with a ready FreezeTime boost calls base.Launch and adds another boostUsed
-        /// subscription, until the boost is used.
+        /// The first frame with a ready FreezeTime boost calls base.Launch and subscribes to
+        /// boostUsed, once; polling stops when the boost is used.
         /// </summary>
         private void Update()
         {
-            if (!isUsedBonus)
+            if (!isUsedBonus && (curStepIndex == -1))
             {
                 foreach (var item in wqLocalSingletonBehaviour<BoostsManager>.I.boosts.Values)
                 {

@@ -55,6 +55,11 @@ namespace TimeManagerEngine.Host.Prefabs
                 {
                     environment.AnimatedEnvironmentObjects = new List<GameObject>();
                 }
+                // The crystals' ray target: QuestObject moves its animated child and that child's child.
+                if (!environment.AnimatedEnvironmentObjects.Exists(go => go != null && go.name == "crystalgoal_Animated"))
+                {
+                    environment.AnimatedEnvironmentObjects.Add(Get("crystalgoal_Animated", CrystalGoal));
+                }
             }
         }
 
@@ -212,6 +217,14 @@ namespace TimeManagerEngine.Host.Prefabs
             AnimatedEnvObject env = prefab.AddComponent<AnimatedEnvObject>();
             env.objectsEnvAtlas = SceneKit.Atlas;
             env.spriteEnvObject = Sprite(prefab, "env");
+            return prefab;
+        }
+
+        /// <summary>The octopus over the crystal goal, with the model the crystals' rays follow.</summary>
+        private static GameObject CrystalGoal()
+        {
+            GameObject prefab = Prefab("crystalgoal_Animated");
+            SpriteChild(Child(prefab, "Octopus"), "Model", "crystalgoal_octopus");
             return prefab;
         }
     }

@@ -22,17 +22,13 @@ namespace TimeManagerEngine.Host.Prefabs
             {
                 Description(10, Get("Tutorial10", Tutorial10)),
                 Description(12, Get("Tutorial12", Tutorial12)),
-                Description(14, Get("Tutorial14", () => Boost<TutorialImplementation14>("Tutorial14", "Your workers can work faster: use the work speed bonus."))),
-                Description(19, Get("Tutorial19", () => Boost<TutorialImplementation19>("Tutorial19", "Time can be frozen: use the freeze time bonus."))),
-                Description(22, Get("Tutorial22", () => Boost<TutorialImplementation22>("Tutorial22", "Time can be frozen: use the freeze time bonus."))),
+                Description(14, Get("Tutorial14", () => Boost<TutorialImplementation14>("Tutorial14", "tutorial_txt_level14_01"))),
+                Description(19, Get("Tutorial19", () => Boost<TutorialImplementation19>("Tutorial19", "tutorial_txt_level19_01"))),
+                Description(22, Get("Tutorial22", () => Boost<TutorialImplementation22>("Tutorial22", "tutorial_txt_level22_01"))),
                 Description(26, Get("Tutorial26", () => Steps<TutorialImplementation26>("Tutorial26",
-                    "Restore the mill to get food.",
-                    "Buildings sometimes break down: a worker can repair them.",
-                    "Keep your buildings working."))),
+                    "tutorial_txt_level26_01", "tutorial_txt_level26_02", "tutorial_txt_level26_03"))),
                 Description(38, Get("Tutorial38", () => Steps<TutorialImplementation38>("Tutorial38",
-                    "Build the humorist house.",
-                    "Humorists speed up production; a healer cures ill workers.",
-                    "Keep your workers healthy and your buildings busy."))),
+                    "tutorial_txt_level38_01", "tutorial_txt_level38_02", "tutorial_txt_level38_03"))),
             });
             PlaceHallButton(tutorials);
         }
@@ -42,10 +38,11 @@ namespace TimeManagerEngine.Host.Prefabs
             return new TutorialsManager.ImplementationPrefabDescription { targetLevel = level, targetPrefab = prefab };
         }
 
-        private static GameObject Step(GameObject tutorial, string name, string text)
+        /// <summary>A step whose text is the string of key (strings.txt).</summary>
+        private static GameObject Step(GameObject tutorial, string name, string key)
         {
             GameObject step = Child(tutorial, name);
-            SceneKit.Text("Text", step, text, 0, 200);
+            SceneKit.Text("Text", step, "", 0, 200).gameObject.AddComponent<LocalizationItem>().stringId = key;
             return step;
         }
 
@@ -61,9 +58,9 @@ namespace TimeManagerEngine.Host.Prefabs
         private static GameObject Tutorial10()
         {
             TutorialImplementation10 tutorial = Tutorial<TutorialImplementation10>("Tutorial10");
-            GameObject hallStep = Step(tutorial.gameObject, "HallStep", "Tap the market to trade resources.");
+            GameObject hallStep = Step(tutorial.gameObject, "HallStep", "tutorial_txt_level10_01");
             SceneKit.Button("TutorialHallButton", hallStep, null, tutorial, "OnHallBtn_clicked").GetComponent<BoxCollider>().size = new Vector3(150, 150, 1);
-            GameObject doneStep = Step(tutorial.gameObject, "TradeDoneStep", "The trade is done.");
+            GameObject doneStep = Step(tutorial.gameObject, "TradeDoneStep", "tutorial_txt_level10_02");
             SceneKit.Button("TutorialOkButton", doneStep, "OK", tutorial, "Next", 0, 100);
             return tutorial.gameObject;
         }
@@ -97,31 +94,31 @@ namespace TimeManagerEngine.Host.Prefabs
         private static GameObject Tutorial12()
         {
             TutorialImplementation12 tutorial = Tutorial<TutorialImplementation12>("Tutorial12");
-            GameObject gremlinStep = Step(tutorial.gameObject, "GremlinStep", "A gremlin steals resources: send a fireman to scare it away.");
+            GameObject gremlinStep = Step(tutorial.gameObject, "GremlinStep", "tutorial_txt_level12_01");
             tk2dUIItem tip = SceneKit.Button("TutorialTip", gremlinStep, "Got it", tutorial, "OnTip_clicked", 0, 100);
             SceneKit.Set(tutorial, "tip", tip.transform);
             SceneKit.Set(tutorial, "arrow", SpriteChild(tip.gameObject, "Arrow", "tutorial_arrow", 0, 60, -1).transform);
-            GameObject doneStep = Step(tutorial.gameObject, "GremlinDoneStep", "Firemen scare gremlins away.");
+            GameObject doneStep = Step(tutorial.gameObject, "GremlinDoneStep", "tutorial_txt_level12_02");
             SceneKit.Button("TutorialOkButton", doneStep, "OK", tutorial, OkMethod, 0, 100);
             return tutorial.gameObject;
         }
 
         /// <summary>Levels 14, 19, 22: one step, shown while the bonus is ready, with OK.</summary>
-        private static GameObject Boost<T>(string name, string text) where T : TutorialImplementation
+        private static GameObject Boost<T>(string name, string key) where T : TutorialImplementation
         {
             T tutorial = Tutorial<T>(name);
-            GameObject step = Step(tutorial.gameObject, "BoostStep", text);
+            GameObject step = Step(tutorial.gameObject, "BoostStep", key);
             SceneKit.Button("TutorialOkButton", step, "OK", tutorial, OkMethod, 0, 100);
             return tutorial.gameObject;
         }
 
         /// <summary>Levels 26 and 38: steps that their events bring on, each closed by its OK.</summary>
-        private static GameObject Steps<T>(string name, params string[] texts) where T : TutorialImplementation
+        private static GameObject Steps<T>(string name, params string[] keys) where T : TutorialImplementation
         {
             T tutorial = Tutorial<T>(name);
-            for (int i = 0; i < texts.Length; i++)
+            for (int i = 0; i < keys.Length; i++)
             {
-                GameObject step = Step(tutorial.gameObject, "Step" + (i + 1), texts[i]);
+                GameObject step = Step(tutorial.gameObject, "Step" + (i + 1), keys[i]);
                 SceneKit.Button("TutorialOk" + (i + 1), step, "OK", tutorial, HideMethod, 0, 100);
             }
             return tutorial.gameObject;

@@ -45,11 +45,14 @@ namespace TimeManagerEngine.Host.Scenes
             CommonWindows.Settings(Windows);
             CommonWindows.Confirm(Windows);
             Message();
+            Finish();
 
-            DialogsManager dialogs = SceneKit.Obj("DialogsManager", gui).AddComponent<DialogsManager>();
-            SceneKit.Set(dialogs, "implementationsPrefabsDescriptions", new DialogsManager.ImplementationPrefabDescription[0]);
+            // The tutorials launch before the dialog when game time starts: the launch of tutorials
+            // 12, 14, 19 and 22 unpauses the timer, which the dialog then pauses while it is open.
             TutorialsManager tutorials = SceneKit.Obj("TutorialsManager", gui).AddComponent<TutorialsManager>();
             SceneKit.Set(tutorials, "implementationsPrefabsDescriptions", new TutorialsManager.ImplementationPrefabDescription[0]);
+            DialogsManager dialogs = SceneKit.Obj("DialogsManager", gui).AddComponent<DialogsManager>();
+            SceneKit.Set(dialogs, "implementationsPrefabsDescriptions", new DialogsManager.ImplementationPrefabDescription[0]);
 
             GameGUIManager manager = SceneKit.Obj("GameGUIManager", gui).AddComponent<GameGUIManager>();
             manager.windowManager = Windows.Manager;
@@ -232,6 +235,39 @@ namespace TimeManagerEngine.Host.Scenes
             SceneKit.Set(panel, "textTitle", SceneKit.Text("MessageTitle", go, "", 0, 150));
             SceneKit.Set(panel, "textBody", SceneKit.Text("MessageBody", go, "", 0, 50));
             SceneKit.Button("MessageOk", go, "OK", panel, "OnButtonClick_Ok", 0, -150);
+        }
+
+        /// <summary>
+        /// The level result: the stars earned, the trophies earned in the level, Next and Map. Its
+        /// object starts active: FinishPanel subscribes to the goals in its Awake and hides itself.
+        /// </summary>
+        private void Finish()
+        {
+            FinishPanel panel = Windows.Add<FinishPanel>("FinishPanel", null);
+            GameObject go = panel.gameObject;
+            panel.textTitle = SceneKit.Text("FinishTitle", go, "", 0, 250);
+            panel.stars = new GameObject[Player.MAX_STARS];
+            for (int i = 0; i < Player.MAX_STARS; i++)
+            {
+                panel.stars[i] = SceneKit.Sprite("FinishStar" + (i + 1), go, "finish_star", -120 + 120 * i, 130).gameObject;
+            }
+            panel.achievementsGroup = SceneKit.Obj("FinishTrophies", go, 0, -20);
+            SceneKit.Text("FinishTrophiesLabel", panel.achievementsGroup, "Trophies earned:", 0, 60);
+            panel.achievements = new AchievementElement[5];
+            for (int i = 0; i < panel.achievements.Length; i++)
+            {
+                GameObject trophy = SceneKit.Obj("FinishTrophy" + (i + 1), panel.achievementsGroup, -180 + 120 * i, 0);
+                AchievementElement element = trophy.AddComponent<AchievementElement>();
+                element.trophieAtlas = SceneKit.Atlas;
+                element.trophieSprite = trophy.AddComponent<tk2dSprite>();
+                element.Onlevel = true;
+                element.finishPanel = panel;
+                element.FinishPanelPosition = true;
+                panel.achievements[i] = element;
+            }
+            panel.nextButton = SceneKit.Button("FinishNext", go, "Next level", panel, "OnButtonNext_Click", -120, -200).gameObject;
+            SceneKit.Button("FinishMap", go, "Map", panel, "OnButtonMap_Click", 120, -200);
+            go.SetActive(true);
         }
 
         /// <summary>
