@@ -81,7 +81,7 @@ namespace TimeManagerEngine
             }
 
             // The exact-equality checks fire only while the count sits at that value;
-            // EarnAchievement ignores repeats, but it saves every frame while the condition holds.
+            // EarnAchievement ignores repeats.
             if (Player.I.HealerFullCount == 10)
             {
                 EarnAchievement(AchievementType.Healer);
@@ -99,17 +99,17 @@ namespace TimeManagerEngine
 
         public void EarnAchievement(AchievementType type)
         {
-            // Awarding is idempotent: a trophy is queued and listed once, yet the check for all
-            // trophies and the save always run.
+            // Awarding is idempotent: a trophy is queued, listed, checked for all trophies and
+            // saved once.
             if (Player.I.achievements[(int)type] < 1)
             {
                 Player.I.achievements[(int)type] = 1;
                 showList.Add(type);
                 earnedList.Add(type);
-            }
-            CheckAllTrophieEarned();
+                CheckAllTrophieEarned();
 
-            Player.I.Save();
+                Player.I.Save();
+            }
         }
 
         public void EarnOctopusAchivment()

@@ -186,6 +186,11 @@ namespace TimeManagerEngine
 
 		public void PlayMusic(AudioClipId musicId)
 		{
+			// A request for the track that is playing lets it go on (the menu and the map after
+			// each other, a level after a level of the same pack).
+			if(currentPlayingMusicClip != null && currentPlayingMusicClip.Id == musicId)
+				return;
+
 			// Only one music coroutine runs; a new request cancels the previous one, which may be
 			// in the middle of a fade.
 			if(musicCoroutine != null)
@@ -322,6 +327,27 @@ namespace TimeManagerEngine
 					yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
 					yield return StartCoroutine(MusicFadeIn());
 				}
+			}
+
+			// The scenes without a branch above (the comics, the map after them) play their track
+			// too, the same way.
+			if(currentPlayingMusicClip != null)
+				yield return StartCoroutine(MusicFadeIn());
+
+			while (true)
+			{
+				if(cachedAudioClipEntities.ContainsKey(musicId))
+				{
+					currentPlayingMusicClip = cachedAudioClipEntities[musicId];
+
+					musicSource.clip = currentPlayingMusicClip.TargetAudioClip;
+					musicSource.volume = 0;
+					musicSource.Play();
+				}
+
+				yield return StartCoroutine(MusicFadeOut());
+				yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
+				yield return StartCoroutine(MusicFadeIn());
 			}
 		}
 

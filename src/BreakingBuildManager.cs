@@ -126,7 +126,7 @@ public class BreakingBuildManager : MonoBehaviour
 
            // Every path breaks buildings[brokeIndex] and then advances, wrapping to 0 at the end
            // of the list. A destroyed (null) entry forces a rescan and a restart from index 0.
-           if(brokeIndex > 1)
+           if(brokeIndex > 0)
            {
                 if (IsNotMissing())
                 {

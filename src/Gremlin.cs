@@ -175,6 +175,7 @@ namespace TimeManagerEngine
 						StopCoroutine(coroutine_RunToNextPoint);
 					}
 					RunToSpawnPoint();
+					yield break;
 				}
 			}
 			PathPoint nextPoint = pathPoints [curPathPointInd].point;

@@ -674,8 +674,8 @@ namespace TimeManagerEngine
                 {
                     // Plain obstacles combine "remove_", the kind and the two-character tier
                     // suffix. A stone obstacle whose type name ends in "02" gives
-                    // act_remove_stone02. Collectibles pass through here as well and get the
-                    // suffix too.
+                    // act_remove_stone02. Collectible obstacles take their whole name instead, e.g.
+                    // Obst_coll_anchor gives act_remove_coll_anchor.
                     act_str += "remove_";
                     if (GameConsts.IsObst_Bridge(obj))
                     {
@@ -701,65 +701,68 @@ namespace TimeManagerEngine
                     {
                         act_str += "fern";
                     }
-                    else if (GameConsts.Iscoll_anchor(obj))
+                    else if (GameConsts.IsObst_coll_anchor(obj))
                     {
                         act_str += "coll_anchor";
                     }
-                    else if (GameConsts.Iscoll_crystal_ball(obj))
+                    else if (GameConsts.IsObst_coll_crystal_ball(obj))
                     {
                         act_str += "coll_crystal_ball";
                     }
-                    else if (GameConsts.Iscoll_figurinegnome(obj))
+                    else if (GameConsts.IsObst_coll_figurinegnome(obj))
                     {
                         act_str += "coll_figurinegnome";
                     }
-                    else if (GameConsts.Iscoll_fortification_book(obj))
+                    else if (GameConsts.IsObst_coll_fortification_book(obj))
                     {
                         act_str += "coll_fortification_book";
                     }
-                    else if (GameConsts.Iscoll_harpy_helmet(obj))
+                    else if (GameConsts.IsObst_coll_harpy_helmet(obj))
                     {
                         act_str += "coll_harpy_helmet";
                     }
-                    else if (GameConsts.Iscoll_kraken_tentacle(obj))
+                    else if (GameConsts.IsObst_coll_kraken_tentacle(obj))
                     {
                         act_str += "coll_kraken_tentacle";
                     }
-                    else if (GameConsts.Iscoll_magic_coral(obj))
+                    else if (GameConsts.IsObst_coll_magic_coral(obj))
                     {
                         act_str += "coll_magic_coral";
                     }
-                    else if (GameConsts.Iscoll_magic_wand(obj))
+                    else if (GameConsts.IsObst_coll_magic_wand(obj))
                     {
                         act_str += "coll_magic_wand";
                     }
-                    else if (GameConsts.Iscoll_shark_jaws(obj))
+                    else if (GameConsts.IsObst_coll_shark_jaws(obj))
                     {
                         act_str += "coll_shark_jaws";
                     }
-                    else if (GameConsts.Iscoll_standardvictory(obj))
+                    else if (GameConsts.IsObst_coll_standardvictory(obj))
                     {
                         act_str += "coll_standardvictory";
                     }
-                    else if (GameConsts.Iscoll_troll_club(obj))
+                    else if (GameConsts.IsObst_coll_troll_club(obj))
                     {
                         act_str += "coll_troll_club";
                     }
-                    else if (GameConsts.Iscoll_troll_crown(obj))
+                    else if (GameConsts.IsObst_coll_troll_crown(obj))
                     {
                         act_str += "coll_troll_crown";
                     }
-                    else if (GameConsts.Iscoll_troll_shield(obj))
+                    else if (GameConsts.IsObst_coll_troll_shield(obj))
                     {
                         act_str += "coll_troll_shield";
                     }
-                    else if (GameConsts.Iscoll_wizards_hat(obj))
+                    else if (GameConsts.IsObst_coll_wizards_hat(obj))
                     {
                         act_str += "coll_wizards_hat";
                     }
 
                     string s = obj.ToString();
-                    act_str += s.Substring(s.Length - 2, 2);
+                    if (!s.StartsWith("Obst_coll_"))
+                    {
+                        act_str += s.Substring(s.Length - 2, 2);
+                    }
                 }
             }
             else if (act == ActionType.Act_Obj_SpeedUpProduction)

@@ -90,23 +90,23 @@ namespace TimeManagerEngine
 		{
 			AnalyticsEvents.SendEvent(AnalyticsEvents.m_RestartLevel + Player.I.CurrentLevel);
             
-			// The level is restarted before the pause window is hidden and the view returns to the
-			// game.
+			// The level is restarted before the confirm window (which replaced this one) is hidden
+			// and the view returns to the game.
 			LevelDataManager.Instance.RestartLevel();
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd(this);
+			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd("ConfirmPanel");
 			
 			wqLocalSingletonBehaviour<GameGUIManager>.Instance.MoveToGame(true);
 		}
 		
 		public void OnMapConfirmYes_Clicked()
 		{
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd(this);
+			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd("ConfirmPanel");
 			wqLocalSingletonBehaviour<GameGUIManager>.Instance.MoveToMetaMap();
 		}
 		
 		public void OnMenupConfirmYes_Clicked()
 		{
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd(this);
+			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd("ConfirmPanel");
 			wqLocalSingletonBehaviour<GameGUIManager>.Instance.MoveToMainMenu();
 		}
 		

@@ -131,18 +131,17 @@ namespace TimeManagerEngine
 			}
 
 			
+			Player.I.TrollFullCount++;
+			Player.I.Save();
 			// Removal waits 2.1 s so the butterflies effect and the yawn clip can play first.
 			DeInit(true, delay);
 		}
 		
 		/// <summary>
-		/// Every DeInit counts a defeated troll and saves, whatever the reason for removal. The
-		/// handler is unsubscribed so no clip callback fires after teardown.
+		/// The handler is unsubscribed so no clip callback fires after teardown.
 		/// </summary>
 		public override bool DeInit (bool destroy, float destroyDelay)
 		{
-			Player.I.TrollFullCount++;
-			Player.I.Save();
 			animator.AnimationCompleted -= PlayNextClip;
 			return base.DeInit(destroy, destroyDelay);
 		}

@@ -1,111 +1,224 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 namespace TimeManagerEngine.Tests
 {
+    /// <summary>Buildings over time: production, farms, the altar, the humorist, breakdowns, disease.</summary>
     public class BuildingTests
     {
-        static object F(object o, string name)
+        private static T Find<T>(ObjectType type) where T : BaseObject
         {
-            Type t = o.GetType();
-            while (t != null)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) return f.GetValue(o);
-                PropertyInfo p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (p != null) return p.GetValue(o);
-                t = t.BaseType;
-            }
-            return "?";
+            return (T)ObjectsManager.I.objectsList.First(o => o != null && o.ObjectType == type);
         }
 
-        static string R(ResourcesAmount r) { return "f" + r.food + " w" + r.wood + " s" + r.stone + " g" + r.gem + " wk" + r.worker + " fm" + r.fireman + " hu" + r.humorist + " he" + r.healer; }
-
-        static string Dump()
+        private static BaseObject ById(int id)
         {
-            var sb = new System.Text.StringBuilder();
-            sb.AppendLine("time=" + Time.time + " scale=" + AppTimer.I.gameTimeScale + " res=" + R(Player.I.ResourcesHave) + " tasks=" + string.Join(",", TaskManager.I.taskAmount));
-            foreach (var pb in UnityEngine.Object.FindObjectsOfType<ProductionBuilding>())
-                sb.AppendLine(pb.name + " " + pb.ObjectType + " playing=" + F(pb, "isProductionAnimationPlaying") + " product=" + (pb.product == null ? "null" : pb.product.name) + " broken=" + pb.isBroken + " LOCKD=" + pb.LOCKD + " hum=" + (pb.CurrentHumorist != null));
-            foreach (var h in UnityEngine.Object.FindObjectsOfType<House>())
-                sb.AppendLine(h.name + " " + h.ObjectType + " diseased=" + F(h, "countDiseased") + " wd=" + F(h, "workerDiseased"));
-            foreach (var f in UnityEngine.Object.FindObjectsOfType<Farm>())
-                sb.AppendLine(f.name + " " + f.ObjectType + " id=" + f.ObjectID + " since=" + f.timeSinceLastProduct + " t=" + F(f, "timeBetweenProduct") + " destroyed=" + f.isDestroyed + " sprite=" + f.spriteObject.CurrentSprite.name + " done=" + F(f, "productionCompleted"));
-            foreach (var mb in UnityEngine.Object.FindObjectsOfType<ProductionBuilding>())
+            return ObjectsManager.I.objectsList.First(o => o != null && o.ObjectID == id);
+        }
+
+        private static void Click(BaseObject obj, float wait)
+        {
+            obj.uiItem.SimulateClick();
+            Game.Do("wait " + wait.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>Lets game time pass in half seconds until done; fails after the given seconds.</summary>
+        private static void WaitFor(Func<bool> done, float seconds)
+        {
+            for (float waited = 0; !done(); waited += 0.5f)
             {
-                var list = (System.Collections.IList)typeof(MonoBehaviour).GetField("m_Coroutines", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mb);
-                foreach (var c in list)
-                {
-                    var r = F(c, "m_Routine");
-                    sb.Append("  co " + r.GetType().Name + ":");
-                    foreach (var fi in r.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) sb.Append(" " + fi.Name + "=" + fi.GetValue(r));
-                    sb.AppendLine();
-                }
+                Assert.True(waited < seconds, "still waiting after " + seconds + " s");
+                Game.Do("wait 0.5");
             }
-            var el = (System.Collections.IList)F(EffectManager.I, "effectsList");
-            foreach (var e in el) sb.AppendLine("  effect " + ((EffectBase)e).name + " playing=" + ((EffectBase)e).IsPlaying);
-            var bbm = UnityEngine.Object.FindObjectOfType<BreakingBuildManager>();
-            if (bbm != null) sb.AppendLine("bbm time=" + bbm.time + " idx=" + bbm.brokeIndex + " n=" + bbm.buildings.Count + " gs=" + bbm.gamestart + " aw=" + bbm.ActiveWorkshopEnabled + " en=" + Player.I.crashbuildEnabled);
-            sb.AppendLine("aq=" + ActionsQueueManager.I.actionsQueue.Count + " inprog=" + ActionsQueueManager.I.actionsInProgress.Count);
-            return sb.ToString();
         }
 
         [Fact]
-        public void Scratch()
+        public void AProductionBuildingProducesAndStartsAgainOnlyWhenItsProductIsTaken()
         {
-            var err = new System.IO.StringWriter();
-            var old = Console.Error;
-            Console.SetError(err);
-            var log = new System.Text.StringBuilder();
-            try
+            Game.Level(14);
+            ProductionBuilding sawmill = Find<ProductionBuilding>(ObjectType.Obj_Sawmill01);
+
+            WaitFor(() => sawmill.product != null, 13);
+            BaseObject product = sawmill.product;
+            Assert.Equal(ObjectType.Res_Wood, product.ObjectType);
+            Assert.Contains("res_wood  [click: Sawmill01(Clone)/Obstacle(Clone)]", Game.Do("screen"));
+
+            // A whole cycle more: the product still stands there alone.
+            Game.Do("wait 14");
+            Assert.Same(product, sawmill.product);
+            Assert.Single(sawmill.GetComponentsInChildren<Obstacle>(false));
+
+            int wood = Player.I.ResourcesHave.wood;
+            Click(product, 4);
+            Assert.True(product == null);
+            Assert.Equal(wood + 2, Player.I.ResourcesHave.wood);
+            Assert.True(sawmill.product == null);
+            WaitFor(() => sawmill.product != null, 13);
+        }
+
+        [Fact]
+        public void AFarmRipensIsHarvestedAndStartsAgainAndARuinedFarmIsRebuiltFirst()
+        {
+            Game.Level(9);
+            Farm farm = (Farm)ById(2);
+            Farm ruined = (Farm)ById(5);
+            Assert.True(ruined.isDestroyed);
+
+            WaitFor(() => farm.productionCompleted, 20);
+            Assert.Equal("farm_strawberry", farm.spriteObject.CurrentSprite.name);
+            int food = Player.I.ResourcesHave.food;
+            Click(farm, 6);
+            Assert.Equal(food + 3, Player.I.ResourcesHave.food);
+            Assert.False(farm.productionCompleted);
+            Assert.Equal("farm_norn", farm.spriteObject.CurrentSprite.name);
+
+            // The ruined farm grows nothing until a worker rebuilds it with 3 wood.
+            Assert.Equal(0f, ruined.timeSinceLastProduct);
+            Click(ById(4), 4);
+            Click(ruined, 10);
+            Assert.False(ruined.isDestroyed);
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[1]);
+            WaitFor(() => ruined.productionCompleted, 20);
+        }
+
+        [Fact]
+        public void ARestoredAltarProducesStoneGemAndWoodInTurn()
+        {
+            Game.Level(13);
+            Altar altar = Find<Altar>(ObjectType.Obj_Altar);
+            Click(ById(4), 4);
+            Click(ById(7), 4);
+            Click(ById(6), 4);
+            Game.Do("wait 15");
+            Assert.Null(altar.product);
+
+            Click(altar, 8);
+            Assert.Equal("altar_normal", altar.spriteObject.CurrentSprite.name);
+            foreach (ObjectType kind in new[] { ObjectType.Res_Stone, ObjectType.Res_Gem, ObjectType.Res_Wood })
             {
-                int level = int.Parse(Environment.GetEnvironmentVariable("H7LEVEL") ?? "12");
-                Game.Level(level);
-                foreach (string c in (Environment.GetEnvironmentVariable("H7CMDS") ?? "screen").Split(';'))
-                {
-                    if (c == "dump") log.Append(Dump());
-                    else if (c.StartsWith("clickproduct"))
-                    {
-                        var pb = UnityEngine.Object.FindObjectsOfType<ProductionBuilding>().First(x => x.product != null && (c.Length < 13 || x.ObjectType.ToString() == c.Substring(13)));
-                        log.AppendLine("product " + pb.product.ObjectType + " x" + pb.product.RewardMultiplier);
-                        pb.product.uiItem.SimulateClick();
-                        log.AppendLine("> " + c);
-                        log.Append(Game.Do(""));
-                    }
-                    else if (c.StartsWith("set "))
-                    {
-                        string[] p = c.Split(' ');
-                        var pb = UnityEngine.Object.FindObjectsOfType<ProductionBuilding>().First();
-                        if (p[1] == "broken") pb.SetBroken();
-                        log.AppendLine("> " + c);
-                    }
-                    else if (c.StartsWith("clickid "))
-                    {
-                        int id = int.Parse(c.Substring(8));
-                        var o = ObjectsManager.I.objectsList.First(x => x != null && x.ObjectID == id);
-                        o.uiItem.SimulateClick();
-                        log.AppendLine("> " + c + " (" + o.name + " " + o.ObjectType + ")");
-                        log.Append(Game.Do(""));
-                    }
-                    else if (c.StartsWith("clicktype "))
-                    {
-                        var t = (ObjectType)Enum.Parse(typeof(ObjectType), c.Substring(10));
-                        var o = ObjectsManager.I.objectsList.First(x => x != null && x.ObjectType == t);
-                        o.uiItem.SimulateClick();
-                        log.AppendLine("> " + c);
-                        log.Append(Game.Do(""));
-                    }
-                    else log.Append(Game.Do(c));
-                }
+                WaitFor(() => altar.product != null, 16);
+                Assert.Equal(kind, altar.product.ObjectType);
+                ResourceType resource = (ResourceType)Enum.Parse(typeof(ResourceType), kind.ToString());
+                int had = Player.I.ResourcesHave[resource];
+                Click(altar.product, 4);
+                Assert.Equal(had + 1, Player.I.ResourcesHave[resource]);
             }
-            finally
+        }
+
+        [Fact]
+        public void AHumoristDoublesTheRateAndTheRewardOfABuildingForTwentySeconds()
+        {
+            Game.Level(58);
+            ProductionBuilding mill = Find<ProductionBuilding>(ObjectType.Obj_Mill01);
+            // Main offers the humorist where no upgrade is: not on the mine, which has a second tier.
+            Assert.True(mill.m_HumoristIcon.activeSelf);
+            Assert.False(Find<ProductionBuilding>(ObjectType.Obj_Mine01).m_HumoristIcon.activeSelf);
+
+            Click(mill, 0.1f);
+            Assert.Contains(ActionsQueueManager.I.actionsInProgress, a => a.target == mill && a.action == ActionType.Act_Obj_SpeedUpProduction);
+            WaitFor(() => mill.CurrentHumorist != null, 6);
+            float arrived = Time.time;
+            Assert.True(mill.m_ActiveHumoristIcon.activeSelf);
+
+            WaitFor(() => mill.product != null, 12);
+            Click(mill.product, 0);
+            WaitFor(() => mill.product == null, 4);
+            float start = Time.time;
+            WaitFor(() => mill.product != null, 12);
+            Assert.InRange(Time.time - start, 5.5f, 7f);
+            Assert.Equal(2, mill.product.RewardMultiplier);
+            int food = Player.I.ResourcesHave.food;
+            Click(mill.product, 4);
+            Assert.Equal(food + 4, Player.I.ResourcesHave.food);
+
+            // Twenty seconds of work, then the humorist goes home.
+            WaitFor(() => mill.CurrentHumorist == null, 30);
+            Assert.InRange(Time.time - arrived, 20f, 24f);
+        }
+
+        [Fact]
+        public void ABrokenBuildingStopsUntilAWorkerRepairsItAndTheRepairCounts()
+        {
+            Game.Level(58);
+            ProductionBuilding mine = Find<ProductionBuilding>(ObjectType.Obj_Mine01);
+            WaitFor(() => mine.isBroken, 25);
+            Assert.True(mine.brokenIcon.activeSelf);
+            Assert.Contains("icon_broken_building", Game.Do("screen"));
+            if (mine.product != null)
             {
-                Console.SetError(old);
-                System.IO.File.WriteAllText("/tmp/h7/out.txt", log.ToString() + "\n---stderr---\n" + err);
+                Click(mine.product, 4);
             }
+            Game.Do("wait 20");
+            Assert.True(mine.product == null);
+
+            int repairs = Player.I.repairbuildingFullCount;
+            Click(mine, 0.1f);
+            Assert.Contains(ActionsQueueManager.I.actionsInProgress, a => a.target == mine && a.action == ActionType.Act_Obj_RepairBuilding);
+            WaitFor(() => !mine.isBroken, 14);
+            Assert.False(mine.brokenIcon.activeSelf);
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[1]);
+            Assert.Equal(repairs + 1, Player.I.repairbuildingFullCount);
+            WaitFor(() => mine.product != null, 18);
+        }
+
+        [Fact]
+        public void ABreakSendsTheHumoristAwayAndAWorkshopStopsTheBreakdowns()
+        {
+            Game.Level(58);
+            ProductionBuilding mill = Find<ProductionBuilding>(ObjectType.Obj_Mill01);
+            Click(mill, 0.1f);
+            WaitFor(() => mill.CurrentHumorist != null, 6);
+            mill.SetBroken();
+            WaitFor(() => mill.CurrentHumorist == null, 4);
+            Assert.False(mill.m_ActiveHumoristIcon.activeSelf);
+
+            // Level 40 breaks its buildings until its workshop house stands.
+            Game.Level(40);
+            Click(ById(4), 0);
+            Click(ById(5), 4);
+            Click(ById(3), 10);
+            Assert.NotNull(Find<House>(ObjectType.Obj_WorkshopHouse01));
+            Game.Do("wait 60");
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<ProductionBuilding>(), b => b.isBroken);
+        }
+
+        [Fact]
+        public void AnIllWorkerStaysOffWorkUntilTheHealerHealsIt()
+        {
+            Game.Level(38);
+            House house = Find<House>(ObjectType.Obj_House02);
+            WaitFor(() => house.countDiseased > 0, 26);
+            Assert.True(house.m_HealerIcon.activeSelf);
+            Assert.Contains("icon_healer", Game.Do("screen"));
+            Assert.Equal(1, house.freeWorkersCount);
+            // The last healthy worker of a kind and the healer house never fall ill.
+            Game.Do("wait 30");
+            Assert.Equal(1, house.countDiseased);
+            Assert.Equal(0, Find<House>(ObjectType.Obj_HealerHouse).countDiseased);
+
+            int heals = Player.I.HealerFullCount;
+            Click(house, 0.1f);
+            Assert.Contains(ActionsQueueManager.I.actionsInProgress, a => a.target == house && a.action == ActionType.Act_Obj_HealWorker);
+            WaitFor(() => ActionsQueueManager.I.actionsInProgress.Count == 0, 12);
+            Assert.Equal(0, house.countDiseased);
+            Assert.False(house.m_HealerIcon.activeSelf);
+            Assert.Equal(2, house.freeWorkersCount);
+            Assert.Equal(heals + 1, Player.I.HealerFullCount);
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[1]);
+        }
+
+        [Fact]
+        public void ALoneProductionBuildingBreaksAgainAfterItsRepair()
+        {
+            // Level 12 has one mill; breakdowns are switched on as a level's start condition does.
+            Game.Level(12);
+            Player.I.crashbuildEnabled = 1;
+            ProductionBuilding mill = Find<ProductionBuilding>(ObjectType.Obj_Mill01);
+            WaitFor(() => mill.isBroken, 26);
+            mill.RepairBuilding();
+            WaitFor(() => mill.isBroken, 26);
         }
     }
 }

@@ -490,10 +490,12 @@ namespace TimeManagerEngine.Host.Prefabs
             quest.objectList = new List<GameObject>();
             for (int i = 0; i < 5; i++)
             {
-                GameObject part = Child(go, "Part" + i, 0, 60, -1, false);
+                // The crystals' ray and the rudnik's explosions (part 1) are shown by their
+                // renderer and children; the ray is drawn once ShowRay enables it.
+                GameObject part = Child(go, "Part" + i, 0, 60, -1, i == 1 && (name == "Crystals" || name == "Rudnik"));
                 part.AddComponent<Animator>();
                 part.AddComponent<SpriteRenderer>();
-                part.AddComponent<LineRenderer>();
+                part.AddComponent<LineRenderer>().enabled = false;
                 int subParts = i < 2 ? 3 : 0;
                 for (int j = 0; j < subParts; j++)
                 {

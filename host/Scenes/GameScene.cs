@@ -31,7 +31,7 @@ namespace TimeManagerEngine.Host.Scenes
             camera.AddComponent<tk2dCamera>();
             camera.AddComponent<tk2dUIManager>();
 
-            Map();
+            GameObject map = Map();
             Add<PathGraph>();
             Add<PathesUtility>();
             Add<HexGrid>();
@@ -41,6 +41,10 @@ namespace TimeManagerEngine.Host.Scenes
             objects.firemans = new List<Fireman>();
             objects.questresurce = new List<Obstacle>();
             objects.questObject = new QuestObject[0];
+            // A tap on the ground, off the map objects, drops the selection and the path highlight.
+            tk2dUIItem ground = map.AddComponent<tk2dUIItem>();
+            ground.sendMessageTarget = objects.gameObject;
+            ground.SendMessageOnClickMethodName = "OnBGColliderClicked";
             GameLogicManager logic = Add<GameLogicManager>();
             Add<TaskManager>();
             Add<ActionsQueueManager>();
@@ -77,13 +81,14 @@ namespace TimeManagerEngine.Host.Scenes
         }
 
         /// <summary>The ground under the map objects; Background picks its sprite by level.</summary>
-        private static void Map()
+        private static GameObject Map()
         {
             GameObject map = SceneKit.Obj("Map", null, ViewCenter.x, ViewCenter.y);
             map.transform.localPosition = new Vector3(ViewCenter.x, ViewCenter.y, 100);
             Background background = map.AddComponent<Background>();
             background.backAtlas = SceneKit.Atlas;
             background.backSprite = map.AddComponent<tk2dSprite>();
+            return map;
         }
 
         /// <summary>A manager on a root object of its own name.</summary>

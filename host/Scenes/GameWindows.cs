@@ -63,6 +63,7 @@ namespace TimeManagerEngine.Host.Scenes
             blocker.AddComponent<BoxCollider>().size = new Vector3(2048, 1536, 1);
             manager.uiBlocker = blocker;
             SceneKit.Set(manager, "shadowScene", SceneKit.Shadow("ShadowScene", gui));
+            LevelGuide(gui, hud.transform.Find("TopPanel").gameObject, gamePanel, tutorials.gameObject);
         }
 
         /// <summary>
@@ -148,6 +149,12 @@ namespace TimeManagerEngine.Host.Scenes
                 wqGlobalSingletonBehaviour<AppTimer>.I.gameTimeScale = 0;
                 windowManager.ShowWnd("PausePanel");
             }, 940, 560);
+            // Nor for the level's guide, whose Close sets game time running again.
+            SceneKit.Button("GuideButton", gamePanel, "Guide", () =>
+            {
+                wqGlobalSingletonBehaviour<AppTimer>.I.gameTimeScale = 0;
+                windowManager.ShowWnd("LevelCollectorsGuidePanel");
+            }, 800, 560);
             Boost(gamePanel, "BoostFreeze", BoostsManager.BoostType.FreezeTime, -900);
             Boost(gamePanel, "BoostSpeed", BoostsManager.BoostType.MovementSpeed, -760);
             Boost(gamePanel, "BoostWork", BoostsManager.BoostType.WorkSpeed, -620);
@@ -268,6 +275,30 @@ namespace TimeManagerEngine.Host.Scenes
             panel.nextButton = SceneKit.Button("FinishNext", go, "Next level", panel, "OnButtonNext_Click", -120, -200).gameObject;
             SceneKit.Button("FinishMap", go, "Map", panel, "OnButtonMap_Click", 120, -200);
             go.SetActive(true);
+        }
+
+        /// <summary>
+        /// The level's guide: the screenshot of each level (full size) and Close. While it is open
+        /// it hides the top panel and the game panel, and the tutorials (child 2 of the GUI) unless
+        /// a dialog runs.
+        /// </summary>
+        private void LevelGuide(GameObject gui, GameObject topPanel, GameObject gamePanel, GameObject tutorials)
+        {
+            LevelCollectorsGuidePanel panel = Windows.Add<LevelCollectorsGuidePanel>("LevelCollectorsGuidePanel", null);
+            GameObject go = panel.gameObject;
+            go.AddComponent<UnityEngine.UI.CanvasScaler>();
+            panel.Screenshots = new UnityEngine.Sprite[Player.MAX_LEVEL];
+            for (int i = 0; i < Player.MAX_LEVEL; i++)
+            {
+                panel.Screenshots[i] = SceneKit.Image("level_" + (i + 1));
+            }
+            panel.FullSizePanel = SceneKit.Obj("LevelGuideFullSizePanel", go);
+            panel.InstructionImage = SceneKit.Obj("LevelGuideScreenshot", panel.FullSizePanel).AddComponent<UnityEngine.UI.RawImage>();
+            SceneKit.UButton("LevelGuideClose", panel.FullSizePanel, "Close", panel.CloseButton, 0, -450);
+            panel.TopPanel = topPanel;
+            panel.BottomPanel = gamePanel;
+            panel.ObjectsManager = gui;
+            panel.TutorialManager = tutorials;
         }
 
         /// <summary>
