@@ -159,6 +159,7 @@ namespace TimeManagerEngine
 						// events and are handled by HandleEnemyDestroyed.
 						Gremlin g = enemyObject.GetComponent<Gremlin>();
 						g.info = enemy;
+						enemyObject.GetComponent<Chest>().info = enemy;
 						g.Init(ObjectType.kObject_Enemy_Gremlin);
 						enemyInstances.Add(enemy, g);
 						if (gremlinWasCreated_event != null)

@@ -269,7 +269,6 @@ namespace TimeManagerEngine.Host.Scenes
                 element.trophieSprite = trophy.AddComponent<tk2dSprite>();
                 element.Onlevel = true;
                 element.finishPanel = panel;
-                element.FinishPanelPosition = true;
                 panel.achievements[i] = element;
             }
             panel.nextButton = SceneKit.Button("FinishNext", go, "Next level", panel, "OnButtonNext_Click", -120, -200).gameObject;
