@@ -298,48 +298,23 @@ namespace TimeManagerEngine
                 }
             }
 
-			// The && is evaluated before ||, so this reads as (MetaMap from game) or (MainMenu
-			// from game).
-			if (Application.loadedLevelName == "MetaMap" && historylevels[historylevels.Count - 2] == "Game_temp" || 
-               Application.loadedLevelName == "MainMenu" && historylevels[historylevels.Count - 2] == "Game_temp")
+			// Any other scene (the map or the menu after a level, the comics, the map after them)
+			// plays its track the same way.
+			if(gameMusicPlayingNow)
 			{
-				if(gameMusicPlayingNow)
-				{
-					StopCoroutine("PlayingGameMusic");
-					gameMusicPlayingNow = false;
-				}
-
-				if(currentPlayingMusicClip != null)
-					yield return StartCoroutine(MusicFadeIn());
-				
-				while (true)
-				{
-					if(cachedAudioClipEntities.ContainsKey(musicId))
-					{
-						currentPlayingMusicClip = cachedAudioClipEntities[musicId];
-						
-						musicSource.clip = currentPlayingMusicClip.TargetAudioClip;
-						musicSource.volume = 0;
-						musicSource.Play();
-					}
-
-					yield return StartCoroutine(MusicFadeOut());
-					yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
-					yield return StartCoroutine(MusicFadeIn());
-				}
+				StopCoroutine("PlayingGameMusic");
+				gameMusicPlayingNow = false;
 			}
 
-			// The scenes without a branch above (the comics, the map after them) play their track
-			// too, the same way.
 			if(currentPlayingMusicClip != null)
 				yield return StartCoroutine(MusicFadeIn());
-
+			
 			while (true)
 			{
 				if(cachedAudioClipEntities.ContainsKey(musicId))
 				{
 					currentPlayingMusicClip = cachedAudioClipEntities[musicId];
-
+					
 					musicSource.clip = currentPlayingMusicClip.TargetAudioClip;
 					musicSource.volume = 0;
 					musicSource.Play();
