@@ -22,8 +22,10 @@ namespace TimeManagerEngine.Tests
             Game.Do("click ProfilesButton", "wait 1", "click CreatePlayer", "wait 1", "set NameInput Ben", "click NewPlayerOk", "wait 1");
             Assert.Equal("Ben", Player.I.SelectedId);
 
+            Assert.Contains("\"Welcome, Ben!\"", Game.Do("screen"));
             Game.Do("click ProfilesButton", "wait 1", "click Player1");
             Assert.Equal("Ann", Player.I.SelectedId);
+            Assert.Contains("\"Welcome, Ann!\"", Game.Do("screen"));
             Assert.Contains("Delete the profile \"Ann\"?", Game.Do("click DeletePlayer", "wait 1", "screen"));
             string screen = Game.Do("click ConfirmYes", "wait 1", "screen");
             Assert.Equal(new[] { "Ben" }, Player.I.Ids);

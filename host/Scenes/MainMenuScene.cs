@@ -19,7 +19,9 @@ namespace TimeManagerEngine.Host.Scenes
             SceneKit.Sprite("Background", ui, "main_menu_background");
             GameObject gameName = SceneKit.Text("GameName", ui, "", 0, 250).gameObject;
             gameName.AddComponent<LocalizationItem>().stringId = "windowname_txt_ce";
-            GameObject welcome = SceneKit.Text("WelcomeLabel", ui, "Welcome!", 0, 180).gameObject;
+            tk2dTextMesh welcomeText = SceneKit.Text("WelcomeLabel", ui, "", 0, 180);
+            welcomeText.gameObject.AddComponent<WelcomeText>().welcomeText = welcomeText;
+            GameObject welcome = welcomeText.gameObject;
             tk2dTextMesh copyright = SceneKit.Text("Copyright", ui, "", 0, -350);
             copyright.gameObject.AddComponent<CopyrightText>().copyrightText = copyright;
             CommonWindows.LevelTimer(ui, true);
