@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's player loop and scene manager: the host drives the game frame by frame in
-// virtual time (see plan/ENGINE_CONTRACT.md). Keeps every live GameObject and component, calls the scripts'
+// virtual time. Keeps every live GameObject and component, calls the scripts'
 // messages, runs coroutines, Invoke, deferred destroys and scene loads.
 using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -112,7 +113,8 @@ namespace UnityEngine
         /// registered scenes.</summary>
         public static void Reset()
         {
-            foreach (GameObject root in roots.ToArray())
+            // The scene's objects go first, then the kept ones that they may still call in OnDisable and OnDestroy.
+            foreach (GameObject root in roots.OrderBy(r => r.m_DontDestroyOnLoad).ToArray())
             {
                 if (!root.m_Destroyed)
                 {
