@@ -312,16 +312,7 @@ namespace UnityEngine
         {
             foreach (Component component in go.m_Components.ToArray())
             {
-                Behaviour behaviour = component as Behaviour;
-                if (behaviour != null && behaviour.m_Live)
-                {
-                    Disable(behaviour);
-                }
-                MonoBehaviour mono = component as MonoBehaviour;
-                if (mono != null)
-                {
-                    mono.StopAllCoroutines();
-                }
+                DisableAndStop(component);
             }
             foreach (Transform child in go.transform.m_Children.ToArray())
             {
@@ -482,19 +473,11 @@ namespace UnityEngine
             }
             else if (component != null)
             {
-                Behaviour behaviour = component as Behaviour;
-                if (behaviour != null && behaviour.m_Live)
-                {
-                    Disable(behaviour);
-                }
+                DisableAndStop(component);
                 MonoBehaviour mono = component as MonoBehaviour;
-                if (mono != null)
+                if (mono != null && mono.m_Awoken)
                 {
-                    mono.StopAllCoroutines();
-                    if (mono.m_Awoken)
-                    {
-                        Call(mono, m => m.OnDestroy);
-                    }
+                    Call(mono, m => m.OnDestroy);
                 }
                 component.m_Destroyed = true;
                 RemoveReference(component.m_GameObject.m_Components, component);
@@ -502,6 +485,21 @@ namespace UnityEngine
             else
             {
                 obj.m_Destroyed = true;
+            }
+        }
+
+        /// <summary>OnDisable for a live behaviour, and the coroutines of a MonoBehaviour stop.</summary>
+        private static void DisableAndStop(Component component)
+        {
+            Behaviour behaviour = component as Behaviour;
+            if (behaviour != null && behaviour.m_Live)
+            {
+                Disable(behaviour);
+            }
+            MonoBehaviour mono = component as MonoBehaviour;
+            if (mono != null)
+            {
+                mono.StopAllCoroutines();
             }
         }
 
