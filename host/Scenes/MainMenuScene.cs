@@ -12,8 +12,11 @@ namespace TimeManagerEngine.Host.Scenes
         public static void Build()
         {
             SceneKit.Begin();
-            // Its Awake calls user32, which only Windows has; elsewhere the engine logs the failure.
-            SceneKit.Obj("WindowTitle").AddComponent<WindowsSetTitle>();
+            // Its Awake retitles the window through user32, which only Windows has.
+            if (System.OperatingSystem.IsWindows())
+            {
+                SceneKit.Obj("WindowTitle").AddComponent<WindowsSetTitle>();
+            }
 
             GameObject ui = SceneKit.Obj("MainMenu");
             SceneKit.Sprite("Background", ui, "main_menu_background");
