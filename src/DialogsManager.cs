@@ -37,7 +37,7 @@ namespace TimeManagerEngine
             get
             {
                 // Reads a fixed child path, so it depends on the hierarchy of the created prefab.
-                return this.transform.GetChild(0).GetChild(0).GetChild(0).gameObject.activeSelf;
+                return implementation != null && this.transform.GetChild(0).GetChild(0).GetChild(0).gameObject.activeSelf;
             }
         }
 
@@ -50,6 +50,8 @@ namespace TimeManagerEngine
         {
             // Blocks dialog clicks while a pause panel is active. This looks up the pause panel
             // every frame, and it assumes child 0 holds a DialogImplementation01.
+            if (implementation == null)
+                return;
             if (FindObjectOfType<PausePanel>() != null && FindObjectOfType<PausePanel>().isActiveAndEnabled)
             {
                 this.transform.GetChild(0).GetComponent<DialogImplementation01>().clickZONE.GetComponent<tk2dUIItem>().enabled = false;
@@ -66,6 +68,9 @@ namespace TimeManagerEngine
 
             if (!Player.I.DialogEnabled)
             {
+                // The start message then opens through ShowDialog once the goals window is closed.
+                AppTimer.I.event_GameTimeScaleChanged += GameTimeScaled_handler;
+                gameTimeEventAssociated = true;
                 return;
             }
 
@@ -144,6 +149,7 @@ namespace TimeManagerEngine
         {
             if (!Player.I.DialogEnabled)
             {
+                ShowDialog();
                 return;
             }
 

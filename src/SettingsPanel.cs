@@ -12,6 +12,8 @@ namespace TimeManagerEngine {
 				public tk2dUIScrollbar musicSlider;
 				public tk2dUIToggleButton fullScreenToggle;
 				public tk2dUIToggleButton systemCursorToggle;
+				public tk2dUIToggleButton tutorialToggle;
+				public tk2dUIToggleButton dialogToggle;
 				public tk2dSpriteButton complexityButton;
 				public UnityEngine.Events.UnityEvent m_ShowCreditsEvent;
 				private int soundVolumeCachedValue;
@@ -34,6 +36,9 @@ namespace TimeManagerEngine {
 								systemCursorCachedValue = Player.Instance.SystemCursor;
 								systemCursorToggle.IsOn = systemCursorCachedValue;
 						}
+
+						tutorialToggle.IsOn = Player.Instance.TutorialEnabled;
+						dialogToggle.IsOn = Player.Instance.DialogEnabled;
 
 						soundVolumeCachedValue = Player.Instance.SoundVolume;
 						musicVolumeCachedValue = Player.Instance.MusicVolume;
@@ -69,6 +74,14 @@ namespace TimeManagerEngine {
 						}
 				}
 
+				public void OnToggleTutorial_Changed(tk2dUIToggleButton tutorialToggleButton) {
+						Player.Instance.TutorialEnabled = tutorialToggleButton.IsOn;
+				}
+
+				public void OnToggleDialog_Changed(tk2dUIToggleButton dialogToggleButton) {
+						Player.Instance.DialogEnabled = dialogToggleButton.IsOn;
+				}
+
 				public void OnButtonSound_Clicked() {
 						Player.Instance.IsMuteSound = !Player.Instance.IsMuteSound;
 
@@ -84,8 +97,8 @@ namespace TimeManagerEngine {
 				}
 
 				/// <summary>
-				/// Puts back the volumes and fullscreen cached at show time. The cursor and mute
-				/// state are not put back here.
+				/// Puts back the volumes and fullscreen cached at show time. The cursor, mute,
+				/// tutorials and dialogs state are not put back here.
 				/// </summary>
 				public void OnButtonDecline_Clicked() {
 						Player.Instance.SoundVolume = soundVolumeCachedValue;

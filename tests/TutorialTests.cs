@@ -225,5 +225,56 @@ namespace TimeManagerEngine.Tests
             Game.Do("wait 1", "click StartOk", "wait 1");
             Assert.Equal("HallStep", Step());
         }
+
+        /// <summary>A new profile made in the menu, one Settings toggle clicked and OK, then a new run on it.</summary>
+        private static void SwitchOffInSettingsAndRestart(string toggle)
+        {
+            Game.Start();
+            Game.Do("wait 1", "set NameInput Tess", "click NewPlayerOk", "wait 0.5", "click SettingsButton", "wait 1", "click " + toggle, "click SettingsOk", "wait 1");
+            Game.Start(newProfile: false);
+            Assert.Contains("[ ]  [click: " + toggle + "]", Game.Do("wait 1", "click SettingsButton", "wait 1", "screen"));
+        }
+
+        [Fact]
+        public void WithDialogsOffInSettingsALevelStartsWithTheStartMessageAndItsMillBreaks()
+        {
+            SwitchOffInSettingsAndRestart("DialogsToggle");
+            System.IO.TextWriter stderr = Console.Error;
+            System.IO.StringWriter errors = new System.IO.StringWriter();
+            Console.SetError(errors);
+            try
+            {
+                Player.I.CurrentLevel = 26;
+                EngineHost.LoadScene("Game_temp");
+                string start = Game.Do("wait 1", "click StartOk", "wait 1", "screen");
+                Assert.Contains("[click: StartMessageOk]", start);
+                Assert.DoesNotContain("DialogClickZone", start);
+
+                Game.Do("click StartMessageOk", "click TutorialOk1", "click GuideButton", "wait 1", "click LevelGuideClose", "wait 1");
+                Build();
+                WaitFor(() => ObjectsManager.I.objectsList.Any(o => o != null && o.ObjectType == ObjectType.Obj_Mill01), 30);
+                ProductionBuilding mill = (ProductionBuilding)Object(ObjectType.Obj_Mill01);
+                WaitFor(() => mill.isBroken, 90);
+            }
+            finally
+            {
+                Console.SetError(stderr);
+            }
+            Assert.DoesNotContain("[exception]", errors.ToString());
+        }
+
+        [Fact]
+        public void WithTutorialsOffInSettingsALevelStartsWithoutItsTutorialAndSwitchingThemOnThereReloadsIt()
+        {
+            SwitchOffInSettingsAndRestart("TutorialsToggle");
+            Player.I.CurrentLevel = 10;
+            EngineHost.LoadScene("Game_temp");
+            Game.Do("wait 1", "click StartOk", "wait 1", "click DialogSkipButton", "wait 1", "click StartMessageOk", "wait 1");
+            Assert.Null(Step());
+            Assert.False(Blocked);
+
+            Game.Do("click PauseButton", "wait 1", "click PauseSettings", "wait 1", "click TutorialsToggle", "wait 1", "click StartOk", "wait 1");
+            Assert.Equal("HallStep", Step());
+        }
     }
 }

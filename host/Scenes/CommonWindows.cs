@@ -20,6 +20,8 @@ namespace TimeManagerEngine.Host.Scenes
             panel.musicSlider = SceneKit.Scrollbar("MusicSlider", go, panel, "OnSliderMusic_ValueChanged", 100, 80);
             panel.fullScreenToggle = SceneKit.Toggle("FullscreenToggle", go, "Full screen", panel, "OnToggleFullscreen_Toggle", -200, 10);
             panel.systemCursorToggle = SceneKit.Toggle("CursorToggle", go, "System cursor", panel, "OnToggleSystemCursor_Changed", 100, 10);
+            panel.tutorialToggle = SceneKit.Toggle("TutorialsToggle", go, "Tutorials", panel, "OnToggleTutorial_Changed", -200, -130);
+            panel.dialogToggle = SceneKit.Toggle("DialogsToggle", go, "Dialogs", panel, "OnToggleDialog_Changed", 100, -130);
             panel.complexityButton = SceneKit.SpriteButton("ComplexityButton", go, "Difficulty", panel, "OnButtonComplexity_Clicked", -200, -60);
             SceneKit.Button("CreditsButton", go, "Credits", panel, "OnButtonCredits_Clicked", 100, -60);
             panel.m_ShowCreditsEvent = new UnityEvent();
