@@ -83,5 +83,14 @@ namespace TimeManagerEngine.Tests
             Assert.Equal(PathPointToFind.PNT_NO_WAY, blocked.length);
             Assert.Equal(new[] { 2, 3, 6, 7, 9 }, PathGraph.I.CalculatePath(house, beyond, true).Select(p => p.PointID));
         }
+
+        [Fact]
+        public void TheCrystalGoalOfLevel33IsMetOnlyOnceBothCrystalsAreUpgraded()
+        {
+            Game.Level(33);
+            Game.Do("click ObjectsManager/Obstacle(Clone)#1", "wait 10", "click ObjectsManager/Obstacle(Clone)#2", "wait 10");
+            Assert.Contains("Build the magic crystals^c00DF (1)", Game.Do("click ObjectsManager/Crystals(Clone)#1", "wait 20", "screen"));
+            Assert.DoesNotContain("Build the magic crystals", Game.Do("click ObjectsManager/Crystals(Clone)#2", "wait 20", "screen"));
+        }
     }
 }
