@@ -298,31 +298,33 @@ namespace TimeManagerEngine
                 }
             }
 
-			// Any other scene (the map or the menu after a level, the comics, the map after them)
-			// plays its track the same way.
-			if(gameMusicPlayingNow)
+			// Every other scene (the map, the menu after a level or the map, the comics) plays its
+			// track the same way.
 			{
-				StopCoroutine("PlayingGameMusic");
-				gameMusicPlayingNow = false;
-			}
-
-			if(currentPlayingMusicClip != null)
-				yield return StartCoroutine(MusicFadeIn());
-			
-			while (true)
-			{
-				if(cachedAudioClipEntities.ContainsKey(musicId))
+				if(gameMusicPlayingNow)
 				{
-					currentPlayingMusicClip = cachedAudioClipEntities[musicId];
-					
-					musicSource.clip = currentPlayingMusicClip.TargetAudioClip;
-					musicSource.volume = 0;
-					musicSource.Play();
+					StopCoroutine("PlayingGameMusic");
+					gameMusicPlayingNow = false;
 				}
 
-				yield return StartCoroutine(MusicFadeOut());
-				yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
-				yield return StartCoroutine(MusicFadeIn());
+				if(currentPlayingMusicClip != null)
+					yield return StartCoroutine(MusicFadeIn());
+				
+				while (true)
+				{
+					if(cachedAudioClipEntities.ContainsKey(musicId))
+					{
+						currentPlayingMusicClip = cachedAudioClipEntities[musicId];
+						
+						musicSource.clip = currentPlayingMusicClip.TargetAudioClip;
+						musicSource.volume = 0;
+						musicSource.Play();
+					}
+
+					yield return StartCoroutine(MusicFadeOut());
+					yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
+					yield return StartCoroutine(MusicFadeIn());
+				}
 			}
 		}
 

@@ -68,7 +68,7 @@ namespace TimeManagerEngine
                 {
                     counter++;
 
-                    giveIcons.SetIcon(GetIconName((ResourceType)i));
+                    giveIcons.SetIcon((ResourceType)i);
                     giveValues.text = give[i].ToString();
                     giveValues.Commit();
                     break;
@@ -110,7 +110,7 @@ namespace TimeManagerEngine
                 // positive need resources.
                 for (i = 0; i < resIndexes.Count; i++)
                 {
-                    needIcons[i].SetIcon(GetIconName((ResourceType)resIndexes[i]));
+                    needIcons[i].SetIcon((ResourceType)resIndexes[i]);
                     needValues[i].text = need[resIndexes[i]].ToString();
                     needValues[i].Commit();
 

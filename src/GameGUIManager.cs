@@ -12,8 +12,7 @@ namespace TimeManagerEngine
         public wqWindowManager windowManager;
 
         /// <summary>
-        /// The level HUD (timer, goals, resources, boosts, pause button), shown by ShowGamePanel;
-        /// may be left empty when the HUD is always on.
+        /// The level HUD (timer, goals, resources, boosts, pause button), shown by ShowGamePanel.
         /// </summary>
         public GameObject gamePanel;
 
@@ -24,8 +23,7 @@ namespace TimeManagerEngine
         public GameObject uiBlocker;
 
         /// <summary>
-        /// Black sprite over the whole screen used for the fade before a scene change; without one
-        /// the scene changes at once.
+        /// Black sprite over the whole screen used for the fade before a scene change.
         /// </summary>
         [SerializeField]
         private tk2dSprite shadowScene;
@@ -47,10 +45,7 @@ namespace TimeManagerEngine
         /// </summary>
         public void ShowGamePanel()
         {
-            if (gamePanel != null)
-            {
-                gamePanel.SetActive(true);
-            }
+            gamePanel.SetActive(true);
 
             wqGlobalSingletonBehaviour<AppTimer>.I.gameTimeScale = 1f;
         }
@@ -76,7 +71,7 @@ namespace TimeManagerEngine
 
         private void MoveToScene(string sceneName, bool isAnimated)
         {
-            if (isAnimated && shadowScene != null)
+            if (isAnimated)
             {
                 StartCoroutine(FadeOut(sceneName));
             }

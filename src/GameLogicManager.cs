@@ -278,7 +278,7 @@ namespace TimeManagerEngine
                                     }
                                     else if (obj.IsChristmasTree)
                                     {
-                                        // A Christmas tree checks for a well at its seed stage,
+                                        // A Christmas tree checks for a well at its bed stage,
                                         // not at sprout as the other plants do.
                                         if ((obj as ChristmasTree).state == ChristmasTree.State.bed)
                                         {

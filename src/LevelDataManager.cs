@@ -1,4 +1,3 @@
-using System.Collections;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -13,22 +12,10 @@ namespace TimeManagerEngine
     {
         LDLevel levelData = new LDLevel();
 
-        IEnumerator Start()
+        void Start()
         {
             string filePath = Path.Combine(Application.streamingAssetsPath, "Levels/level_" + Player.I.CurrentLevel.ToString("D2") + ".txt");
-            string json = string.Empty;
-            if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
-            {
-                if (!filePath.Contains("://"))
-                    filePath = "file://" + filePath;
-                WWW www = new WWW(filePath);
-                yield return www;
-                json = www.text;
-            }
-            else
-            {
-                json = File.ReadAllText(filePath);
-            }
+            string json = File.ReadAllText(filePath);
             levelData.Clear();
             levelData = Newtonsoft.Json.JsonConvert.DeserializeObject<LDLevel>(json);
 

@@ -48,12 +48,6 @@ namespace TimeManagerEngine
             strings = new Dictionary<string, string>();
 
             string filePath = Path.Combine(Application.streamingAssetsPath, "Localization/strings.txt");
-            if (!File.Exists(filePath))
-            {
-                Debug.LogWarning("Localization file not found: " + filePath);
-                return;
-            }
-
             foreach (string line in File.ReadAllLines(filePath))
             {
                 int tab = line.IndexOf('\t');

@@ -10,7 +10,7 @@ namespace TimeManagerEngine {
 		/// </summary>
 		private int i;
 		/// <summary>
-		/// Fixed at 28 slots; loops that stop at ResourceType.Res_MaxIndex rely on count being at most 28,
+		/// Fixed at 28 slots; loops that stop at ResourceType.Res_MaxIndex rely on it being at most 28,
 		/// while Clear and the copy constructor always touch all 28.
 		/// </summary>
 		private int[] resources = new int[28];
@@ -256,9 +256,6 @@ namespace TimeManagerEngine {
 			set { resources[(int)ResourceType.Res_Healer] = value; }
 		}
 		
-		/// <summary>
-		/// Named table but stored in the Res_table slot.
-		/// </summary>
 		public int table
 		{
 			get { return resources[(int)ResourceType.Res_table]; }

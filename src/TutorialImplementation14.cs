@@ -37,8 +37,8 @@ namespace TimeManagerEngine
         }
 
         /// <summary>
-        /// Polls every frame until the boost is used. The first frame with a ready WorkSpeed boost
-        /// shows the step (base.Launch) and subscribes to boostUsed, once.
+        /// The first frame with a ready WorkSpeed boost shows the step (base.Launch) and
+        /// subscribes to boostUsed, once.
         /// </summary>
         private void Update()
         {

@@ -37,8 +37,7 @@ namespace TimeManagerEngine
         }
 
         /// <summary>
-        /// Polls every frame until FreezeTime is used; the first frame with a ready FreezeTime
-        /// boost launches and subscribes to boostUsed, once.
+        /// The first frame with a ready FreezeTime boost launches and subscribes to boostUsed, once.
         /// </summary>
         private void Update()
         {

@@ -38,7 +38,7 @@ namespace TimeManagerEngine
 
         /// <summary>
         /// The first frame with a ready FreezeTime boost calls base.Launch and subscribes to
-        /// boostUsed, once; polling stops when the boost is used.
+        /// boostUsed, once.
         /// </summary>
         private void Update()
         {

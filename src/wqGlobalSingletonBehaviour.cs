@@ -3,20 +3,13 @@ namespace TimeManagerEngine
     using UnityEngine;
 
     /// <summary>
-    /// Base of the managers that live through scene loads. The first instance is kept with
-    /// DontDestroyOnLoad; a copy met in a later scene destroys its own GameObject in Awake. As with
-    /// the local kind, I finds the scene's instance before its Awake and returns null when there is
-    /// none.
+    /// Base of the managers that live through scene loads, each made once and kept with
+    /// DontDestroyOnLoad. As with the local kind, I finds the scene's instance before its Awake and
+    /// returns null when there is none.
     /// </summary>
     public class wqGlobalSingletonBehaviour<T> : MonoBehaviour where T : wqGlobalSingletonBehaviour<T>
     {
         private static T instance;
-
-        /// <summary>
-        /// Set on a copy that destroyed itself, so it neither clears the kept instance nor runs
-        /// DoDestroy for an Awake it never finished.
-        /// </summary>
-        private bool isDuplicate;
 
         public static T I
         {
@@ -43,13 +36,6 @@ namespace TimeManagerEngine
 
         protected virtual void Awake()
         {
-            if (instance != null && !ReferenceEquals(instance, this))
-            {
-                isDuplicate = true;
-                Destroy(gameObject);
-                return;
-            }
-
             instance = (T)this;
             DontDestroyOnLoad(gameObject);
             DoAwake();
@@ -65,11 +51,6 @@ namespace TimeManagerEngine
 
         public virtual void OnDestroy()
         {
-            if (isDuplicate)
-            {
-                return;
-            }
-
             if (ReferenceEquals(instance, this))
             {
                 instance = null;

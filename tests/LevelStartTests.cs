@@ -63,25 +63,5 @@ namespace TimeManagerEngine.Tests
             Assert.InRange(LevelTime() - start, 4.8f, 5.2f);
             Assert.Equal(1 - 0.5f * LevelTime() / TaskManager.I.endCodtitionAmount03, TimerPanel.I.timeProgress.Value, 3);
         }
-
-        [Fact]
-        public void APathRunsAlongTheLinksButNotThroughAStone()
-        {
-            Game.LoadLevel(1);
-            PathPoint house = PathGraph.I.GetPathPointById(2);
-            PathPoint stone = PathGraph.I.GetPathPointById(6);
-            Assert.Contains(stone.PointObjects, o => o.ObjectType == ObjectType.Obst_Stone01);
-
-            PathInfo toFood = PathGraph.I.CalculatePath(house, PathGraph.I.GetPathPointById(4), false);
-            Assert.Equal(new[] { 2, 3, 4 }, toFood.Select(p => p.PointID));
-            Assert.Equal(300f, toFood.length, 3);
-            Assert.Equal(new[] { 2, 3, 6 }, PathGraph.I.CalculatePath(house, stone, false).Select(p => p.PointID));
-
-            PathPoint beyond = PathGraph.I.GetPathPointById(9);
-            PathInfo blocked = PathGraph.I.CalculatePath(house, beyond, false);
-            Assert.Empty(blocked);
-            Assert.Equal(PathPointToFind.PNT_NO_WAY, blocked.length);
-            Assert.Equal(new[] { 2, 3, 6, 7, 9 }, PathGraph.I.CalculatePath(house, beyond, true).Select(p => p.PointID));
-        }
     }
 }

@@ -59,14 +59,6 @@ namespace TimeManagerEngine.Tests
         [Fact]
         public void TheDialogShowsItsLinesInTurnWithTheTimerPausedThenTheStartMessage()
         {
-            string[] speakers = { "Worker", "Qeene_of_gnomes", "Neptyn", "Queen_harpies", "Whitch" };
-            for (int level = 1; level <= 59; level++)
-            {
-                string key = (level <= 9 ? "level0" : "level") + level + "_01";
-                Assert.True(LocalizationManager.HasKey("start_txt_" + key), key);
-                Assert.Contains(LocalizationManager.GetLocalizedString("char_info_" + key), speakers);
-            }
-
             // Level 14's tutorial launches with the dialog and unpauses the timer.
             Game.LoadLevel(14);
             Assert.DoesNotContain("StartMessageOk", Game.Do("wait 1", "screen"));

@@ -150,7 +150,7 @@ namespace TimeManagerEngine.Tests
 
         /// <summary>
         /// The hall takes its offer at the tap; at the finish HandleWorkFinished takes and gives it
-        /// back (core.md D.15), which leaves the stock as it was even when the player then holds
+        /// back, which leaves the stock as it was even when the player then holds
         /// less than the offer.
         /// </summary>
         [Fact]

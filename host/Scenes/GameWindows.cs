@@ -302,7 +302,7 @@ namespace TimeManagerEngine.Host.Scenes
 
         /// <summary>
         /// The hint panels over the map: panels[k] serves k + 1 kinds of cost, each with a slot
-        /// per cost kind and per reward kind.
+        /// per cost kind and one for the first reward kind; they stay under the top panel's line.
         /// </summary>
         public void InfoPanels(InfoPanelManager manager)
         {
@@ -318,9 +318,18 @@ namespace TimeManagerEngine.Host.Scenes
                 panel.needGroup = SceneKit.Obj("Need", go, 0, 20);
                 panel.textNeed = SceneKit.Text("NeedLabel", panel.needGroup, "", -150, 0);
                 Slots(panel.needGroup, "Need", k + 1, out panel.needIcons, out panel.needValues);
+                for (int i = 0; i <= k; i++)
+                {
+                    panel.needIcons[i].gameObject.SetActive(true);
+                    panel.needValues[i].gameObject.SetActive(true);
+                }
                 panel.giveGroup = SceneKit.Obj("Give", go, 0, -20);
                 panel.textGive = SceneKit.Text("GiveLabel", panel.giveGroup, "", -150, 0);
-                Slots(panel.giveGroup, "Give", MaxRewardKinds, out panel.giveIcons, out panel.giveValues);
+                panel.giveIcons = Prefabs.MapPrefabs.IconView(panel.giveGroup, "Give1", -40);
+                panel.giveValues = SceneKit.Text("GiveValue1", panel.giveGroup, "", -10, 0);
+                panel.enoughColor = Color.white;
+                panel.notEnoughColor = new Color(1f, 0.3f, 0.3f);
+                panel.TopPanelLine = Root.transform.Find("Anchor/HUD/TopPanel/TopPanelLine");
                 manager.panels[k] = panel;
             }
         }
