@@ -8,10 +8,6 @@ namespace UnityEngine
     /// <summary>An animation clip as data: its name and its length in seconds (set by the host).</summary>
     public class AnimationClip : Object
     {
-        public AnimationClip()
-        {
-        }
-
         public AnimationClip(string name, float length)
         {
             this.name = name;
@@ -86,11 +82,6 @@ namespace UnityEngine
                 return false;
             }
             return BeginClip(animation, found);
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return playingClip != null && playingName == name;
         }
 
         public void Stop()

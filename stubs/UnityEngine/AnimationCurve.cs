@@ -1,91 +1,22 @@
-// Stand-in for UnityEngine.AnimationCurve and UnityEngine.Keyframe (Unity engine): keys with
-// tangents, evaluated by cubic Hermite interpolation between neighbouring keys and clamped outside
-// the first and last key, as Unity's default wrap mode does.
-using System;
-
+// Stand-in for UnityEngine.AnimationCurve and UnityEngine.Keyframe (Unity engine): no curve is given
+// keys here, so a curve has none and evaluates to 0, as an empty curve does in Unity.
 namespace UnityEngine
 {
-    [Serializable]
     public struct Keyframe
     {
         public float time;
-        public float value;
-        public float inTangent;
-        public float outTangent;
-
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-            this.inTangent = 0f;
-            this.outTangent = 0f;
-        }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time;
-            this.value = value;
-            this.inTangent = inTangent;
-            this.outTangent = outTangent;
-        }
     }
 
-    [Serializable]
     public class AnimationCurve
     {
-        private Keyframe[] m_Keys;
-
-        public AnimationCurve(params Keyframe[] keys)
-        {
-            this.keys = keys;
-        }
-
-        /// <summary>A copy of the keys, sorted by time; setting replaces them.</summary>
         public Keyframe[] keys
         {
-            get { return (Keyframe[])m_Keys.Clone(); }
-            set
-            {
-                m_Keys = value != null ? (Keyframe[])value.Clone() : new Keyframe[0];
-                Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time));
-            }
+            get { return new Keyframe[0]; }
         }
 
         public float Evaluate(float time)
         {
-            if (m_Keys.Length == 0)
-            {
-                return 0f;
-            }
-            if (time <= m_Keys[0].time)
-            {
-                return m_Keys[0].value;
-            }
-            Keyframe last = m_Keys[m_Keys.Length - 1];
-            if (time >= last.time)
-            {
-                return last.value;
-            }
-            int i = 1;
-            while (m_Keys[i].time < time)
-            {
-                i++;
-            }
-            Keyframe k0 = m_Keys[i - 1];
-            Keyframe k1 = m_Keys[i];
-            float dt = k1.time - k0.time;
-            if (dt <= 0f)
-            {
-                return k1.value;
-            }
-            float t = (time - k0.time) / dt;
-            float t2 = t * t;
-            float t3 = t2 * t;
-            float h00 = 2f * t3 - 3f * t2 + 1f;
-            float h10 = t3 - 2f * t2 + t;
-            float h01 = -2f * t3 + 3f * t2;
-            float h11 = t3 - t2;
-            return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
+            return 0f;
         }
     }
 }

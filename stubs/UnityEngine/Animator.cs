@@ -8,12 +8,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>An event at a time of a state; delivered with SendMessage(functionName[, stringParameter]).</summary>
+    /// <summary>An event at a time of a state; delivered with SendMessage(functionName).</summary>
     public class AnimationEvent
     {
         public float time;
         public string functionName;
-        public string stringParameter;
     }
 
     /// <summary>
@@ -30,7 +29,6 @@ namespace UnityEngine
             public bool loop;
             public AnimationEvent[] events;
             public int fullPathHash;
-            public int shortNameHash;
         }
 
         internal class Transition
@@ -57,7 +55,6 @@ namespace UnityEngine
                 loop = loop,
                 events = events ?? new AnimationEvent[0],
                 fullPathHash = Animator.StringToHash("Base Layer." + name),
-                shortNameHash = Animator.StringToHash(name),
             });
         }
 
@@ -94,7 +91,7 @@ namespace UnityEngine
         {
             for (int i = 0; i < states.Count; i++)
             {
-                if (states[i].fullPathHash == hash || states[i].shortNameHash == hash)
+                if (states[i].fullPathHash == hash)
                 {
                     return states[i];
                 }
@@ -118,14 +115,8 @@ namespace UnityEngine
 
         public int fullPathHash { get; internal set; }
 
-        public int shortNameHash { get; internal set; }
-
         /// <summary>Time in the state divided by its length; grows past 1 (one per loop, or past the end).</summary>
         public float normalizedTime { get; internal set; }
-
-        public float length { get; internal set; }
-
-        public bool loop { get; internal set; }
 
         public bool IsName(string name)
         {
@@ -182,7 +173,7 @@ namespace UnityEngine
             GoTo(controller.FindState(stateName), stateName, normalizedTime);
         }
 
-        /// <summary>Goes to the state whose full path hash or short name hash that is.</summary>
+        /// <summary>Goes to the state whose full path hash that is.</summary>
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             if (controller == null)
@@ -202,10 +193,7 @@ namespace UnityEngine
             {
                 name = current.name,
                 fullPathHash = current.fullPathHash,
-                shortNameHash = current.shortNameHash,
                 normalizedTime = current.length > 0f ? stateTime / current.length : 1f,
-                length = current.length,
-                loop = current.loop,
             };
         }
 
@@ -331,14 +319,7 @@ namespace UnityEngine
 
         private void Send(AnimationEvent animationEvent)
         {
-            if (animationEvent.stringParameter != null)
-            {
-                gameObject.SendMessage(animationEvent.functionName, animationEvent.stringParameter, SendMessageOptions.DontRequireReceiver);
-            }
-            else
-            {
-                gameObject.SendMessage(animationEvent.functionName, SendMessageOptions.DontRequireReceiver);
-            }
+            gameObject.SendMessage(animationEvent.functionName, SendMessageOptions.DontRequireReceiver);
         }
 
         private void CheckTransitions()

@@ -15,19 +15,14 @@ namespace UnityEngine
             this.size = size;
         }
 
-        public Vector3 extents
-        {
-            get { return size * 0.5f; }
-        }
-
         public Vector3 min
         {
-            get { return center - extents; }
+            get { return center - size * 0.5f; }
         }
 
         public Vector3 max
         {
-            get { return center + extents; }
+            get { return center + size * 0.5f; }
         }
     }
 }

@@ -17,15 +17,10 @@ namespace UnityEngine
 
         public bool isTrigger;
 
-        /// <summary>World-space bounds: the shape's centre offset from the position, its size scaled.</summary>
+        /// <summary>World-space bounds: centred on the position, the shape's size scaled.</summary>
         public Bounds bounds
         {
-            get { return new Bounds(transform.position + LocalCenter(), LocalSize(ScaleOf(transform))); }
-        }
-
-        internal virtual Vector3 LocalCenter()
-        {
-            return Vector3.zero;
+            get { return new Bounds(transform.position, LocalSize(ScaleOf(transform))); }
         }
 
         internal virtual Vector3 LocalSize(Vector3 scale)
@@ -43,13 +38,7 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1f, 1f, 1f);
-
-        internal override Vector3 LocalCenter()
-        {
-            return center;
-        }
 
         internal override Vector3 LocalSize(Vector3 scale)
         {
@@ -59,13 +48,7 @@ namespace UnityEngine
 
     public class SphereCollider : Collider
     {
-        public Vector3 center;
         public float radius = 0.5f;
-
-        internal override Vector3 LocalCenter()
-        {
-            return center;
-        }
 
         internal override Vector3 LocalSize(Vector3 scale)
         {
@@ -91,22 +74,10 @@ namespace UnityEngine
 
         public bool isTrigger;
 
-        /// <summary>World-space bounds; the z size is 0, and 2D overlaps ignore z.</summary>
+        /// <summary>World-space bounds, centred on the position; the z size is 0, and 2D overlaps ignore z.</summary>
         public Bounds bounds
         {
-            get
-            {
-                Vector3 scale = Collider.ScaleOf(transform);
-                Vector2 offset = LocalOffset();
-                Vector2 size = LocalSize(scale);
-                Vector3 position = transform.position;
-                return new Bounds(new Vector3(position.x + offset.x, position.y + offset.y, position.z), new Vector3(size.x, size.y, 0f));
-            }
-        }
-
-        internal virtual Vector2 LocalOffset()
-        {
-            return Vector2.zero;
+            get { return new Bounds(transform.position, LocalSize(Collider.ScaleOf(transform))); }
         }
 
         internal virtual Vector2 LocalSize(Vector3 scale)
@@ -117,13 +88,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 offset;
         public Vector2 size = new Vector2(1f, 1f);
-
-        internal override Vector2 LocalOffset()
-        {
-            return offset;
-        }
 
         internal override Vector2 LocalSize(Vector3 scale)
         {

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public enum SendMessageOptions
     {
-        RequireReceiver = 0,
         DontRequireReceiver = 1
     }
 
@@ -213,26 +212,15 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             SendMessage(methodName, null, options);
         }
 
         /// <summary>Calls the method of that name (public or not, no parameter or one that takes value) on every
-        /// MonoBehaviour of this active object; logs an error when none has it, unless DontRequireReceiver.</summary>
+        /// MonoBehaviour of this active object; nothing happens where none has it.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
-            bool received = false;
             if (activeInHierarchy)
             {
                 foreach (Component component in m_Components.ToArray())
@@ -245,14 +233,9 @@ namespace UnityEngine
                     MethodInfo method = Messages.FindReceiver(behaviour.GetType(), methodName, value);
                     if (method != null)
                     {
-                        received = true;
                         EngineHost.Invoke(behaviour, method, method.GetParameters().Length == 1 ? new[] { value } : null);
                     }
                 }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
 

@@ -119,19 +119,9 @@ namespace UnityEngine
 
         /// <summary>Clones original (a GameObject with its hierarchy, or the GameObject of a component) at the scene root,
         /// at the original's world position and rotation.</summary>
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Instantiate(original, null, null);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Instantiate(original, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Instantiate(original, position, rotation);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object

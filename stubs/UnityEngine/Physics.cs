@@ -29,8 +29,6 @@ namespace UnityEngine
             get { return collider != null ? collider.transform : null; }
         }
 
-        public Vector3 point { get; internal set; }
-
         public float distance { get; internal set; }
     }
 
@@ -84,7 +82,6 @@ namespace UnityEngine
                     hits.Add(new RaycastHit
                     {
                         collider = collider,
-                        point = new Vector3(origin.x, origin.y, z),
                         distance = (z - origin.z) * (dir.z >= 0f ? 1f : -1f),
                     });
                     continue;
@@ -95,7 +92,6 @@ namespace UnityEngine
                     hits.Add(new RaycastHit
                     {
                         collider = collider,
-                        point = new Vector3(origin.x + dir.x * enter, origin.y + dir.y * enter, origin.z + dir.z * enter),
                         distance = enter,
                     });
                 }

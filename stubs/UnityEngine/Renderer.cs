@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Renderer, MeshRenderer, SpriteRenderer, LineRenderer and TrailRenderer
 // (Unity engine): nothing is drawn; each keeps the state that the code sets (enabled, material,
-// sprite, colour, line points, trail time).
+// sprite, trail time).
 namespace UnityEngine
 {
     public class Renderer : Component
@@ -36,16 +36,12 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = new Color(1f, 1f, 1f, 1f);
     }
 
     public class LineRenderer : Renderer
     {
-        private Vector3[] m_Positions = new Vector3[2];
-
         public void SetPosition(int index, Vector3 position)
         {
-            m_Positions[index] = position;
         }
     }
 

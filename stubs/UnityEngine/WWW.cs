@@ -18,24 +18,10 @@ namespace UnityEngine
             {
                 m_Bytes = File.ReadAllBytes(path);
             }
-            catch (Exception exception)
+            catch (Exception)
             {
                 m_Bytes = new byte[0];
-                error = exception.Message;
             }
-        }
-
-        /// <summary>Null when the file was read, else the reason it was not.</summary>
-        public string error { get; private set; }
-
-        public bool isDone
-        {
-            get { return true; }
-        }
-
-        public byte[] bytes
-        {
-            get { return m_Bytes; }
         }
 
         /// <summary>The file's contents as UTF-8 text (without a byte order mark).</summary>

@@ -20,26 +20,6 @@ public class tk2dBaseSprite : MonoBehaviour
 
     private tk2dSpriteDefinition missingSpriteDefinition;
 
-    public tk2dSpriteCollectionData Collection
-    {
-        get { return collection; }
-        set
-        {
-            collection = value;
-            missingSpriteName = null;
-        }
-    }
-
-    public int spriteId
-    {
-        get { return _spriteId; }
-        set
-        {
-            _spriteId = value;
-            missingSpriteName = null;
-        }
-    }
-
     /// <summary>
     /// The definition shown: the collection's sprite at spriteId, or one carrying the name that was
     /// asked for when the collection has no such sprite; null when there is nothing to show.
@@ -107,13 +87,14 @@ public class tk2dBaseSprite : MonoBehaviour
 
     public void SetSprite(int newSpriteId)
     {
-        spriteId = newSpriteId;
+        _spriteId = newSpriteId;
+        missingSpriteName = null;
     }
 
     public void SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId)
     {
         collection = newCollection;
-        spriteId = newSpriteId;
+        SetSprite(newSpriteId);
     }
 
     /// <summary>

@@ -11,23 +11,14 @@ public class tk2dSpriteAnimation : MonoBehaviour
     /// </summary>
     public tk2dSpriteAnimationClip GetClipByName(string name)
     {
-        int id = GetClipIdByName(name);
-        return id >= 0 ? clips[id] : null;
-    }
-
-    /// <summary>
-    /// The index of the clip with this name, or -1.
-    /// </summary>
-    public int GetClipIdByName(string name)
-    {
-        for (int i = 0; i < clips.Length; i++)
+        foreach (tk2dSpriteAnimationClip clip in clips)
         {
-            if (clips[i] != null && clips[i].name == name)
+            if (clip != null && clip.name == name)
             {
-                return i;
+                return clip;
             }
         }
-        return -1;
+        return null;
     }
 
     /// <summary>

@@ -7,18 +7,11 @@ public class tk2dSpriteAnimationClip
     public enum WrapMode
     {
         Loop,
-        LoopSection,
-        Once,
-        PingPong,
-        Single
+        Once
     }
 
     public string name = "Default";
     public tk2dSpriteAnimationFrame[] frames = new tk2dSpriteAnimationFrame[0];
     public float fps = 30.0f;
-    /// <summary>
-    /// First frame of the looped part for WrapMode.LoopSection.
-    /// </summary>
-    public int loopStart = 0;
     public WrapMode wrapMode = WrapMode.Loop;
 }

@@ -8,6 +8,4 @@ public class tk2dSpriteAnimationFrame
     public int spriteId;
     public bool triggerEvent = false;
     public string eventInfo = "";
-    public int eventInt = 0;
-    public float eventFloat = 0.0f;
 }

@@ -1,8 +1,7 @@
 // Stand-in for tk2dSpriteAnimator (2D Toolkit): plays the clips of a tk2dSpriteAnimation library in
 // virtual time (Update, Time.deltaTime). Each frame reached is shown on the tk2dBaseSprite of the same
-// object, if there is one, and raises AnimationEventTriggered when its triggerEvent is set; a Once clip
-// stops on its last frame and raises AnimationCompleted; a Single clip shows its first frame and does
-// not play on.
+// object, if there is one, and raises AnimationEventTriggered when its triggerEvent is set; a Loop clip
+// starts again after its last frame, a Once clip stops on it and raises AnimationCompleted.
 using UnityEngine;
 
 public class tk2dSpriteAnimator : MonoBehaviour
@@ -23,8 +22,8 @@ public class tk2dSpriteAnimator : MonoBehaviour
     // already played, in frames.
     private int step;
     private double frameTime;
-    // Counts Play and Stop calls, so that a handler which plays or stops from inside an event ends
-    // the processing of the clip it interrupted.
+    // Counts Play calls, so that a handler which plays from inside an event ends the processing of
+    // the clip it interrupted.
     private int playCount;
 
     private const double FrameMargin = 1e-6;
@@ -33,12 +32,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     {
         get { return library; }
         set { library = value; }
-    }
-
-    public int DefaultClipId
-    {
-        get { return defaultClipId; }
-        set { defaultClipId = value; }
     }
 
     public tk2dSpriteAnimationClip DefaultClip
@@ -54,11 +47,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     public bool Playing
     {
         get { return playing; }
-    }
-
-    public bool IsPlaying(string name)
-    {
-        return playing && currentClip != null && currentClip.name == name;
     }
 
     public tk2dSpriteAnimationClip GetClipByName(string name)
@@ -108,14 +96,8 @@ public class tk2dSpriteAnimator : MonoBehaviour
         {
             return;
         }
-        playing = clip.wrapMode != tk2dSpriteAnimationClip.WrapMode.Single;
+        playing = true;
         EnterFrame(0);
-    }
-
-    public void Stop()
-    {
-        playCount++;
-        playing = false;
     }
 
     private void Update()
@@ -131,8 +113,8 @@ public class tk2dSpriteAnimator : MonoBehaviour
         {
             frameTime -= 1.0;
             step++;
-            int frame = FrameAtStep(step);
-            if (frame < 0)
+            int length = currentClip.frames.Length;
+            if (currentClip.wrapMode == tk2dSpriteAnimationClip.WrapMode.Once && step >= length)
             {
                 // A Once clip has shown its last frame for a whole frame time.
                 playing = false;
@@ -142,36 +124,7 @@ public class tk2dSpriteAnimator : MonoBehaviour
                 }
                 return;
             }
-            EnterFrame(frame);
-        }
-    }
-
-    /// <summary>
-    /// The frame shown after the given number of frame steps, by the clip's wrap mode; -1 when a Once
-    /// clip has ended.
-    /// </summary>
-    private int FrameAtStep(int frameStep)
-    {
-        int length = currentClip.frames.Length;
-        switch (currentClip.wrapMode)
-        {
-            case tk2dSpriteAnimationClip.WrapMode.Once:
-                return frameStep < length ? frameStep : -1;
-            case tk2dSpriteAnimationClip.WrapMode.LoopSection:
-                int loopStart = Mathf.Clamp(currentClip.loopStart, 0, length - 1);
-                return frameStep < length ? frameStep : loopStart + (frameStep - loopStart) % (length - loopStart);
-            case tk2dSpriteAnimationClip.WrapMode.PingPong:
-                if (length == 1)
-                {
-                    return 0;
-                }
-                int period = 2 * length - 2;
-                int position = frameStep % period;
-                return position < length ? position : period - position;
-            case tk2dSpriteAnimationClip.WrapMode.Single:
-                return 0;
-            default:
-                return frameStep % length;
+            EnterFrame(step % length);
         }
     }
 

@@ -1,16 +1,11 @@
-// Stand-in for tk2dUIBaseItemControl (2D Toolkit): the base of the UI controls that are driven by a
-// tk2dUIItem (toggle button, scrollbar, progress bar), and the message delivery that tk2d's UI uses:
-// a method named on an inspector-set target object, called with the control as its argument.
+// Stand-in for tk2dUIBaseItemControl (2D Toolkit): the base of the UI controls (toggle button,
+// scrollbar), and the message delivery that tk2d's UI uses: a method named on an inspector-set target
+// object, called with the control as its argument.
 using System.Reflection;
 using UnityEngine;
 
 public class tk2dUIBaseItemControl : MonoBehaviour
 {
-    /// <summary>
-    /// The item whose clicks drive this control; the tk2dUIItem on the same object when left null.
-    /// </summary>
-    public tk2dUIItem uiItem;
-
     /// <summary>
     /// The object that gets the control's messages.
     /// </summary>

@@ -1,11 +1,9 @@
 // Stand-in for tk2dUIScrollbar (2D Toolkit): a scrollbar (slider) with a Value from 0 to 1. Setting a
-// new Value raises OnScroll and sends SendMessageOnScrollMethodName to sendMessageTarget with itself.
+// new Value sends SendMessageOnScrollMethodName to sendMessageTarget with itself.
 using UnityEngine;
 
 public class tk2dUIScrollbar : tk2dUIBaseItemControl
 {
-    public event System.Action<tk2dUIScrollbar> OnScroll;
-
     public string SendMessageOnScrollMethodName = "";
 
     [SerializeField]
@@ -20,10 +18,6 @@ public class tk2dUIScrollbar : tk2dUIBaseItemControl
             if (this.value != newValue)
             {
                 this.value = newValue;
-                if (OnScroll != null)
-                {
-                    OnScroll(this);
-                }
                 DoSendMessage(sendMessageTarget, SendMessageOnScrollMethodName, this);
             }
         }

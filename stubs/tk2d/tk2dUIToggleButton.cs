@@ -1,12 +1,9 @@
-// Stand-in for tk2dUIToggleButton (2D Toolkit): a button that flips IsOn on each click of its uiItem
-// and then sends SendMessageOnToggleMethodName to sendMessageTarget with itself. Setting IsOn to a new
-// value raises OnToggle.
+// Stand-in for tk2dUIToggleButton (2D Toolkit): a button that flips IsOn on each click of the
+// tk2dUIItem on its object and then sends SendMessageOnToggleMethodName to sendMessageTarget with itself.
 using UnityEngine;
 
 public class tk2dUIToggleButton : tk2dUIBaseItemControl
 {
-    public event System.Action<tk2dUIToggleButton> OnToggle;
-
     public string SendMessageOnToggleMethodName = "";
 
     [SerializeField]
@@ -17,28 +14,14 @@ public class tk2dUIToggleButton : tk2dUIBaseItemControl
     public bool IsOn
     {
         get { return isOn; }
-        set
-        {
-            if (isOn != value)
-            {
-                isOn = value;
-                if (OnToggle != null)
-                {
-                    OnToggle(this);
-                }
-            }
-        }
+        set { isOn = value; }
     }
 
     private void OnEnable()
     {
-        if (uiItem == null)
+        subscribedItem = GetComponent<tk2dUIItem>();
+        if (subscribedItem != null)
         {
-            uiItem = GetComponent<tk2dUIItem>();
-        }
-        if (uiItem != null)
-        {
-            subscribedItem = uiItem;
             subscribedItem.OnClick += ButtonToggle;
         }
     }

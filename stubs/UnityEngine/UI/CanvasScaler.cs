@@ -7,7 +7,6 @@ namespace UnityEngine.UI
         {
             MatchWidthOrHeight = 0,
             Expand = 1,
-            Shrink = 2,
         }
 
         public ScreenMatchMode screenMatchMode = ScreenMatchMode.MatchWidthOrHeight;

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI.Image (Unity UI): keeps its sprite and fill amount; nothing is drawn.
 namespace UnityEngine.UI
 {
-    public class Image : Graphic
+    public class Image : MonoBehaviour
     {
         public Sprite sprite;
 

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI.RawImage (Unity UI): keeps its texture; nothing is drawn.
 namespace UnityEngine.UI
 {
-    public class RawImage : Graphic
+    public class RawImage : MonoBehaviour
     {
         public Texture texture;
     }
