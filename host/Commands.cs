@@ -82,7 +82,7 @@ namespace TimeManagerEngine.Host
         /// <summary>
         /// Clicks as a pointer would: nothing happens on an object that is not shown, on a disabled
         /// collider, on a tk2d item while the tk2d UI manager is switched off or the level's UI
-        /// blocker is up in front of it.
+        /// blocker is up in front of it, or behind a window's backdrop.
         /// </summary>
         private static void Click(string name, TextWriter output)
         {
@@ -138,7 +138,7 @@ namespace TimeManagerEngine.Host
             tk2dUIItem item = go.GetComponent<tk2dUIItem>();
             if (!go.activeInHierarchy || (collider != null && !collider.enabled)
                 || (item != null && tk2dUIManager.Instance__NoCreate != null && !tk2dUIManager.Instance__NoCreate.enabled)
-                || (item != null && UnderBlocker(go)))
+                || (item != null && UnderBlocker(go)) || UnderBackdrop(go))
             {
                 output.WriteLine("(" + name + " takes no click now)");
                 return null;
@@ -171,6 +171,27 @@ namespace TimeManagerEngine.Host
                     return false;
                 }
                 if (hit.collider.gameObject == blocker)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// True when a window's backdrop (a window manager's shadow) is up and the control is in no
+        /// shown window: the backdrop spans the screen in front of the scene, so it takes the clicks
+        /// of what lies behind it.
+        /// </summary>
+        private static bool UnderBackdrop(GameObject go)
+        {
+            if (go.GetComponentInParent<wqWindow>() != null)
+            {
+                return false;
+            }
+            foreach (wqWindowManager manager in Object.FindObjectsOfType<wqWindowManager>())
+            {
+                if (manager.shadow != null && manager.shadow.activeInHierarchy)
                 {
                     return true;
                 }

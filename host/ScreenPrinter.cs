@@ -10,7 +10,7 @@ namespace TimeManagerEngine.Host
     /// <summary>
     /// Prints what a person would see: the loaded scene, then each shown object that has something
     /// visible (text, sprite, image, slider, toggle, input, animator state) or a clip that it plays
-    /// (the AudioManager's music and sounds left out), indented under the shown objects above it,
+    /// (the AudioManager's sounds left out), indented under the shown objects above it,
     /// with the names to click ([click: X]) or set ([set: X]). Objects with nothing visible are left
     /// out but their children are not; a visible object left or right of what the main camera sees
     /// is left out with its children.
@@ -121,6 +121,11 @@ namespace TimeManagerEngine.Host
             if (audio != null && audio.isPlaying && go.GetComponent<AudioManager>() == null)
             {
                 parts.Add("playing " + audio.clip.name);
+            }
+            else if (audio != null && audio.isPlaying)
+            {
+                // The AudioManager's first source is its music (DoAwake makes it before the sounds').
+                parts.Add("music " + audio.clip.name + " volume " + Number(audio.volume));
             }
             Animator animator = go.GetComponent<Animator>();
             if (animator != null)

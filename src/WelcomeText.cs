@@ -3,8 +3,8 @@ using UnityEngine;
 namespace TimeManagerEngine
 {
     /// <summary>
-    /// The main menu's welcome label: greets the selected profile and follows
-    /// Player.event_selectedIdChanged.
+    /// The main menu's welcome label: greets the selected profile (no one while none is selected)
+    /// and follows Player.event_selectedIdChanged.
     /// </summary>
     public class WelcomeText : MonoBehaviour
     {
@@ -23,7 +23,7 @@ namespace TimeManagerEngine
 
         void ShowWelcome(string id)
         {
-            welcomeText.text = string.Format(LocalizationManager.GetLocalizedString("main_txt_welcome"), id);
+            welcomeText.text = string.IsNullOrEmpty(id) ? "" : string.Format(LocalizationManager.GetLocalizedString("main_txt_welcome"), id);
             welcomeText.Commit();
         }
     }

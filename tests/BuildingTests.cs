@@ -220,5 +220,18 @@ namespace TimeManagerEngine.Tests
             mill.RepairBuilding();
             WaitFor(() => mill.isBroken, 26);
         }
+
+        [Fact]
+        public void NoHealerIsShownOutOnceTheHealerIsBackHome()
+        {
+            Game.Level(38);
+            House house = Find<House>(ObjectType.Obj_House02);
+            WaitFor(() => house.countDiseased > 0, 26);
+            Click(house, 1);
+            Assert.Contains("icon_healer_active", Game.Do("screen"));
+            House healerHouse = Find<House>(ObjectType.Obj_HealerHouse);
+            WaitFor(() => healerHouse.workers.All(w => w.isAtHome), 20);
+            Assert.DoesNotContain("icon_healer_active", Game.Do("wait 1", "screen"));
+        }
     }
 }

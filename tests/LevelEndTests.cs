@@ -321,5 +321,15 @@ namespace TimeManagerEngine.Tests
             Assert.Equal(1f, AppTimer.I.gameTimeScale);
             Assert.False(GameGUIManager.I.IsBlockUI);
         }
+
+        [Fact]
+        public void TheStarClockRunsOnAfterTheGuideHidItsPanel()
+        {
+            Game.Level(3);
+            Game.Do("click GuideButton", "wait 1", "click LevelGuideClose", "wait 1");
+            float closed = TimerPanel.I.timeProgress.Value;
+            Game.Do("wait 10");
+            Assert.True(TimerPanel.I.timeProgress.Value < closed);
+        }
     }
 }

@@ -34,5 +34,15 @@ namespace TimeManagerEngine.Tests
             Game.Do("click PlayButton", "wait 2");
             Assert.Equal("MetaMap", Game.Scene);
         }
+
+        [Fact]
+        public void TheNewPlayerWindowTakesTheClicksOfTheMenuBehindIt()
+        {
+            Game.Start();
+            string output = Game.Do("wait 1", "click PlayButton", "click BonusButton", "wait 1", "screen");
+            Assert.Contains("(PlayButton takes no click now)", output);
+            Assert.DoesNotContain("[click: BonusOk]", output);
+            Assert.Equal("MainMenu", Game.Scene);
+        }
     }
 }

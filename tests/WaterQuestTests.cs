@@ -296,5 +296,16 @@ namespace TimeManagerEngine.Tests
             Assert.True(gem == null, "the gem was not taken");
             Assert.True(carried, "the worker walked across instead of being carried");
         }
+
+        [Fact]
+        public void TheJugHiddenUntilBuiltIsDrawnOnceBuilt()
+        {
+            Game.Level(34);
+            Give(new ResourcesAmount { food = 10, gem = 10 });
+            Assert.DoesNotContain("sprite kuvshin", Game.Do("screen"));
+            Work(5);
+            Work(7);
+            Assert.Contains("sprite kuvshin_stage_2  [click: Kuvshin(Clone)]", Game.Do("wait 0.1", "screen"));
+        }
     }
 }

@@ -91,7 +91,7 @@ namespace TimeManagerEngine.Host.Prefabs
             om.prefab_heaven_forge = Get("Heaven_forge", () => Quest("Heaven_forge"));
             om.prefab_crystals = Get("Crystals", () => Quest("Crystals"));
             om.prefab_tables = Get("Tables", () => Quest("Tables"));
-            om.prefab_kuvshin = Get("Kuvshin", () => Quest("Kuvshin"));
+            om.prefab_kuvshin = Get("Kuvshin", Kuvshin);
             om.prefab_questTables = Get("QuestTables", () => QuestTables("QuestTables", "tables_stage_1"));
             om.prefab_gapr = Get("Gapr", () => QuestTables("Gapr", "gapr_stage_1_1"));
             om.prefab_crystalr = Get("Crystalr", () => QuestTables("Crystalr", "obst_crystalr"));
@@ -171,7 +171,8 @@ namespace TimeManagerEngine.Host.Prefabs
 
         /// <summary>
         /// A house: a unit icon per unit, the healer icons, the upgrade icon. workerType is the
-        /// inspector value that Init keeps for the workshop.
+        /// inspector value that Init keeps for the workshop. The healer house, which no healer
+        /// visits (its own healer enters it on coming home), has no active-healer icon.
         /// </summary>
         private static GameObject House(string name, int units, ResourceType workerType)
         {
@@ -183,7 +184,10 @@ namespace TimeManagerEngine.Host.Prefabs
                 house.iconUnit[i] = SpriteChild(house.gameObject, "UnitIcon" + i, "icon_unit", -30 + 30 * i, 90, -1);
             }
             house.m_HealerIcon = Icon(house.gameObject, "HealerIcon", "icon_healer", 0);
-            house.m_ActiveHealerIcon = Icon(house.gameObject, "ActiveHealerIcon", "icon_healer_active", 40);
+            if (workerType != ResourceType.Res_Healer)
+            {
+                house.m_ActiveHealerIcon = Icon(house.gameObject, "ActiveHealerIcon", "icon_healer_active", 40);
+            }
             UpgradeIcon(house.gameObject);
             return house.gameObject;
         }
@@ -512,6 +516,25 @@ namespace TimeManagerEngine.Host.Prefabs
                 quest.materials.Add(new Material());
             }
             WorkPoints(quest, 3);
+            return go;
+        }
+
+        /// <summary>
+        /// The jug, hidden at stage 1 (QuestObject turns its renderer and its Animator off). At stage 2
+        /// the Animator, on again, takes the bool "show" to its "Show" state, whose event shows the
+        /// sprite again (GameIconView.SetIcon turns the renderer on), as the engine's clip would.
+        /// </summary>
+        private static GameObject Kuvshin()
+        {
+            GameObject go = Quest("Kuvshin");
+            GameIconView view = go.AddComponent<GameIconView>();
+            view.iconSprite = go.GetComponent<tk2dSprite>();
+            view.iconsAtlas = SceneKit.Atlas;
+            RuntimeAnimatorController controller = Controller();
+            controller.AddState("Hidden", 1f, true);
+            controller.AddState("Show", 1f, false, new AnimationEvent { time = 0f, functionName = "SetIcon", stringParameter = "kuvshin_stage_2" });
+            controller.AddTransition("Hidden", "Show", null, "show", true);
+            go.GetComponent<Animator>().runtimeAnimatorController = controller;
             return go;
         }
 

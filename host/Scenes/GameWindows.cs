@@ -94,8 +94,9 @@ namespace TimeManagerEngine.Host.Scenes
         /// <summary>The level number, the time bar, and the three stars that the limits take away.</summary>
         private static void Timer(GameObject top)
         {
-            TimerPanel timer = SceneKit.Obj("Timer", top, 600, 20).AddComponent<TimerPanel>();
-            GameObject go = timer.gameObject;
+            // The component sits on the HUD, outside the top panel that the guide hides, so that its loop runs on.
+            TimerPanel timer = top.transform.parent.gameObject.AddComponent<TimerPanel>();
+            GameObject go = SceneKit.Obj("Timer", top, 600, 20);
             timer.levelNumber = SceneKit.Text("LevelNumber", go, "", 0, 45);
             timer.timeProgress = SceneKit.Obj("TimeProgress", go).AddComponent<tk2dUIProgressBar>();
             timer.timeProgress.Value = 1;
