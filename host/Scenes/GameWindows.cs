@@ -12,11 +12,10 @@ namespace TimeManagerEngine.Host.Scenes
     public sealed class GameWindows
     {
         /// <summary>
-        /// The most kinds of resource in one cost (act_build_fireman_house03) and in one reward
-        /// (act_production_altar) of the action table, for the hint and no-resources slots.
+        /// The most kinds of resource in one cost of the action table (act_build_fireman_house03), for
+        /// the hint and no-resources slots.
         /// </summary>
         private const int MaxCostKinds = 5;
-        private const int MaxRewardKinds = 4;
         private const int GoalSlots = 6;
 
         /// <summary>The root: the GUI camera.</summary>
@@ -216,11 +215,11 @@ namespace TimeManagerEngine.Host.Scenes
             SceneKit.Button("StartOk", go, "OK", panel, "OnButtonOk_Click", 0, -450);
         }
 
-        /// <summary>The last word before play, opened when the dialog closes; closing it starts the clock.</summary>
+        /// <summary>The last word before play, opened when the dialog closes; closing it lets breakdowns and diseases begin.</summary>
         private void StartMessage()
         {
             StartMessage panel = Windows.Add<StartMessage>("StartMessage", null);
-            SceneKit.Text("StartMessageText", panel.gameObject, "Good luck! The clock starts when you close this message.", 0, 100);
+            SceneKit.Text("StartMessageText", panel.gameObject, "Good luck!", 0, 100);
             SceneKit.Button("StartMessageOk", panel.gameObject, "OK", panel, "OnButtonOk_Click", 0, -200);
         }
 

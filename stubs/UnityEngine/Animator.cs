@@ -8,11 +8,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>An event at a time of a state; delivered with SendMessage(functionName).</summary>
+    /// <summary>An event at a time of a state; delivered with SendMessage(functionName[, stringParameter]).</summary>
     public class AnimationEvent
     {
         public float time;
         public string functionName;
+        public string stringParameter;
     }
 
     /// <summary>
@@ -319,7 +320,14 @@ namespace UnityEngine
 
         private void Send(AnimationEvent animationEvent)
         {
-            gameObject.SendMessage(animationEvent.functionName, SendMessageOptions.DontRequireReceiver);
+            if (animationEvent.stringParameter != null)
+            {
+                gameObject.SendMessage(animationEvent.functionName, animationEvent.stringParameter, SendMessageOptions.DontRequireReceiver);
+            }
+            else
+            {
+                gameObject.SendMessage(animationEvent.functionName, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         private void CheckTransitions()
