@@ -27,6 +27,7 @@ namespace TimeManagerEngine
             {
                 string path = GetAudioPath(string.Empty);
                 string[] files = Directory.GetFiles(path);
+                Array.Sort(files, StringComparer.Ordinal);
                 foreach (var file in files)
                 {
                     // Unity .meta files sit beside the audio files, so they are skipped so they do
@@ -103,7 +104,7 @@ namespace TimeManagerEngine
         }
 
         /// <summary>
-        /// AudioFiles[index] relies on the directory order matching the order of AudioClips.
+        /// AudioFiles is in name order, which is the order of AudioClips.
         /// </summary>
         void Download(int index)
         {

@@ -91,8 +91,8 @@ namespace TimeManagerEngine
 		}
 
 		/// <summary>
-		/// Only gremlins that are currently tracked are counted. A repeat call for the same info
-		/// does nothing, because the entry has already been removed.
+		/// Only gremlins that are currently tracked and driven away are counted. A repeat call for
+		/// the same info does nothing, because the entry has already been removed.
 		/// </summary>
 		public void HandleEnemyDestroyed(BaseObject enemy, bool _giveAchievement = true)
 		{
@@ -107,7 +107,7 @@ namespace TimeManagerEngine
 						gremlinWasDestroied_event();
 
 
-					Player.I.GremlinFullCount++;
+					Player.I.GremlinFullCount += _giveAchievement ? 1 : 0;
 
 					Debug.Log("Player.I.GremlinFullCount" + Player.I.GremlinFullCount);
 					PlayerProfile.I.Save();

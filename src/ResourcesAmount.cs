@@ -35,9 +35,9 @@ namespace TimeManagerEngine {
 		{
 			get
 			{
-				// Any non-zero value, including a negative one, counts as having resources;
-				// collectibles are not checked.
-				return food != 0 || gem != 0 || stone != 0 || wood != 0;
+				// Any non-zero value, including a negative one, counts as having resources, quest
+				// items included; collectibles are not checked.
+				return food != 0 || gem != 0 || stone != 0 || wood != 0 || table != 0 || octopus != 0 || obelus != 0 || gapr != 0 || crystalr != 0;
 			}
 		}
 		public bool haveWorkers

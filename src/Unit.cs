@@ -167,8 +167,8 @@ namespace TimeManagerEngine
             }
             else
             {
-                // Building gives no reward here.
-                if (this.currentAction != ActionType.Act_Obj_Build)
+                // Building gives no reward here, and a job done by several units pays once, by its last one.
+                if (this.currentAction != ActionType.Act_Obj_Build && !ActionsQueueManager.I.actionsInProgress.Exists(a => a.action == currentAction && a.target == target))
                 {
                     if (target.additionalInfo_3 > 0)
                     {

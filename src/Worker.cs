@@ -71,9 +71,9 @@ namespace TimeManagerEngine {
 			}
 
 			if (res.haveResources) {
-				// Picks the icon from the first nonzero slot among indices 0 to 3, so a reward
-				// holding several kinds shows only one.
-				for (int i = 0; i <= 3; i++) {
+				// Picks the icon from the first nonzero slot among the resources and quest items, so
+				// a reward holding several kinds shows only one.
+				for (int i = 0; i <= (int)ResourceType.Res_crystalr; i++) {
 					if (res[i] != 0) {
 						ico_res.SetSprite(((ResourceType)i).ToString().ToLower());
 						break;

@@ -239,5 +239,26 @@ namespace TimeManagerEngine.Tests
             Assert.InRange(Have.stone - before.stone, 3, 6);
             Assert.InRange(Have.gem - before.gem, 3, 6);
         }
+
+        /// <summary>A profile that has driven four gremlins away: an escape adds none, the fifth drive-away earns the trophy.</summary>
+        [Fact]
+        public void OnlyTheGremlinsDrivenAwayCountTowardTheTrophy()
+        {
+            Gremlin gremlin = MeetTheGremlin();
+            Player.I.GremlinFullCount = 4;
+            WaitFor(() => gremlin == null, 15);
+            Player.I.Load();
+            Assert.Equal(4, Player.I.GremlinFullCount);
+            Assert.Equal(0, Player.I.achievements[(int)AchievementType.Gremlin100]);
+
+            WaitFor(() => UnityEngine.Object.FindObjectOfType<Gremlin>() != null, 15);
+            gremlin = UnityEngine.Object.FindObjectOfType<Gremlin>();
+            Game.Do("wait 0.5", "click GremlinClickZone");
+            WaitFor(() => gremlin == null, 15);
+            Assert.Contains("\"Gremlin Hunter\"", Game.Do("screen"));
+            Player.I.Load();
+            Assert.Equal(5, Player.I.GremlinFullCount);
+            Assert.Equal(1, Player.I.achievements[(int)AchievementType.Gremlin100]);
+        }
     }
 }

@@ -200,5 +200,37 @@ namespace TimeManagerEngine.Tests
             Assert.Contains("[click: ExitButton, disabled]", Game.Do("screen"));
             Assert.Contains("[click: ConfirmYes]", Game.Do("click GuideExit", "wait 1", "click ExitButton", "wait 1", "screen"));
         }
+
+        /// <summary>The placeholder tracks are alike, so the test's copies are given their names for a while.</summary>
+        [Fact]
+        public void EachDownloadButtonSavesItsOwnTrack()
+        {
+            NewProfile("Ann");
+            string audio = Path.Combine(Application.dataPath, "StreamingAssets", "Audio");
+            string saved = Path.Combine(Application.persistentDataPath, "track.ogg");
+            Environment.SetEnvironmentVariable("FILEBROWSER_SAVE_PATH", saved);
+            try
+            {
+                for (int i = 1; i <= 6; i++)
+                {
+                    File.WriteAllText(Path.Combine(audio, "track_0" + i + ".ogg"), "track_0" + i);
+                }
+                Game.Do("click BonusButton", "wait 1", "click BonusMusic", "wait 1");
+                for (int i = 1; i <= 6; i++)
+                {
+                    Game.Do("click Track" + i + "Download");
+                    Assert.Equal("track_0" + i, File.ReadAllText(saved));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("FILEBROWSER_SAVE_PATH", null);
+                File.Delete(saved);
+                for (int i = 1; i <= 6; i++)
+                {
+                    File.WriteAllText(Path.Combine(audio, "track_0" + i + ".ogg"), "");
+                }
+            }
+        }
     }
 }

@@ -267,5 +267,34 @@ namespace TimeManagerEngine.Tests
             Game.Do("wait 10");
             Assert.True(OnMap(5));
         }
+
+        /// <summary>Level 31: the octopus (id 4) then the food (id 5), queued for the one worker.</summary>
+        [Fact]
+        public void AQuestItemIsCarriedHomeBeforeItsWorkerTakesTheNextJob()
+        {
+            Game.Level(31);
+            Tap(4);
+            Tap(5);
+            Assert.Matches(new Regex("sprite bag\r?\n  sprite res_octopus\r?\n"), Game.Do("wait 2", "screen"));
+            Game.Do("wait 12");
+            Assert.Equal(1, Have.octopus);
+            Assert.Equal(3, Have.food);
+        }
+
+        /// <summary>Level 3: the big stone (id 6) takes the house's two workers and gives stone 4.</summary>
+        [Fact]
+        public void AJobDoneByTwoWorkersPaysItsRewardOnce()
+        {
+            Game.Level(3);
+            Tap(2);
+            Tap(3);
+            Tap(4);
+            Game.Do("wait 15");
+            Assert.Equal(4, Have.stone);
+            Tap(6);
+            string screen = Game.Do("wait 20", "screen");
+            Assert.Equal(8, Have.stone);
+            Assert.Matches(new Regex("resurses_stone_1\r?\n    \"8\""), screen);
+        }
     }
 }
