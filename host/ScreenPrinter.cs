@@ -118,14 +118,10 @@ namespace TimeManagerEngine.Host
                 parts.Add("input " + Quote(input.Text));
             }
             AudioSource audio = go.GetComponent<AudioSource>();
-            if (audio != null && audio.isPlaying && go.GetComponent<AudioManager>() == null)
-            {
-                parts.Add("playing " + audio.clip.name);
-            }
-            else if (audio != null && audio.isPlaying)
+            if (audio != null && audio.isPlaying)
             {
                 // The AudioManager's first source is its music (DoAwake makes it before the sounds').
-                parts.Add("music " + audio.clip.name + " volume " + Number(audio.volume));
+                parts.Add(go.GetComponent<AudioManager>() == null ? "playing " + audio.clip.name : "music " + audio.clip.name + " volume " + Number(audio.volume));
             }
             Animator animator = go.GetComponent<Animator>();
             if (animator != null)
