@@ -101,7 +101,12 @@ namespace TimeManagerEngine
             {
                 if (implementation != null)
                 {
+                    // A dialog page still on screen means the dialog launched and has not closed,
+                    // so the start message that its close would open is opened here.
+                    bool running = implementation.transform.GetChild(0).gameObject.activeSelf;
                     implementation.gameObject.SetActive(false);
+                    if (running)
+                        ShowDialog();
                 }
                 GameGUIManager.I.UIBlockerSetActive(false);
             }

@@ -256,6 +256,16 @@ namespace TimeManagerEngine.Tests
         }
 
         [Fact]
+        public void DialogsSwitchedOffWhileTheDialogRunsOpenTheStartMessageWhoseOkStartsBreakdowns()
+        {
+            Game.LoadLevel(26);
+            Assert.Contains("[click: DialogClickZone]", Game.Do("wait 1", "click StartOk", "wait 1", "screen"));
+            Game.Do("click PauseButton", "wait 1", "click PauseSettings", "wait 1", "click DialogsToggle", "click SettingsOk", "wait 1", "click PauseContinue", "wait 1");
+            Assert.DoesNotContain("DialogClickZone", Game.Do("click StartMessageOk", "wait 1", "screen"));
+            Assert.True(UnityEngine.Object.FindObjectOfType<BreakingBuildManager>().gamestart);
+        }
+
+        [Fact]
         public void WithTutorialsOffInSettingsALevelStartsWithoutItsTutorialAndSwitchingThemOnThereReloadsIt()
         {
             SwitchOffInSettingsAndRestart("TutorialsToggle");
