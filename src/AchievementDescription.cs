@@ -27,12 +27,7 @@ namespace TimeManagerEngine
             bodyLabel.text = LocalizationManager.GetLocalizedString(strBody);
             bodyLabel.Commit();
             
-            // targetPos keeps the previous call's value, so this check looks at the last tooltip
-            // spot, not the new target.
-            if (targetPos.x > -720)
-            {
-                targetPos = targetObj.transform.position;
-            }
+            targetPos = targetObj.transform.position;
             if (targetPos.x < -720)
             {
                 // Tooltips that would go past x = -720 are pulled in to x = -500 so they stay on
@@ -60,9 +55,10 @@ namespace TimeManagerEngine
             }
 
             titleLabel.text = LocalizationManager.GetLocalizedString(strTitle);
-			// Scale is reset every call because one entry sets a smaller scale and tighter line
-			// spacing.
+			// Scale and line spacing are reset every call because one entry sets a smaller scale
+			// and tighter line spacing.
 			bodyLabel.scale = new Vector3 (0.4415557f, 0.4430661f );
+			bodyLabel.LineSpacing = 0;
 			if (strTitle == "collinfopanel_title_10") 
 			{
 				bodyLabel.LineSpacing = -18;

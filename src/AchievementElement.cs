@@ -203,7 +203,7 @@ namespace TimeManagerEngine
                     return "collinfopanel_title_13";
                 case "coll_shark_jaws":
                     return "collinfopanel_title_06";
-                case "coll_standardvictoryt":
+                case "coll_standardvictory":
                     return "collinfopanel_title_05";
                 case "coll_troll_club":
                     return "collinfopanel_title_14";
@@ -244,7 +244,7 @@ namespace TimeManagerEngine
                     return "collinfopanel_description_13";
                 case "coll_shark_jaws":
                     return "collinfopanel_description_06";
-                case "coll_standardvictoryt":
+                case "coll_standardvictory":
                     return "collinfopanel_description_05";
                 case "coll_troll_club":
                     return "collinfopanel_description_14";

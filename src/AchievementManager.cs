@@ -114,14 +114,17 @@ namespace TimeManagerEngine
 
         public void EarnOctopusAchivment()
         {
-            // Slot 13 is set directly, with no already-earned check, so repeated calls queue the
-            // popup again.
-            Player.I.achievements[13] = 1;
-            showList.Add(AchievementType.OctopusHunter);
-            earnedList.Add(AchievementType.OctopusHunter);
-            CheckAllTrophieEarned();
+            // Slot 13 is set directly; as in EarnAchievement, an earned trophy is not queued,
+            // listed or saved again.
+            if (Player.I.achievements[13] < 1)
+            {
+                Player.I.achievements[13] = 1;
+                showList.Add(AchievementType.OctopusHunter);
+                earnedList.Add(AchievementType.OctopusHunter);
+                CheckAllTrophieEarned();
 
-            Player.I.Save();
+                Player.I.Save();
+            }
         }
         public void EarnCollectionItem(int idcollection, ObjectType type)
         {
