@@ -202,6 +202,17 @@ namespace TimeManagerEngine
             gameObject.SetActive(false);
         }
 
+        /// <summary>
+        /// A panel destroyed while shown (the scene unloads) leaves the player's event too.
+        /// </summary>
+        void OnDestroy()
+        {
+            if (resourcesChangedEventHandlerAssigned)
+            {
+                Player.I.event_resourcesAmountChanged -= UpdatePanel;
+            }
+        }
+
         private void UpdatePanel(ResourcesAmount ra = null)
         {
             Show(titleLabel, needLabel, giveLabel, need, give);

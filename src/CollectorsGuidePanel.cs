@@ -240,8 +240,7 @@ namespace TimeManagerEngine {
 				FullSizeInstruction.texture = Screenshots [currentScreenshot - 1].texture;
 			}
 			FullSizePrevButton.gameObject.SetActive((currentScreenshot > 1));
-			FullSizeNextButton.gameObject.SetActive( !(currentScreenshot == 60));
-			FullSizeNextButton.gameObject.SetActive( !(currentScreenshot == 59));
+			FullSizeNextButton.gameObject.SetActive( currentScreenshot < Screenshots.Length);
 			CheckDisplaySize ();
 		}
 
@@ -342,11 +341,12 @@ namespace TimeManagerEngine {
 					filename = "file://" + filename;
 				WWW www = new WWW (filename);
 				yield return www;
+				FullSizeInstruction.texture = www.texture;
 			} else {
 				// The 4x4 size is only a placeholder; LoadImage resizes the texture to the PNG's
 				// dimensions.
 				Texture2D texture = new Texture2D (4,4, TextureFormat.RGB24, false);
-				FileStream Stream = new FileStream (filename, FileMode.Open, FileAccess.Read);
+				using FileStream Stream = new FileStream (filename, FileMode.Open, FileAccess.Read);
 				byte[] bytes = new byte[Stream.Length];
 				Stream.Read (bytes, 0, (int)Stream.Length);
 				texture.LoadImage(bytes);

@@ -591,6 +591,7 @@ namespace TimeManagerEngine
 				if ((obj as BuildingArea).objToBuild == ObjectType.Obj_House01 || 
 				    (obj as BuildingArea).objToBuild == ObjectType.Obj_FiremanHouse01 ||
 				    (obj as BuildingArea).objToBuild == ObjectType.Obj_WizardHouse01 ||
+				    (obj as BuildingArea).objToBuild == ObjectType.Obj_HumoristHouse01 ||
 				    (obj as BuildingArea).objToBuild == ObjectType.Obj_HealerHouse ||
 				    (obj as BuildingArea).objToBuild == ObjectType.Obj_WorkshopHouse01) 
 					

@@ -45,7 +45,7 @@ namespace TimeManagerEngine
 	        else
 	        {
 				Texture2D texture = new Texture2D(4,4, TextureFormat.RGB24, false);
-				FileStream Stream = new FileStream(filename, FileMode.Open, FileAccess.Read);
+				using FileStream Stream = new FileStream(filename, FileMode.Open, FileAccess.Read);
 				byte[] bytes = new byte[Stream.Length];
 				Stream.Read(bytes, 0, (int)Stream.Length);
 				texture.LoadImage(bytes);
@@ -71,9 +71,7 @@ namespace TimeManagerEngine
 
 			// Child 2 of ObjectsManager is taken here as the tutorial object; it is hidden only
 			// when no dialog is running.
-			if(this.ObjectsManager.transform.GetChild (2).gameObject.activeSelf){
-				this.IsTutorialActiveOnStart = true;
-			}
+			this.IsTutorialActiveOnStart = this.ObjectsManager.transform.GetChild (2).gameObject.activeSelf;
 			if(wqLocalSingletonBehaviour<DialogsManager>.I.DialogIsActive==false){
 				Debug.Log("DIALOG IS NOT ACTIVE1");
 				this.ObjectsManager.transform.GetChild (2).gameObject.SetActive (false);
@@ -132,10 +130,7 @@ namespace TimeManagerEngine
 
 		public void CloseFullSizePanel() {
 
-			wqGlobalSingletonBehaviour<AppTimer>.Instance.gameTimeScale = 1f;
-			wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd(this);
-
-			CheckDisplaySize();
+			CloseButton();
 		}
 
 		/// <summary>
@@ -145,7 +140,7 @@ namespace TimeManagerEngine
 			TopPanel.SetActive (true);
 			BottomPanel.SetActive (true);
 
-			if(wqLocalSingletonBehaviour<DialogsManager>.I.DialogIsActive==false){
+			if(IsTutorialActiveOnStart && wqLocalSingletonBehaviour<DialogsManager>.I.DialogIsActive==false){
 				this.ObjectsManager.transform.GetChild (2).gameObject.SetActive (true);
 			} 
 

@@ -32,7 +32,7 @@ namespace TimeManagerEngine
                 // A 4x4 size is only a placeholder, because LoadImage resizes the texture to the
                 // image.
                 Texture2D logoPicture = new Texture2D(4, 4, TextureFormat.RGB24, false);
-                FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
+                using FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
                 byte[] b = new byte[fs.Length];
                 fs.Read(b, 0, (int)fs.Length);
                 logoPicture.LoadImage(b);

@@ -320,6 +320,12 @@ namespace TimeManagerEngine.Tests
             Assert.DoesNotContain("image level_3", back);
             Assert.Equal(1f, AppTimer.I.gameTimeScale);
             Assert.False(GameGUIManager.I.IsBlockUI);
+
+            // The guide's other close gives back the same.
+            Game.Do("click GuideButton", "wait 1");
+            Object.FindObjectOfType<LevelCollectorsGuidePanel>().CloseFullSizePanel();
+            Assert.Contains("[click: PauseButton]", Game.Do("wait 1", "screen"));
+            Assert.False(GameGUIManager.I.IsBlockUI);
         }
 
         [Fact]

@@ -58,6 +58,26 @@ namespace TimeManagerEngine.Tests
         }
 
         [Fact]
+        public void APlaceForAHumoristHouseGivesItsHumorist()
+        {
+            Game.Level(28);
+            Tap(2);
+            string hint = Game.Do("wait 0.1", "screen");
+            Assert.Contains("\"Place for a humorist house\"", hint);
+            Assert.Matches(new Regex("\"Gives:\"\r?\n *sprite ico_head_humorist\r?\n *\"1\""), hint);
+        }
+
+        [Fact]
+        public void AHintStillShownWhenTheLevelIsLeftNoLongerListensToTheResources()
+        {
+            Game.Level(1);
+            Tap(3);
+            Game.Do("wait 0.1", "click PauseButton", "wait 1", "click PauseMap", "wait 1", "click ConfirmYes", "wait 2");
+            System.Delegate handlers = (System.Delegate)typeof(Player).GetField("event_resourcesAmountChanged", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Player.I);
+            Assert.DoesNotContain(handlers?.GetInvocationList() ?? new System.Delegate[0], h => h.Target is CollectionPanelDescritpion);
+        }
+
+        [Fact]
         public void ClearingAStoneIsPaidAtTheTapAndOpensTheRoad()
         {
             Game.Level(1);
