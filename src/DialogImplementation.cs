@@ -41,8 +41,7 @@ namespace TimeManagerEngine
 
         public virtual void Launch()
         {
-            // -1 means no page shown yet; Next only advances from this state, so a second call
-            // after the first page does nothing.
+            // -1 means no page shown yet.
             curDialogIndex = -1;
             Next();
         }
@@ -63,7 +62,7 @@ namespace TimeManagerEngine
 
         protected void Next()
         {
-            if (curDialogIndex == -1)
+            if (curDialogIndex < dialogs.Count)
             {
                 NextStep();
             }
@@ -111,7 +110,7 @@ namespace TimeManagerEngine
 
         public void NextS()
         {
-            if (curDialogIndex == -1)
+            if (curDialogIndex < dialogs.Count)
             {
                 NextStep();
             }

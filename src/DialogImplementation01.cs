@@ -19,6 +19,8 @@ namespace TimeManagerEngine
 
         private void OnEnable()
         {
+            enabledDialog = true;
+            dialogs.Clear();
             LoadDialogs();
 
             // Next shows the entry at indexDialog and then increments it, so the first shown entry

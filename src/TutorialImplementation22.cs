@@ -16,7 +16,10 @@ namespace TimeManagerEngine
 
         private void OnDisable()
         {
-
+            if (wqLocalSingletonBehaviour<EnemyManager>.Inited)
+            {
+                wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasDestroied_event -= Next;
+            }
         }
 
         public override void Launch()

@@ -26,7 +26,7 @@ namespace TimeManagerEngine
 
 
         /// <summary>
-        /// Subscriptions are made in Awake; OnDestroy removes only the object-created one, and only
+        /// Subscriptions are made in Awake and removed in OnDestroy, the object-created one only
         /// while GameLogicManager is still inited.
         /// </summary>
         protected override void Awake()
@@ -127,6 +127,7 @@ namespace TimeManagerEngine
 
         private void OnDestroy()
         {
+            Player.I.event_resourcesAmountChanged -= OnResourcesAmountChangedHandler;
             if (wqLocalSingletonBehaviour<GameLogicManager>.Inited)
             {
                 wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated -= HandleRestoreObject;

@@ -138,6 +138,7 @@ namespace TimeManagerEngine
 
         private void OnDestroy()
         {
+            Player.I.event_resourcesAmountChanged -= OnResourcesAmountChangedHandler;
             if (wqLocalSingletonBehaviour<GameLogicManager>.Inited)
             {
                 wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated -= HandleRestoreObject;

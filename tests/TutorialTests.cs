@@ -81,6 +81,19 @@ namespace TimeManagerEngine.Tests
         }
 
         [Fact]
+        public void TheDialogEnabledAgainAfterItsCloseShowsItsLinesAgain()
+        {
+            Game.Level(14);
+            DialogImplementation01 dialog = UnityEngine.Object.FindObjectOfType<DialogImplementation01>();
+            dialog.gameObject.SetActive(false);
+            dialog.gameObject.SetActive(true);
+            dialog.Launch();
+            Assert.Contains("\"Welcome to the sea shore, friends. Strange ferns grow here.\"", Game.Do("wait 1", "screen"));
+            Assert.Contains("\"Wood is what we need. A bonus will make our workers faster.\"", Game.Do("click DialogClickZone", "wait 1", "screen"));
+            Assert.Contains("[click: StartMessageOk]", Game.Do("click DialogClickZone", "wait 1", "screen"));
+        }
+
+        [Fact]
         public void TheMarketTutorialBlocksTheMapUntilItsButtonThenEndsWhenTheTradeIsDone()
         {
             Game.Level(10);
