@@ -274,6 +274,7 @@ namespace TimeManagerEngine
 			if (waterColumnWorkPoint != null && waterColumnWorkPoint.CurrentWorker == this)
 			{
 				waterColumnWorkPoint.CurrentWorker = null;
+				targetWaterColumn.queue.Remove(this);
 			}
 		}
 		
@@ -294,7 +295,7 @@ namespace TimeManagerEngine
 		/// </summary>
 		public void HonkFinished()
 		{
-			if (target == currentEnemy || target.IsWaterlily || target.IsObelisk || IsRudnik || target.IsFern || target.IsChestProduct)
+			if (target == currentEnemy || target.IsWaterlily || target.IsObelisk || target.IsRudnik || target.IsFern || target.IsChestProduct)
 			{
 				if (target.IsFern)
 				{

@@ -85,6 +85,10 @@ namespace TimeManagerEngine
             {
                 ActionsQueueManager.I.RemoveAction(ActionType.Act_Obj_Demolish, this);
             }
+            if (AppTimer.Inited)
+            {
+                AppTimer.I.event_GameTimeScaleChanged -= HandleGameTimeScaleChanged;
+            }
         }
 
 		public void HandleOnSoundsVolumeChanged()
@@ -330,6 +334,7 @@ namespace TimeManagerEngine
             if (isWaitingForFireman)
             {
                 DropResource();
+                yield break;
             }
             isRunPaused = false;
 			curPath = GetPathToPoint (info.path.points [0].point);

@@ -175,6 +175,7 @@ namespace TimeManagerEngine
 			ifritList.Clear();
 			barnList.Clear();
 			geeseList.Clear();
+			hallsList.Clear();
 
 			firemans.Clear();
 		}
@@ -233,9 +234,7 @@ namespace TimeManagerEngine
 				b.ObjectPathPoint = PathGraph.I.GetPathPointById(o.object_pointId);
 				b.Init((ObjectType)o.type);
 				objectsList.Add(b);
-				// Workshop houses are not in this check, so a loaded workshop is neither added to
-				// housesList nor given workers here, unlike CreateBuilding.
-				if(b.IsHouse || b.IsFiremanHouse || b.IsWizardHouse || b.IsHumoristHouse || b.IsHealerHouse)
+				if(b.IsHouse || b.IsFiremanHouse || b.IsWizardHouse || b.IsHumoristHouse || b.IsWorkshopHouse || b.IsHealerHouse)
 				{
 					housesList.Add(b as House);
 					(b as House).InitWorkers(null);

@@ -130,7 +130,6 @@ namespace TimeManagerEngine
 
 			fernAnimator.SetBool(kIsOpenedBoolName, true);
             
-			objectPathPoint.PointObjects.Remove(this);
 			GetComponent<MeshCollider>().enabled = false;
 
             if (objectPathPoint != null)

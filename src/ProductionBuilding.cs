@@ -144,7 +144,8 @@ namespace TimeManagerEngine
                             break;
                     }
                 }
-                workAnim.GetComponent<BuildingAnimation>().Stop();
+                if (workAnim != null)
+                    workAnim.GetComponent<BuildingAnimation>().Stop();
                 brokenIcon.SetActive(true);
                 brokenHeadIcon.SetActive(true);
                 m_ActiveHumoristIcon.SetActive(false);
@@ -184,7 +185,8 @@ namespace TimeManagerEngine
                             break;
                     }
                 }
-                workAnim.GetComponent<BuildingAnimation>().Stop();
+                if (workAnim != null)
+                    workAnim.GetComponent<BuildingAnimation>().Stop();
                 brokenIcon.SetActive(true);
                 brokenHeadIcon.SetActive(true);
                 m_ActiveHumoristIcon.SetActive(false);

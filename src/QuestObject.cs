@@ -367,10 +367,6 @@ namespace TimeManagerEngine
                     {
                         AudioManager.I.PlaySound(AudioClipId.pitcher_trap_4);
                     }
-                    if (state == State.stage3)
-                    {
-                        AudioManager.I.PlaySound(AudioClipId.pitcher_trap_4);
-                    }
                     if (state == State.stage4)
                     {
                         AudioManager.I.PlaySound(AudioClipId.pitcher_trap_4);
@@ -572,7 +568,6 @@ namespace TimeManagerEngine
                     case ObjectType.Obj_Heaven_forge:
                         objectList[0].SetActive(true);
                         GetComponent<Animator>().SetBool("Show", true);
-                        AudioManager.I.PlaySound(AudioClipId.heaven_forge);
                         break;
                     case ObjectType.Obj_Rudnik:
                         // Shows the stage2 image while RudnikEffect waits; the effect then

@@ -164,6 +164,7 @@ namespace TimeManagerEngine
             spriteObject.SetSprite(objectsAtlas, "gapr_stage_3_" + NumbGapr);
             yield return new WaitForSeconds (0.02f);
             spriteObject.SetSprite(objectsAtlas, "gapr_stage_4_" + NumbGapr);
+            spriteObject.ForceCreateCollider();
             yield return new WaitForSeconds (0.02f);
         }
 

@@ -203,6 +203,21 @@ namespace TimeManagerEngine.Tests
         }
 
         [Fact]
+        public void AGremlinCaughtWhilePickingUpWaitsForTheFiremanWhoDrivesItOff()
+        {
+            Gremlin gremlin = MeetTheGremlin();
+            WaitFor(() => gremlin.m_IsResourcePickUp, 5);
+            Game.Do("click GremlinClickZone");
+            Vector3 caught = gremlin.transform.position;
+            Game.Do("wait 1");
+            Assert.Equal(caught, gremlin.transform.position);
+            Fireman fireman = UnityEngine.Object.FindObjectOfType<Fireman>();
+            WaitFor(() => fireman.animator.GetCurrentAnimatorStateInfo(0).IsName("honk"), 10);
+            WaitFor(() => gremlin == null, 15);
+            Assert.Equal(1, Player.I.GremlinFullCount);
+        }
+
+        [Fact]
         public void AGremlinThatHasWalkedItsPassesGoesHomeFromWhereverItTurns()
         {
             // A one-shot first point: the second turn is at the patrol's other point, not the spawn.
