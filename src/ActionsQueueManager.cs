@@ -75,9 +75,6 @@ namespace TimeManagerEngine
             {
                 act.reward = GameLogicManager.I.GetReward(actType, target);
             }
-            // This line always replaces the reward chosen just above, so the additionalInfo_3
-            // branch has no lasting effect on act.reward.
-            act.reward = GameLogicManager.I.GetReward(actType, target);
             // Hall actions never pay out, whatever GetReward returned.
             if (target.IsHall)
             {

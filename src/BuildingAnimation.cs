@@ -185,6 +185,7 @@ namespace TimeManagerEngine
 
         public void Stop()
         {
+            Schedule.RemoveAction(PlayImmediately);
             objectsToEnable.ForEach(a => BuildingAnimation.ToggleObject(a, false));
             Reset();
         }

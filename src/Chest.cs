@@ -50,16 +50,15 @@ namespace TimeManagerEngine
             // Starts the path loop; every completed run calls temp again to go on to the next
             // point.
             temp();
-
-            wqGlobalSingletonBehaviour<AppTimer>.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
         }
 
         /// <summary>
-        /// Loops the chest sound by restarting it whenever it stops, refreshing the volume first.
+        /// Loops the chest sound by restarting it whenever it stops, refreshing the volume first;
+        /// while game time is stopped it is left paused.
         /// </summary>
         void Update()
         {
-            if (m_ChestSource.isPlaying) return;
+            if (m_ChestSource.isPlaying || wqGlobalSingletonBehaviour<AppTimer>.I.gameTimeScale == 0) return;
             HandleOnSoundsVolumeChanged();
             m_ChestSource.Play();
         }
@@ -219,8 +218,7 @@ namespace TimeManagerEngine
 
         /// <summary>
         /// On a zero time scale the chest shows idle and remembers its clip and time, then resumes
-        /// from them when time runs again. It is subscribed in both Start and OnEnable, so after a
-        /// first enable this handler can run twice per change.
+        /// from them when time runs again.
         /// </summary>
         private void HandleGameTimeScaleChanged(float val)
         {

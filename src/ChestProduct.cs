@@ -138,23 +138,6 @@ namespace TimeManagerEngine
         {
             this.isProductionAnimationPlaying = true;
 
-
-            // Item 2 spawns only when additionalInfo_3 is set and getConditionChest found the
-            // collection item still locked.
-            if (IsProduct2Enabled() && typefrom2active)//true product
-            {
-                this.OnProductionFinished();
-            }
-
-
-            // The reward spawns only when the packed amount in additionalInfo_2 is above zero.
-            if (IsProduct1Enabled())//reward
-            {
-                this.OnProductionFinished1();
-            }
-
-
-
             int time = 1;
             if (time == 0)
             {
@@ -171,10 +154,8 @@ namespace TimeManagerEngine
                 float passedTime = 0;
                 while (passedTime < time)
                 {
-                    if (!IsAllWorkersArrived)
-                    {
-                        yield return true;
-                    }
+                    passedTime += AppTimer.I.gameDTime;
+                    yield return null;
 
                     if (workAnim != null)
                     {
@@ -185,12 +166,15 @@ namespace TimeManagerEngine
                     }
                 }
             }
+            // Item 2 spawns only when additionalInfo_3 is set and getConditionChest found the
+            // collection item still locked.
             if (IsProduct2Enabled() && typefrom2active)//true product
             {
                 this.OnProductionFinished();
             }
 
 
+            // The reward spawns only when the packed amount in additionalInfo_2 is above zero.
             if (IsProduct1Enabled())//reward
             {
                 this.OnProductionFinished1();

@@ -69,7 +69,7 @@ namespace TimeManagerEngine
             }
             else
             {
-                // When unCorrectAnchor is false, goParent is only assigned inside Init's branch.
+                goParent = this.gameObject.transform.parent;
                 StartCoroutine(PlayWiggle(0, angleDeflection, TimeSwing / 2, goParent));
             }
         }

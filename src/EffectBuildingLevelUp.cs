@@ -35,12 +35,9 @@ namespace TimeManagerEngine
             {
                 isFinish = true;
 
-                // The break leaves the while loop at once, so the two-second wait starts even
-                // while particles are still playing.
                 if (particleSys.isPlaying)
                 {
                     isFinish = false;
-                    break;
                 }
 
                 yield return 0;

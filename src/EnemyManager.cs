@@ -155,15 +155,12 @@ namespace TimeManagerEngine
 					}
 					else if (enemy.objectType == ObjectType.kObject_Enemy_Chest)
 					{
-						// Chest enemies are initialised as gremlins, so they raise the gremlin
-						// events and are handled by HandleEnemyDestroyed.
-						Gremlin g = enemyObject.GetComponent<Gremlin>();
-						g.info = enemy;
-						enemyObject.GetComponent<Chest>().info = enemy;
-						g.Init(ObjectType.kObject_Enemy_Gremlin);
-						enemyInstances.Add(enemy, g);
-						if (gremlinWasCreated_event != null)
-							gremlinWasCreated_event(g);
+						Chest c = enemyObject.GetComponent<Chest>();
+						c.info = enemy;
+						c.Init(enemy.objectType);
+						enemyInstances.Add(enemy, c);
+						if (chestCreated_event != null)
+							chestCreated_event(c);
 					}
 				}
 			}

@@ -133,6 +133,8 @@ namespace TimeManagerEngine.Tests
             ChestProduct chest = OpenTheChest();
             Obstacle[] products = Products(chest);
             Assert.Equal(new[] { ObjectType.Res_Gem, ObjectType.Res_coll_anchor }, products.Select(p => p.ObjectType).OrderBy(t => t));
+            // The opening runs to its end, whose sound plays.
+            Assert.Contains(AudioManager.I.GetComponents<AudioSource>(), a => a.clip != null && a.clip.name == "meduse");
             Assert.Equal(3, products.First(p => p.ObjectType == ObjectType.Res_Gem).additionalInfo_3);
 
             foreach (Obstacle product in products)
@@ -224,6 +226,7 @@ namespace TimeManagerEngine.Tests
             Assert.Null(UnityEngine.Object.FindObjectOfType<Chest>());
             WaitFor(() => UnityEngine.Object.FindObjectOfType<Chest>() != null, 15);
             Chest chest = UnityEngine.Object.FindObjectOfType<Chest>();
+            Assert.Same(chest, EnemyManager.I.enemyInstances.Values.Single());
             Vector3 start = chest.transform.position;
             Game.Do("wait 4");
             Assert.Single(UnityEngine.Object.FindObjectsOfType<Chest>());
@@ -238,6 +241,9 @@ namespace TimeManagerEngine.Tests
             Assert.InRange(Have.wood - before.wood, 3, 6);
             Assert.InRange(Have.stone - before.stone, 3, 6);
             Assert.InRange(Have.gem - before.gem, 3, 6);
+            // The game timer, which outlives the level, keeps no handler of the dead chest.
+            Delegate handlers = (Delegate)typeof(AppTimer).GetField("event_GameTimeScaleChanged", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(AppTimer.I);
+            Assert.True(handlers == null || !handlers.GetInvocationList().Any(d => d.Target is Chest));
         }
 
         /// <summary>A profile that has driven four gremlins away: an escape adds none, the fifth drive-away earns the trophy.</summary>

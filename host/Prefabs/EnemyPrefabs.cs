@@ -56,8 +56,7 @@ namespace TimeManagerEngine.Host.Prefabs
 
         /// <summary>
         /// The chest: the bool "Blink" flashes it, the trigger "Dead" plays "Dead", which raises
-        /// DeadEvent (ChestAnimationEvents) at its end. EnemyManager spawns it through a Gremlin
-        /// component; that one stays disabled, so only the Chest walks and takes the clicks.
+        /// DeadEvent (ChestAnimationEvents) at its end.
         /// </summary>
         private static GameObject Chest()
         {
@@ -67,7 +66,6 @@ namespace TimeManagerEngine.Host.Prefabs
             controller.AddTransition(null, "Blink", null, "Blink", true);
             Chest chest = Enemy<Chest>("Chest", controller);
             SceneKit.Set(chest.modelTransfrom.gameObject.AddComponent<ChestAnimationEvents>(), "m_Target", chest);
-            chest.gameObject.AddComponent<Gremlin>().enabled = false;
             return chest.gameObject;
         }
     }
