@@ -78,10 +78,7 @@ namespace TimeManagerEngine
                 });
             InitDictionary(acts_costs, data);
         }
-        int rp_stage = 1;
-        int t_stage = 1;
         int d_stage = 1;
-        int k_stage = 1;
 
         /// <summary>
         /// Rebuilds the reward table under the same naming and uniqueness rules as costs. Reward
@@ -232,12 +229,22 @@ namespace TimeManagerEngine
                         {
                             act_str = "act_plant_gapr";
                         }
+                        else if (act == ActionType.Act_Obj_Upgrade)
+                        {
+                            // The grow-cost getter names no rift; its three upgrade rows are
+                            // alike, so the first one serves.
+                            act_str = "act_upgrade_gapr_1";
+                        }
                     }
                     else if (GameConsts.IsObst_crystalr(obj))
                     {
                         if (act == ActionType.Act_Obj_Build)
                         {
                             act_str = "act_plant_crystalr";
+                        }
+                        else if (act == ActionType.Act_Obj_Upgrade)
+                        {
+                            act_str = "act_upgrade_crystalr_1";
                         }
                     }
                     else if (GameConsts.IsStoneheadge(obj))
@@ -346,36 +353,30 @@ namespace TimeManagerEngine
                     }
                     else if (GameConsts.IsRock_pass(obj) || GameConsts.IsFlyship(obj) || GameConsts.IsGap(obj) || GameConsts.IsWall(obj) || GameConsts.IsKuvshin(obj) || GameConsts.IsDef_tower(obj) || GameConsts.IsRudnik(obj) || GameConsts.IsHeaven_forge(obj) || GameConsts.IsCrystals(obj) || GameConsts.IsTables(obj))
                     {
-                        // The stage counters are per-instance fields that advance on every call
-                        // and are never reset here, so repeated queries return successive rows.
-                        // For example, the first rock-pass query gives act_upgrade_rock_pass_1 and
-                        // the second gives _2. Once a counter passes the last defined stage, the
-                        // name resolves to ACT_NONE. Cost, reward and time lookups for the same
-                        // object each consume a step.
+                        // The stage is the quest object's own state, as GetQuestObjUpgradeCost
+                        // reads it, so every query for a rock pass at stage 2 gives
+                        // act_upgrade_rock_pass_2. A level holds one object of each of these
+                        // kinds, found on the map by its type; with none, stage 0 names no row.
+                        QuestObject quest = ObjectsManager.I.objectsList.Find(o => o.ObjectType == obj) as QuestObject;
+                        int stage = quest == null ? 0 : (int)quest.state;
                         if (GameConsts.IsRock_pass(obj))
                         {
-                            act_str = "act_upgrade_rock_pass_" + rp_stage;
+                            act_str = "act_upgrade_rock_pass_" + stage;
                             Debug.LogWarning(" ACT_TYPE " + act_str);
-                            rp_stage ++;
                         }
 
                         if (GameConsts.IsTables(obj))
                         {
-                            act_str = "act_upgrade_tables_" + t_stage;
-                            t_stage++;
+                            act_str = "act_upgrade_tables_" + stage;
                         }
 
                         if (GameConsts.IsKuvshin(obj))
                         {
-                            act_str = "act_kuvshin_" + k_stage;
-                            k_stage++;
+                            act_str = "act_upgrade_kuvshin_" + stage;
                         }
-                        // Gap shares t_stage with tables. A tables query followed by a gap query
-                        // yields act_upgrade_tables_1 and then act_upgrade_gap_2.
                         if (GameConsts.IsGap(obj))
                         {
-                            act_str = "act_upgrade_gap_" + t_stage;
-                            t_stage++;
+                            act_str = "act_upgrade_gap_" + stage;
                         }
                     }
                 }

@@ -362,7 +362,7 @@ namespace TimeManagerEngine
 					PlayerProfile.I.data.ids [PlayerProfile.I.data.selectedId].wizardFullCount = 0;
 
 				if (PlayerProfile.I.data.ids [PlayerProfile.I.data.selectedId].wizardFullCount > 100)
-					PlayerProfile.I.data.ids [PlayerProfile.I.data.selectedId].wizardFullCount = 50;
+					PlayerProfile.I.data.ids [PlayerProfile.I.data.selectedId].wizardFullCount = 100;
 			}
 		}
 

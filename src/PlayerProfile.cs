@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace TimeManagerEngine
@@ -20,14 +21,26 @@ namespace TimeManagerEngine
        
        public void Load()
        {
+		   data = null;
 		   if (File.Exists (Application.persistentDataPath + "/player.dat")) 
 		   {
 				BinaryFormatter bf = new BinaryFormatter ();
 				FileStream file = File.Open (Application.persistentDataPath + "/player.dat", FileMode.Open); 
-				data = (GameData)bf.Deserialize (file);
-				file.Close ();
+				try
+				{
+					data = (GameData)bf.Deserialize (file);
+				}
+				catch (SerializationException e)
+				{
+					// A damaged file, or one from another version, starts a new profile below.
+					Debug.LogWarning ("player.dat could not be read: " + e.Message);
+				}
+				finally
+				{
+					file.Close ();
+				}
 		   }
-		   else
+		   if (data == null)
 		   {
                 data                        = new GameData();
                 data.musicVolume            = 100;

@@ -132,10 +132,10 @@ namespace TimeManagerEngine
             endConditionAmountTotal = end_condition.end_condition_total;
             endCodtitionAmount03 = end_condition.end_condition_amount03;
             endCodtitionAmount02 = end_condition.end_condition_amount02;
-            // The right-hand argument is read through the getter, so on hard it is already
-            // reduced. For example, a total of 10, a delta of 2 and amount01 of 5 gives Max(5, 8)
-            // = 8 stored, which then reads back as 6 on hard.
-            endCodtitionAmount01 = Mathf.Max(end_condition.end_condition_amount01, endConditionAmountTotal);
+            // Both arguments are raw, so on hard the stored value is reduced once, on read. For
+            // example, a total of 10, a delta of 2 and amount01 of 5 gives Max(5, 10) = 10
+            // stored, which reads back as 8 on hard.
+            endCodtitionAmount01 = Mathf.Max(end_condition.end_condition_amount01, end_condition.end_condition_total);
 
             for (i = 0; i < level_tasks.Count; i++)
             {

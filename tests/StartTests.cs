@@ -1,3 +1,5 @@
+using System.IO;
+using UnityEngine;
 using Xunit;
 
 namespace TimeManagerEngine.Tests
@@ -33,6 +35,14 @@ namespace TimeManagerEngine.Tests
             Assert.DoesNotContain("[set: NameInput]", Game.Do("wait 1", "screen"));
             Game.Do("click PlayButton", "wait 2");
             Assert.Equal("MetaMap", Game.Scene);
+        }
+
+        [Fact]
+        public void AnUnreadableProfileFileStartsLikeAFirstRun()
+        {
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "player.dat"), "not a profile");
+            Game.Start(newProfile: false);
+            Assert.Contains("[set: NameInput]", Game.Do("wait 1", "screen"));
         }
 
         [Fact]

@@ -182,6 +182,20 @@ namespace TimeManagerEngine.Tests
             Assert.Equal(4, TaskManager.I.taskHaveAmount[1]);
         }
 
+        /// <summary>Level 54: the gap, the jug and the rifts; each lookup reads the row of the object's stage.</summary>
+        [Fact]
+        public void AQuestUpgradeFindsItsRowOnEveryLookup()
+        {
+            Game.Level(54);
+            for (int i = 0; i < 4; i++)
+            {
+                Assert.Equal(6, ObjectsDataManager.I.GetActionTime(ObjectType.Obj_Gap, ActionType.Act_Obj_Upgrade));
+                Assert.Equal(6, ObjectsDataManager.I.GetActionTime(ObjectType.Obj_Kuvshin, ActionType.Act_Obj_Upgrade));
+            }
+            Assert.Equal(1, ObjectsDataManager.I.GetTreeGrowCost3().fireman);
+            Assert.Equal(1, ObjectsDataManager.I.GetTreeGrowCost4().fireman);
+        }
+
         [Theory]
         [InlineData(31, "9 9 9 9", QuestObject.State.stage5)]
         [InlineData(32, "6 6 6", QuestObject.State.stage4)]

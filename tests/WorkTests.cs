@@ -98,6 +98,21 @@ namespace TimeManagerEngine.Tests
             Assert.Equal(1, TaskManager.I.taskHaveAmount[2]);
         }
 
+        /// <summary>Level 42: the gem (id 3) and the wood (id 4) pay for the wizard house on its building place (id 2).</summary>
+        [Fact]
+        public void ANewWizardHouseKeepsTheProfile_sWizardCountAtItsCap()
+        {
+            Game.Level(42);
+            Player.I.WizardFullCount = 100;
+            Tap(3);
+            Tap(4);
+            Game.Do("wait 15");
+            Tap(2);
+            Game.Do("wait 20");
+            Assert.Equal(ObjectType.Obj_WizardHouse01, Obj(2).ObjectType);
+            Assert.Equal(100, Player.I.WizardFullCount);
+        }
+
         [Fact]
         public void AnUpgradedHouseKeepsItsWorkersAndAddsOne()
         {
