@@ -85,9 +85,10 @@ namespace TimeManagerEngine
             {
                 actions.Remove(due);
 
-                // A callback whose object was destroyed meanwhile, e.g. with its scene, is dropped.
+                // A callback on an engine object destroyed meanwhile, e.g. with its scene, is
+                // dropped; static methods, lambdas and plain objects always run.
                 Object target = due.callback.Target as Object;
-                if (due.callback.Target == null || target != null)
+                if (!(due.callback.Target is Object) || target != null)
                 {
                     due.callback();
                 }

@@ -39,6 +39,9 @@ namespace TimeManagerEngine.Tests
         {
             Game.Level(14);
             ProductionBuilding sawmill = Find<ProductionBuilding>(ObjectType.Obj_Sawmill01);
+            // Its work animation plays while it works.
+            Game.Do("wait 0.2");
+            Assert.True(sawmill.workAnim.cycleParts[0].anims[0].Playing);
 
             WaitFor(() => sawmill.product != null, 13);
             BaseObject product = sawmill.product;
