@@ -29,7 +29,7 @@ namespace TimeManagerEngine
 			}
 			if(transform.position.y + 150 > TopPanelLine.position.y){
 				// если оп.. не видно из за верх. панели...
-				transform.position = new Vector3(transform.position.x , TopPanelLine.position.y - 150);
+				transform.position = new Vector3(transform.position.x , TopPanelLine.position.y - 150, transform.position.z);
 			}
 		}
 	}

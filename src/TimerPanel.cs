@@ -89,6 +89,25 @@ namespace TimeManagerEngine
 
                     levelTime += curDTime;
 
+                    //оставить в костыле для гарантированной работы скрытия последней звезды
+                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 == 0)
+                    {
+                        Debug.Log("===>timer start kostil1 ");
+                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 = 100;
+                    }
+
+                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 == 0)
+                    {
+                        Debug.Log("===>timer start kostil2 ");
+                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 = 100; 
+                    }
+
+                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 == 0)
+                    {
+                        Debug.Log("===>timer start kostil3 ");
+                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 = 100;
+                    }
+
                     //анимация
 
                     if (isNeedAnimating[0] && offLevelTimeToAnim > wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 - levelTime)
@@ -137,25 +156,6 @@ namespace TimeManagerEngine
 
                     }                  
                     
-                    //оставить в костыле для гарантированной работы скрытия последней звезды
-                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 == 0)
-                    {
-                        Debug.Log("===>timer start kostil1 ");
-                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 = 100;
-                    }
-
-                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 == 0)
-                    {
-                        Debug.Log("===>timer start kostil2 ");
-                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 = 100; 
-                    }
-
-                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 == 0)
-                    {
-                        Debug.Log("===>timer start kostil3 ");
-                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 = 100;
-                    }
-
                     // Stars go in order from amount03 to amount02 to amount01, at most one per
                     // pass, and only after the start panel set _levelstart.
                     if (isNeedHidding[0] && levelTime >= wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03&& _levelstart)
@@ -195,14 +195,14 @@ namespace TimeManagerEngine
                     else if (currIndex == 1)
                     {
                         Debug.Log("===>timer start progress2 ");
-                        // Divides by amount02 - amount03, so equal limits make this band divide by
-                        // zero.
-                        timeProgress.Value = progressValue[0] - (progressValue[0] - progressValue[1]) * (levelTime - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03) / (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03);
+                        // Divides by amount02 - amount03, taken as at least 1, so equal limits (the
+                        // fallback above sets unset ones to 100 alike) pass the band at once.
+                        timeProgress.Value = progressValue[0] - (progressValue[0] - progressValue[1]) * (levelTime - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03) / Mathf.Max(1, wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03);
                     }
                     else if (currIndex == 2)
                     {
                         Debug.Log("===>timer start progress3 ");
-                        timeProgress.Value = progressValue[1] - (progressValue[1] - progressValue[2]) * (levelTime - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02) / (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02);
+                        timeProgress.Value = progressValue[1] - (progressValue[1] - progressValue[2]) * (levelTime - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02) / Mathf.Max(1, wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02);
                     }
                     else if (currIndex == 3)
                     {

@@ -15,9 +15,10 @@ namespace TimeManagerEngine
         public void UpdateTimer(TimeSpan t)
         {
             Debug.Log(" " + t.Minutes + " " + t.Seconds);
-            //I added +1 at the end of the seconds because of a race condition where GUITimer and AppTimer are updated by different parts of the game engine, making them not synchronized.
+            //I added one second to the time shown because of a race condition where GUITimer and AppTimer are updated by different parts of the game engine, making them not synchronized.
             //If you decide to revert this hot fix, you have to manage this issue.
-            timerLabel.text = String.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds + 1);
+            t += TimeSpan.FromSeconds(1);
+            timerLabel.text = String.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds);
         }
 
         public void UpdateFill(float fullTimeSec, float elapsedTimeSec)

@@ -112,15 +112,15 @@ namespace TimeManagerEngine
             {
                 if (ActionPanel.position.y + 150f > TopPanelLine.position.y)
                 {
-                    ActionPanel.transform.position = new Vector3(ActionPanel.position.x, TopPanelLine.position.y - 210f);
+                    ActionPanel.transform.position = new Vector3(ActionPanel.position.x, TopPanelLine.position.y - 210f, ActionPanel.position.z);
                 }
                 if (this.transform.position.x - background.dimensions.x / 2f - 3 <= xMin)
                 {
-                    this.transform.parent.transform.position = new Vector3(xMin + background.dimensions.x / 2f + 30f, this.transform.parent.transform.position.y);
+                    this.transform.parent.transform.position = new Vector3(xMin + background.dimensions.x / 2f + 30f, this.transform.parent.transform.position.y, this.transform.parent.transform.position.z);
                 }
                 if (this.transform.position.x + background.dimensions.x / 2f + 3 >= xMax)
                 {
-                    this.transform.parent.transform.position = new Vector3(xMax - background.dimensions.x / 2f - 30f, this.transform.parent.transform.position.y);
+                    this.transform.parent.transform.position = new Vector3(xMax - background.dimensions.x / 2f - 30f, this.transform.parent.transform.position.y, this.transform.parent.transform.position.z);
                 }
             }
         }

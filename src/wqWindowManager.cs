@@ -219,9 +219,8 @@ namespace TimeManagerEngine
                 this.toHideWndList.RemoveAll(NullWindows);
             }
 
-            // This moves the backdrop onto layer 5 and its z to 0, and turns off its collider. It
-            // dereferences shadow before the null check below.
-            if (shadow.layer != 5)
+            // This moves the backdrop onto layer 5 and its z to 0, and turns off its collider.
+            if (shadow != null && shadow.layer != 5)
             {
                 shadow.layer = 5;
                 shadow.transform.localPosition = new Vector3(shadow.transform.localPosition.x, shadow.transform.localPosition.y, 0f);
@@ -233,7 +232,7 @@ namespace TimeManagerEngine
                 // The backdrop is deactivated at once, so the fade-out coroutine runs on an
                 // inactive object.
                 shadow.SetActive(false);
-                StartCoroutine(ShadowHiding());
+                StartCoroutine("ShadowHiding");
             }
         }
 
@@ -304,7 +303,7 @@ namespace TimeManagerEngine
                     shadow.GetComponent<BoxCollider>().enabled = false;
                 }
 
-                if (shadow.layer != 0)
+                if (shadow != null && shadow.layer != 0)
                 {
                     shadow.layer = 0;
                     shadow.transform.localPosition = new Vector3(shadow.transform.localPosition.x, shadow.transform.localPosition.y, 67f);
@@ -372,7 +371,7 @@ namespace TimeManagerEngine
 
             if (shadow != null && this.isNeedToHideShadow())
             {
-                StartCoroutine(ShadowHiding());
+                StartCoroutine("ShadowHiding");
             }
         }
 
@@ -435,7 +434,7 @@ namespace TimeManagerEngine
 
             if (shadow != null && this.isNeedToHideShadow())
             {
-                StartCoroutine(ShadowHiding());
+                StartCoroutine("ShadowHiding");
             }
         }
 
@@ -457,7 +456,7 @@ namespace TimeManagerEngine
         private IEnumerator ShadowShowing()
         {
             shadow.SetActive(true);
-            StopCoroutine(ShadowHiding());
+            StopCoroutine("ShadowHiding");
             isHidinfStarted = false;
             shadowSprite = shadow.GetComponent<tk2dBaseSprite>();
             currShadowColor = shadowSprite.color;
@@ -476,7 +475,7 @@ namespace TimeManagerEngine
             // A run that starts while another is fading leaves the running one to finish.
             if (isHidinfStarted == true) yield break;
             isHidinfStarted = true;
-            StopCoroutine(ShadowShowing());
+            StopCoroutine("ShadowShowing");
             shadowSprite = shadow.GetComponent<tk2dBaseSprite>();
             currShadowColor = shadowSprite.color;
             while (!currShadowColor.a.Equals(minShadowAlpha))
@@ -486,8 +485,8 @@ namespace TimeManagerEngine
                 yield return 0;
             }
 
-            // The backdrop is deactivated only after alpha reaches zero, so a show that arrives
-            // meanwhile can still find it active.
+            // The backdrop is deactivated only after alpha reaches zero; a show that arrives
+            // meanwhile stops this run and fades the backdrop in again.
             shadow.SetActive(false);
             isHidinfStarted = false;
         }
@@ -521,15 +520,15 @@ namespace TimeManagerEngine
             this.toShowWndList.Add(wnd);
             this.currWindowLayer += this.offWindowLayer;
 
-            if (showShadow && this.shadow != null && !this.shadow.activeSelf)
+            if (showShadow && this.shadow != null && (!this.shadow.activeSelf || this.isHidinfStarted))
             {
-                StartCoroutine(ShadowShowing());
+                StartCoroutine("ShadowShowing");
                 // Places the backdrop just behind the first window's depth.
                 shadow.transform.position = new Vector3(0, 0, windowLayer + 1);
             }
             else if (!showShadow && this.shadow != null)
             {
-                StartCoroutine(ShadowHiding());
+                StartCoroutine("ShadowHiding");
             }
         }
 
@@ -553,13 +552,22 @@ namespace TimeManagerEngine
                 return;
             }
 
-            // A window that was only queued to show is dropped from that queue without playing a
-            // hide.
+            // A window that is still queued to show leaves that queue: one that Update has already
+            // set active is hidden once its show ends, one still waiting gives back the depth slot
+            // that ShowWnd took.
             if (!this.showedWndList.Contains(wnd))
             {
                 if (this.toShowWndList.Contains(wnd))
                 {
                     this.toShowWndList.Remove(wnd);
+                    if (wnd.gameObject.activeSelf)
+                    {
+                        this.toHideWndList.Add(wnd);
+                    }
+                    else
+                    {
+                        this.currWindowLayer -= this.offWindowLayer;
+                    }
                 }
 
                 return;
@@ -585,11 +593,25 @@ namespace TimeManagerEngine
         }
 
         /// <summary>
-        /// This does not set IsReverse or shift currWindowLayer. Those are adjusted per window as
-        /// each hide finishes in Update.
+        /// This does not set IsReverse. currWindowLayer is given back here for each window still
+        /// waiting to show, and per window as each hide finishes in Update for the others, queued
+        /// ones that Update has already set active among them.
         /// </summary>
         public void HideAll(bool isAnimated = true)
         {
+            foreach (wqWindow wnd in this.toShowWndList)
+            {
+                if (wnd.gameObject.activeSelf && !this.toHideWndList.Contains(wnd))
+                {
+                    wnd.IsAnimated = isAnimated;
+                    this.toHideWndList.Add(wnd);
+                }
+                else
+                {
+                    this.currWindowLayer -= this.offWindowLayer;
+                }
+            }
+
             this.toShowWndList.Clear();
             foreach (wqWindow wnd in this.showedWndList)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -179,6 +180,58 @@ namespace TimeManagerEngine.Tests
             string screen = Game.Do("click SettingsCancel", "wait 1", "screen");
             Assert.Equal(50, Player.I.SoundVolume);
             Assert.DoesNotContain("[click: SettingsCancel]", screen);
+        }
+
+        [Fact]
+        public void AWindowClosedAsSoonAsItOpensOrHiddenWithAllClosesWithItsBackdrop()
+        {
+            NewProfile("Ann");
+            string screen = Game.Do("click SettingsButton", "click SettingsOk", "wait 1", "screen");
+            Assert.DoesNotContain("[click: SettingsOk]", screen);
+            Assert.DoesNotContain("window_shadow", screen);
+
+            // The menu and the map hide all windows as they leave the scene.
+            Game.Do("click SettingsButton");
+            MainMenuManager.I.windowManager.HideAll();
+            screen = Game.Do("wait 1", "screen");
+            Assert.DoesNotContain("[click: SettingsOk]", screen);
+            Assert.DoesNotContain("window_shadow", screen);
+        }
+
+        [Fact]
+        public void AWindowOpenedWhileTheBackdropFadesOutKeepsTheBackdrop()
+        {
+            NewProfile("Ann");
+            string screen = Game.Do("click SettingsButton", "wait 1", "click SettingsOk", "click ComplexityButton", "wait 1", "screen");
+            Assert.Contains("[click: ComplexityOk]", screen);
+            Assert.Contains("window_shadow alpha 0.4", screen);
+            // The fade-out that the window stopped is over: the next one takes its own 0.2 s.
+            Assert.Contains("window_shadow", Game.Do("click ComplexityOk", "wait 1", "click SettingsOk", "wait 0.1", "screen"));
+            Assert.DoesNotContain("window_shadow", Game.Do("wait 1", "screen"));
+        }
+
+        /// <summary>The menu's window manager set to show and hide together, with no backdrop.</summary>
+        [Fact]
+        public void WindowsShownAndHiddenTogetherWithoutABackdropRaiseNoError()
+        {
+            NewProfile("Ann");
+            wqWindowManager manager = MainMenuManager.I.windowManager;
+            typeof(wqWindowManager).GetField("isShowHideTogether", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(manager, true);
+            manager.shadow = null;
+            TextWriter stderr = Console.Error;
+            StringWriter errors = new StringWriter();
+            Console.SetError(errors);
+            try
+            {
+                Game.Do("click SettingsButton", "wait 1", "click SettingsOk", "wait 1");
+                manager.hideshadow = false;
+                Assert.DoesNotContain("[click: SettingsOk]", Game.Do("click SettingsButton", "wait 1", "click SettingsOk", "wait 1", "screen"));
+            }
+            finally
+            {
+                Console.SetError(stderr);
+            }
+            Assert.DoesNotContain("[exception]", errors.ToString());
         }
 
         [Fact]
