@@ -89,25 +89,6 @@ namespace TimeManagerEngine
 
                     levelTime += curDTime;
 
-                    //оставить в костыле для гарантированной работы скрытия последней звезды
-                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 == 0)
-                    {
-                        Debug.Log("===>timer start kostil1 ");
-                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 = 100;
-                    }
-
-                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 == 0)
-                    {
-                        Debug.Log("===>timer start kostil2 ");
-                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 = 100; 
-                    }
-
-                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 == 0)
-                    {
-                        Debug.Log("===>timer start kostil3 ");
-                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 = 100;
-                    }
-
                     //анимация
 
                     if (isNeedAnimating[0] && offLevelTimeToAnim > wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 - levelTime)
@@ -156,6 +137,25 @@ namespace TimeManagerEngine
 
                     }                  
                     
+                    //оставить в костыле для гарантированной работы скрытия последней звезды
+                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 == 0)
+                    {
+                        Debug.Log("===>timer start kostil1 ");
+                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 = 100;
+                    }
+
+                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 == 0)
+                    {
+                        Debug.Log("===>timer start kostil2 ");
+                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 = 100; 
+                    }
+
+                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 == 0)
+                    {
+                        Debug.Log("===>timer start kostil3 ");
+                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 = 100;
+                    }
+
                     // Stars go in order from amount03 to amount02 to amount01, at most one per
                     // pass, and only after the start panel set _levelstart.
                     if (isNeedHidding[0] && levelTime >= wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03&& _levelstart)
