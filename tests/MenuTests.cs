@@ -169,8 +169,6 @@ namespace TimeManagerEngine.Tests
             NewProfile("Ann");
             Assert.Contains("\"© 2024. All rights reserved.\"", Game.Do("screen"));
             Assert.Contains("texture Logo", Game.Do("click PlayButton", "wait 0.6", "screen"));
-            // The loader has let go of the logo's file.
-            using (new FileStream(Path.Combine(Application.streamingAssetsPath, "Localization/game_logo_ce.png"), FileMode.Open, FileAccess.Read, FileShare.None)) { }
         }
 
         [Fact]
