@@ -87,8 +87,7 @@ namespace TimeManagerEngine
 
                 // A callback on an engine object destroyed meanwhile, e.g. with its scene, is
                 // dropped; static methods, lambdas and plain objects always run.
-                Object target = due.callback.Target as Object;
-                if (!(due.callback.Target is Object) || target != null)
+                if (!(due.callback.Target is Object target) || target != null)
                 {
                     due.callback();
                 }
