@@ -10,7 +10,7 @@ namespace TimeManagerEngine
     public class AchievementManager : wqLocalSingletonBehaviour<AchievementManager>
     {
         public GameAchievementPanel panel;
-        int i, j, n, counter, counter2;
+        int i, j, n, counter, earnedCount;
         List<AchievementType> showList = new List<AchievementType>();
         List<int> showListCollection = new List<int>();
         List<ObjectType> showListObjtypeCollection = new List<ObjectType>();
@@ -116,9 +116,9 @@ namespace TimeManagerEngine
         {
             // Slot 13 is set directly; as in EarnAchievement, an earned trophy is not queued,
             // listed or saved again.
-            if (Player.I.achievements[13] < 1)
+            if (Player.I.achievements[(int)AchievementType.OctopusHunter] < 1)
             {
-                Player.I.achievements[13] = 1;
+                Player.I.achievements[(int)AchievementType.OctopusHunter] = 1;
                 showList.Add(AchievementType.OctopusHunter);
                 earnedList.Add(AchievementType.OctopusHunter);
                 CheckAllTrophieEarned();
@@ -139,19 +139,19 @@ namespace TimeManagerEngine
         {
             // Slot 7 is the all-trophies flag. It is set once 14 or more slots are at least 1, and
             // it does not count itself since it is still below 1.
-            if (Player.I.achievements[7] < 1)
+            if (Player.I.achievements[(int)AchievementType.AllTrophies] < 1)
             {
-                counter2 = 0;
+                earnedCount = 0;
                 for (j = 0; j < Player.I.achievements.Length; j++)
                 {
                     if (Player.I.achievements[j] >= 1)
                     {
-                        counter2++;
+                        earnedCount++;
                     }
                 }
-                if (counter2 >= 14)
+                if (earnedCount >= 14)
                 {
-                    Player.I.achievements[7] = 1;
+                    Player.I.achievements[(int)AchievementType.AllTrophies] = 1;
                     showList.Add(AchievementType.AllTrophies);
                     earnedList.Add(AchievementType.AllTrophies);
                 }
@@ -247,7 +247,7 @@ namespace TimeManagerEngine
             // to 48 (12 each). A pack trophy needs 3 stars on every level in it.
             for (n = 0; n < 13; n++)
             {
-                if (Player.I.levelStars[n] >= 3)
+                if (Player.I.levelStars[n] >= Player.MAX_STARS)
                 {
                     counter++;
                 }
@@ -260,7 +260,7 @@ namespace TimeManagerEngine
             counter = 0;
             for (n = 13; n < 25; n++)
             {
-                if (Player.I.levelStars[n] >= 3)
+                if (Player.I.levelStars[n] >= Player.MAX_STARS)
                 {
                     counter++;
                 }
@@ -273,7 +273,7 @@ namespace TimeManagerEngine
             counter = 0;
             for (n = 25; n < 37; n++)
             {
-                if (Player.I.levelStars[n] >= 3)
+                if (Player.I.levelStars[n] >= Player.MAX_STARS)
                 {
                     counter++;
                 }
@@ -286,7 +286,7 @@ namespace TimeManagerEngine
             counter = 0;
             for (n = 37; n < 49; n++)
             {
-                if (Player.I.levelStars[n] >= 3)
+                if (Player.I.levelStars[n] >= Player.MAX_STARS)
                 {
                     counter++;
                 }
@@ -299,7 +299,7 @@ namespace TimeManagerEngine
             bool complete = true;
             // Needs a non-zero max-complexity star count on all of levels 0 to 58; levelStars and
             // maxComplexityStarslevels must hold at least 49 and 59 entries.
-            for (int sw = 0; sw < 59; sw++)
+            for (int sw = 0; sw < Player.MAX_LEVEL; sw++)
             {
                 if (Player.I.maxComplexityStarslevels[sw] == 0)
                 {
