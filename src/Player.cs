@@ -52,7 +52,7 @@ namespace TimeManagerEngine
 				PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].levelStars [PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].currentLevel - 1] = currStarsAmount;
 			}
 
-			if (currStarsAmount == 3 && PlayerProfile.I.data.ids [PlayerProfile.I.data.selectedId].complexity == 2) {
+			if (currStarsAmount == MAX_STARS && PlayerProfile.I.data.ids [PlayerProfile.I.data.selectedId].complexity == 2) {
 				PlayerProfile.I.data.ids [PlayerProfile.I.data.selectedId].maxComplexityStarslevels [PlayerProfile.I.data.ids [PlayerProfile.I.data.selectedId].currentLevel - 1] = 1;
 				Debug.Log ("level " + (PlayerProfile.I.data.ids [PlayerProfile.I.data.selectedId].currentLevel - 1).ToString () + "  complexity " + PlayerProfile.I.data.ids [PlayerProfile.I.data.selectedId].complexity.ToString ());
 			}
@@ -429,7 +429,7 @@ namespace TimeManagerEngine
 
 			if (!ok)
 			{
-				for (int i = 0; i < 28; i++)
+				for (int i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 				{
 					resourcesHave[i] = Mathf.Max(0, resourcesHave[i]);
 				}

@@ -10,10 +10,9 @@ namespace TimeManagerEngine {
 		/// </summary>
 		private int i;
 		/// <summary>
-		/// Fixed at 28 slots; loops that stop at ResourceType.Res_MaxIndex rely on it being at most 28,
-		/// while Clear and the copy constructor always touch all 28.
+		/// One slot per resource kind: ResourceType.Res_MaxIndex (28) in all.
 		/// </summary>
-		private int[] resources = new int[28];
+		private int[] resources = new int[(int)ResourceType.Res_MaxIndex];
 		
 		public ResourcesAmount()
 		{
@@ -25,7 +24,7 @@ namespace TimeManagerEngine {
 		/// </summary>
 		public ResourcesAmount(ResourcesAmount clone) : this()
 		{
-			for (i = 0; i < 28; i ++)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; i ++)
 			{
 				resources[i] = clone[i];
 			}
@@ -84,7 +83,7 @@ namespace TimeManagerEngine {
 		
 		public void Clear()
 		{
-			for (i = 0; i < 28; i ++)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; i ++)
 				resources[i] = 0;
 		}
 		
