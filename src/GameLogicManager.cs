@@ -787,7 +787,7 @@ namespace TimeManagerEngine
                 // diseased building gets no action from this branch. OnSelectedObjectChanged adds
                 // the repair and heal actions itself.
                 if (((BaseBuilding)obj).level < ((BaseBuilding)obj).maxLevel  &&
-                    wqLocalSingletonBehaviour<LevelDataManager>.I.IsBuildingPresent((ObjectType)(obj.ObjectType + 1)))
+                    wqLocalSingletonBehaviour<LevelDataManager>.I.IsBuildingPresent(obj.ObjectType + 1))
                 {
                     if (obj.IsProductionBuilding && obj.GetComponent<ProductionBuilding>().isBroken)
                     {
