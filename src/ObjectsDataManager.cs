@@ -482,17 +482,13 @@ namespace TimeManagerEngine
                             break;
                     }
                     Debug.Log("act_type= " + act_str);
-                    Act_Type_Raw chest_act = Act_Type_Raw.ACT_NONE;
                     // The early return happens only when the chest name is a defined member.
                     // Otherwise execution falls through with act_str still "act_production_", the
                     // suffix step is skipped for chests, and the result is ACT_NONE.
                     if (System.Enum.IsDefined(typeof(Act_Type_Raw), act_str))
                     {
 
-                        chest_act =
-                        (Act_Type_Raw)
-                        System.Enum.Parse(typeof(Act_Type_Raw), act_str);
-                        return chest_act;
+                        return (Act_Type_Raw)System.Enum.Parse(typeof(Act_Type_Raw), act_str);
                     }
                 }
                 // Non-chest producers get the tier suffix, e.g. a mill type ending in "03" gives

@@ -922,11 +922,9 @@ namespace TimeManagerEngine
         /// </summary>
         public void TaskSpecial(ObjectType objType)
         {
-            ObjectType type = objType;
-
             foreach (var key in objectsIndexes.Keys)
             {
-                if (objectsIndexes[key] == type)
+                if (objectsIndexes[key] == objType)
                 {
                     taskHaveAmount[key]++;
                     if (event_taskChanged != null)
@@ -965,13 +963,11 @@ namespace TimeManagerEngine
         /// </summary>
         IEnumerator CheckTaskSpecial(ObjectType objType)
         {
-            ObjectType targetType = objType;
-
             yield return new WaitForSeconds(6f);
 
             foreach (var key in objectsIndexes.Keys)
             {
-                if (objectsIndexes[key] == targetType)
+                if (objectsIndexes[key] == objType)
                 {
                     taskHaveAmount[key]++;
                     if (event_taskChanged != null)
