@@ -47,9 +47,9 @@ namespace TimeManagerEngine
 				SetPosition(startPos);
 			}
 
-            // Starts the path loop; every completed run calls temp again to go on to the next
-            // point.
-            temp();
+            // Starts the path loop; every completed run calls RestartRunToNextPoint again to go on
+            // to the next point.
+            RestartRunToNextPoint();
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace TimeManagerEngine
         /// <summary>
         /// Restarts RunToNextPoint, keeping only one instance running.
         /// </summary>
-        private void temp()
+        private void RestartRunToNextPoint()
         {
             if (coroutine_RunToNextPoint != null) { StopCoroutine(coroutine_RunToNextPoint); }
             coroutine_RunToNextPoint = RunToNextPoint();
@@ -195,7 +195,7 @@ namespace TimeManagerEngine
             // ObjectPathPoint.
             ObjectPathPoint = curPoint;
             curPath = GetPathToPoint(nextPoint);
-            StartRunToObject(temp, curPath, null);
+            StartRunToObject(RestartRunToNextPoint, curPath, null);
         }
 
         /// <summary>

@@ -60,7 +60,7 @@ namespace TimeManagerEngine
 		    
 			SetPosition(pos);
 
-			temp ();
+			RestartRunToNextPoint ();
 			AppTimer.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
 
 			fakeWorkPoint.visualPoint.parent = modelTransfrom;
@@ -112,7 +112,7 @@ namespace TimeManagerEngine
 		/// Restarts the path-following coroutine; also used as the arrival callback, so each
 		/// reached point schedules the next leg. Does nothing while waiting for a fireman.
 		/// </summary>
-		void temp()
+		void RestartRunToNextPoint()
 		{
 			if (isWaitingForFireman)
 			{
@@ -186,7 +186,7 @@ namespace TimeManagerEngine
 
 			this.ObjectPathPoint = curPoint;
 			curPath = GetPathToPoint(nextPoint);
-			StartRunToObject (temp, curPath, null);
+			StartRunToObject (RestartRunToNextPoint, curPath, null);
 		}
 
 
