@@ -25,7 +25,7 @@ namespace TimeManagerEngine
         public event System.Action workFinished_event;
 
         protected Vector3 effectPos;
-        protected EffectBase sn;
+        protected EffectBase spawnedEffect;
 
         // Units that arrived for the current job, and those of them that finished it. Both are
         // cleared when the last one finishes, so the next job counts from zero.

@@ -289,7 +289,7 @@ namespace TimeManagerEngine
             {
                 // The farm's enum value minus 43 is taken as the FarmType index, so farm types
                 // must stay in the same order as FarmType.
-                int type = ((int) objType) - 43;
+                int type = ((int) objType) - (int)ObjectType.Obj_Farm01;
                 FarmType t = (FarmType) type;
                 return "farm_" + t;
             }

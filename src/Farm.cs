@@ -17,7 +17,7 @@ namespace TimeManagerEngine
         public override void Init(ObjectType objType)
         {
             // Farm types follow ObjectType starting at 43, so ObjectType 45 maps to FarmType 2.
-            int farmTypes = (int)objType - 43;
+            int farmTypes = (int)objType - (int)ObjectType.Obj_Farm01;
             this.farmType = (FarmType)farmTypes;
             // An additionalInfo_1 of 1 means the farm starts destroyed and grows nothing until
             // Restore.
@@ -66,8 +66,8 @@ namespace TimeManagerEngine
                 isEffectPlaying = true;
                 effectPos = transform.position;
                 effectPos.z -= 20;
-                sn = EffectManager.I.CreateEffect(EffectType.kEffect_FarmGrow, effectPos,null, true);
-                sn.OnFinishEffect += HandleOnFinishEffect;
+                spawnedEffect = EffectManager.I.CreateEffect(EffectType.kEffect_FarmGrow, effectPos,null, true);
+                spawnedEffect.OnFinishEffect += HandleOnFinishEffect;
             }
         }
 

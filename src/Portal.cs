@@ -88,7 +88,7 @@ namespace TimeManagerEngine
         {
             effectPos = transform.position;
             effectPos.z -= 20;
-            sn = EffectManager.I.CreateEffect(EffectType.kEffect_FarmGrow, effectPos, null);
+            spawnedEffect = EffectManager.I.CreateEffect(EffectType.kEffect_FarmGrow, effectPos, null);
         }   
         
         /// <summary>
