@@ -22,7 +22,7 @@ namespace TimeManagerEngine
 
             if (originalAnimatedEnvObject != null)
             {
-                goWithAnim = Instantiate(originalAnimatedEnvObject, Vector3.zero, Quaternion.identity) as GameObject;
+                goWithAnim = Instantiate(originalAnimatedEnvObject, Vector3.zero, Quaternion.identity);
                 goWithAnim.transform.parent = transform;
                 goWithAnim.transform.localPosition = Vector3.zero;
                 goWithAnim.layer = LayerMask.NameToLayer("BackTexture");

@@ -296,7 +296,7 @@ namespace TimeManagerEngine
             // still in front of the chest.
             spawnPos.z -= 9.5f;
 
-            GameObject instance = (GameObject)Instantiate(prefab, spawnPos, Quaternion.identity);
+            GameObject instance = Instantiate(prefab, spawnPos, Quaternion.identity);
             instance.transform.parent = this.transform;
             this.product = instance.GetComponent<BaseObject>();
             this.product.ObjectID = Mathf.Abs(instance.GetHashCode());
@@ -338,7 +338,7 @@ namespace TimeManagerEngine
 
             spawnPos.z -= 9.5f;
 
-            GameObject instance = (GameObject)Instantiate(prefab, spawnPos, Quaternion.identity);
+            GameObject instance = Instantiate(prefab, spawnPos, Quaternion.identity);
             instance.transform.parent = this.transform;
             this.product = instance.GetComponent<BaseObject>();
             this.product.ObjectID = Mathf.Abs(instance.GetHashCode());

@@ -153,7 +153,7 @@ namespace TimeManagerEngine
                 if (IsHealerHouse) prefab = ObjectsManager.I.prefab_healer;
 
 
-                GameObject prefabWorker = (GameObject)Instantiate(prefab);
+                GameObject prefabWorker = Instantiate(prefab);
                 prefabWorker.transform.position = ObjectPathPoint.PointPosition + BaseMoveableObject.WorkersLayer;
                 Unit worker = prefabWorker.GetComponent<Unit>();
                 worker.objectHouse = this;

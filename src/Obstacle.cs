@@ -51,7 +51,7 @@ namespace TimeManagerEngine
 
                 // Ferns replace their own renderer with a child prefab; additionalInfo_1 between 1
                 // and 3 picks its rotation, and any other value keeps the prefab default.
-                Transform fern = ((GameObject)Instantiate(ObjectsManager.I.prefab_fern)).transform;
+                Transform fern = Instantiate(ObjectsManager.I.prefab_fern).transform;
                 fern.parent = transform;
 				fern.localPosition = new Vector3(0, 0, 20);
 				fern.name = "fern";
@@ -107,14 +107,14 @@ namespace TimeManagerEngine
                 GetComponent<MeshRenderer>().enabled = !r;
                 if (r)
                 {
-                    Transform kraken = ((GameObject)Instantiate(ObjectsManager.I.prefab_kraken)).transform;
+                    Transform kraken = Instantiate(ObjectsManager.I.prefab_kraken).transform;
                     kraken.parent = transform;
                     kraken.name = "kraken";
                     kraken.localPosition = new Vector3(-8.5f, 12.8f, 25.3f);
                     kraken.localEulerAngles = new Vector3(-45, 0, 0);
                 }
                 //создание иконки магии
-                GameObject valueEffect2 = (GameObject)Instantiate(FindObjectOfType<ObjectsManager>().magicparticle);
+                GameObject valueEffect2 = Instantiate(FindObjectOfType<ObjectsManager>().magicparticle);
                 valueEffect2.transform.parent = transform;
                 valueEffect2.transform.localPosition = new Vector3(0, 0);
             }

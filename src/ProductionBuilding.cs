@@ -355,7 +355,7 @@ namespace TimeManagerEngine
 			// flying item.
 			spawn_position.z -= 9.5f;
 
-			var product = Instantiate(prefab, spawn_position, Quaternion.identity) as GameObject;
+			var product = Instantiate(prefab, spawn_position, Quaternion.identity);
 			product.transform.parent = transform;
 			this.product = product.GetComponent<BaseObject>();
 			// The id comes from the instance hash code; Mathf.Abs keeps it non-negative except for
