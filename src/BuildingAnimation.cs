@@ -233,12 +233,12 @@ namespace TimeManagerEngine
             }
             else
             {
-                var o = objectsToEnableByTriggers.FirstOrDefault(a => a.name == eventInfo);
-                if (o != null)
+                var trigger = objectsToEnableByTriggers.FirstOrDefault(a => a.name == eventInfo);
+                if (trigger != null)
                 {
-                    if (o.obj is ParticleSystem)
+                    if (trigger.obj is ParticleSystem)
                     {
-                        var particleSystem = o.obj as ParticleSystem;
+                        var particleSystem = trigger.obj as ParticleSystem;
                         particleSystem.Stop();
                         particleSystem.Play();
                     }

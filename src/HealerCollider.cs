@@ -52,14 +52,14 @@ namespace TimeManagerEngine
 
         }
 
-        IEnumerator HealWorker(House targetss)
+        IEnumerator HealWorker(House house)
         {
            
             yield return new WaitForSeconds(.3f);
             
-            if (targetss != null)
+            if (house != null)
             {
-                targetss.HealWorker();
+                house.HealWorker();
             }
         }
     }

@@ -103,9 +103,9 @@ namespace TimeManagerEngine
 
                 // additionalInfo_1 equal to 1 hides the lily's mesh and shows a kraken child
                 // instead.
-                bool r = additionalInfo_1 == 1;
-                GetComponent<MeshRenderer>().enabled = !r;
-                if (r)
+                bool hasKraken = additionalInfo_1 == 1;
+                GetComponent<MeshRenderer>().enabled = !hasKraken;
+                if (hasKraken)
                 {
                     Transform kraken = Instantiate(ObjectsManager.I.prefab_kraken).transform;
                     kraken.parent = transform;
@@ -114,9 +114,9 @@ namespace TimeManagerEngine
                     kraken.localEulerAngles = new Vector3(-45, 0, 0);
                 }
                 //создание иконки магии
-                GameObject valueEffect2 = Instantiate(FindObjectOfType<ObjectsManager>().magicparticle);
-                valueEffect2.transform.parent = transform;
-                valueEffect2.transform.localPosition = new Vector3(0, 0);
+                GameObject magicParticle = Instantiate(FindObjectOfType<ObjectsManager>().magicparticle);
+                magicParticle.transform.parent = transform;
+                magicParticle.transform.localPosition = new Vector3(0, 0);
             }
         }
 

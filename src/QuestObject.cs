@@ -652,15 +652,15 @@ namespace TimeManagerEngine
         /// </summary>
         public void CrystalCheck()
         {
-            int num = 1;
+            int nextCrystalNum = 1;
             for (int i = 0; i < transform.parent.childCount; i++)
             {
                 QuestObject obj = transform.parent.GetChild(i).GetComponent<QuestObject>();
                 if (obj && obj.ObjectType == ObjectType.Obj_Crystals)
                 {
-                    obj.crystalNum = num;
+                    obj.crystalNum = nextCrystalNum;
                     obj.colorCrystal(obj.crystalNum);
-                    num += 1;
+                    nextCrystalNum += 1;
                 }
             }
         }
