@@ -275,11 +275,10 @@ namespace TimeManagerEngine
             return (ObjectType)Enum.Parse(typeof(ObjectType), this.product_type.ToString());
         }
 
-        protected virtual void OnItemFlyFinish(ObjectType type)
+        protected virtual void OnItemFlyFinish(ObjectType resType)
         {
 			if(destroyed)
 				return;
-            ObjectType resType = type;
             GameObject prefab = ObjectsManager.I.GetPrefab(resType);
             
             Vector3 spawnPos;
@@ -318,12 +317,11 @@ namespace TimeManagerEngine
             }
 
         }
-        protected virtual void OnItemFlyFinish1(ObjectType type)
+        protected virtual void OnItemFlyFinish1(ObjectType resType)
         {
 			if(destroyed)
 				return;
 			
-            ObjectType resType = type;
             GameObject prefab = ObjectsManager.I.GetPrefab(resType);
             
             Vector3 spawnPos;

@@ -337,12 +337,11 @@ namespace TimeManagerEngine
 	     
 		}
 
-		protected virtual void OnItemFlyFinish (ObjectType type)
+		protected virtual void OnItemFlyFinish (ObjectType productType)
 		{
 			if (destroyed)
 				return;
 
-			var productType = type;
 			var prefab = ObjectsManager.I.GetPrefab(productType);
 
 			Vector3 spawn_position;

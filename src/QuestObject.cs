@@ -755,7 +755,6 @@ namespace TimeManagerEngine
         /// </summary>
         public bool IsReadyCrystals()
         {
-            bool val = true;
             for (int i = 0; i < transform.parent.childCount; i++)
             {
                 if (transform.parent.GetChild(i).GetComponent<QuestObject>()
@@ -765,7 +764,7 @@ namespace TimeManagerEngine
                     return false;
                 }
             }
-            return val;
+            return true;
         }
 
         public void ShowCrystalsRay()

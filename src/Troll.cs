@@ -149,7 +149,7 @@ namespace TimeManagerEngine
 		private IEnumerator DeathEffect(float delay)
 		{
 			yield return new WaitForSeconds(delay);
-			var eff = EffectManager.I.CreateEffect(EffectType.kEffect_Butterflies, transform.position, null, true);
+			EffectManager.I.CreateEffect(EffectType.kEffect_Butterflies, transform.position, null, true);
 			render.enabled = false;
 		}
 
