@@ -275,11 +275,10 @@ namespace TimeManagerEngine
             return (ObjectType)Enum.Parse(typeof(ObjectType), this.product_type.ToString());
         }
 
-        protected virtual void OnItemFlyFinish(ObjectType type)
+        protected virtual void OnItemFlyFinish(ObjectType resType)
         {
 			if(destroyed)
 				return;
-            ObjectType resType = type;
             GameObject prefab = ObjectsManager.I.GetPrefab(resType);
             
             Vector3 spawnPos;
@@ -296,7 +295,7 @@ namespace TimeManagerEngine
             // still in front of the chest.
             spawnPos.z -= 9.5f;
 
-            GameObject instance = (GameObject)Instantiate(prefab, spawnPos, Quaternion.identity);
+            GameObject instance = Instantiate(prefab, spawnPos, Quaternion.identity);
             instance.transform.parent = this.transform;
             this.product = instance.GetComponent<BaseObject>();
             this.product.ObjectID = Mathf.Abs(instance.GetHashCode());
@@ -318,12 +317,11 @@ namespace TimeManagerEngine
             }
 
         }
-        protected virtual void OnItemFlyFinish1(ObjectType type)
+        protected virtual void OnItemFlyFinish1(ObjectType resType)
         {
 			if(destroyed)
 				return;
 			
-            ObjectType resType = type;
             GameObject prefab = ObjectsManager.I.GetPrefab(resType);
             
             Vector3 spawnPos;
@@ -338,7 +336,7 @@ namespace TimeManagerEngine
 
             spawnPos.z -= 9.5f;
 
-            GameObject instance = (GameObject)Instantiate(prefab, spawnPos, Quaternion.identity);
+            GameObject instance = Instantiate(prefab, spawnPos, Quaternion.identity);
             instance.transform.parent = this.transform;
             this.product = instance.GetComponent<BaseObject>();
             this.product.ObjectID = Mathf.Abs(instance.GetHashCode());

@@ -652,15 +652,15 @@ namespace TimeManagerEngine
         /// </summary>
         public void CrystalCheck()
         {
-            int num = 1;
+            int nextCrystalNum = 1;
             for (int i = 0; i < transform.parent.childCount; i++)
             {
                 QuestObject obj = transform.parent.GetChild(i).GetComponent<QuestObject>();
                 if (obj && obj.ObjectType == ObjectType.Obj_Crystals)
                 {
-                    obj.crystalNum = num;
+                    obj.crystalNum = nextCrystalNum;
                     obj.colorCrystal(obj.crystalNum);
-                    num += 1;
+                    nextCrystalNum += 1;
                 }
             }
         }
@@ -755,7 +755,6 @@ namespace TimeManagerEngine
         /// </summary>
         public bool IsReadyCrystals()
         {
-            bool val = true;
             for (int i = 0; i < transform.parent.childCount; i++)
             {
                 if (transform.parent.GetChild(i).GetComponent<QuestObject>()
@@ -765,7 +764,7 @@ namespace TimeManagerEngine
                     return false;
                 }
             }
-            return val;
+            return true;
         }
 
         public void ShowCrystalsRay()
