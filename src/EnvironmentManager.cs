@@ -43,7 +43,7 @@ namespace TimeManagerEngine
                 // higher ones.
                 tempPos.z = transform.position.z + tempPos.y * 0.0001f;
 
-                tempGameObj = Instantiate(baseEnvObjectPrefab, tempPos, Quaternion.identity) as GameObject;
+                tempGameObj = Instantiate(baseEnvObjectPrefab, tempPos, Quaternion.identity);
                 tempGameObj.transform.parent = transform;
 
                 // The prefab must carry AnimatedEnvObject, or Init below fails on null.

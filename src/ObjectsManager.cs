@@ -203,7 +203,7 @@ namespace TimeManagerEngine
 				// converted type.
 				o.type = GameConsts.UpdateObjType(o.type);
 				GameObject prefab = GetPrefab((ObjectType)o.type);
-				GameObject builded = GameObject.Instantiate(prefab, p, Quaternion.identity) as GameObject;
+				GameObject builded = GameObject.Instantiate(prefab, p, Quaternion.identity);
 				builded.transform.parent = this.transform;
 				BaseObject b = builded.GetComponent<BaseObject>();
 				b.ObjectID = o.id;
@@ -738,7 +738,7 @@ namespace TimeManagerEngine
 
 			// Obstacles produced by another object give that creator's product reward, or the
 			// altar reward when the creator is an altar.
-			if(action == ActionType.Act_Res_Take && !obj.IsHall && (ObjectType)((obj as Obstacle).creator) !=ObjectType.Obj_None)
+			if(action == ActionType.Act_Res_Take && !obj.IsHall && (obj as Obstacle).creator !=ObjectType.Obj_None)
 			{
 				if((obj as Obstacle).creator == ObjectType.Obj_Altar)
 				{
@@ -1129,7 +1129,7 @@ namespace TimeManagerEngine
 		BaseMapObject CreateBuilding(BaseObject insteadOf,ObjectType objType)
 		{
 			GameObject prefab = GetPrefab(objType);
-			GameObject builded = GameObject.Instantiate(prefab, insteadOf.transform.position, Quaternion.identity) as GameObject;
+			GameObject builded = GameObject.Instantiate(prefab, insteadOf.transform.position, Quaternion.identity);
 			builded.transform.parent = this.transform;
 			BaseObject b = builded.GetComponent<BaseObject>();
 			b.ObjectID = insteadOf.ObjectID;

@@ -55,7 +55,7 @@ namespace TimeManagerEngine
             {
                 foreach (PathPoint point in highlightedPoints)
                 {
-                    GameObject marker = Instantiate(prefab_marker, point.PointPosition, Quaternion.identity) as GameObject;
+                    GameObject marker = Instantiate(prefab_marker, point.PointPosition, Quaternion.identity);
                     marker.transform.parent = transform;
                     markers.Add(marker);
                 }
