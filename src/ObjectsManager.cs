@@ -298,18 +298,17 @@ namespace TimeManagerEngine
 			}
 			else if(GameConsts.IsWizardHouse(objType))
 			{
-				// Wizard, fireman and humorist house prefabs are indexed by fixed offsets 6, 9 and
-				// 70; these must match the first enum value of each house kind or the wrong
-				// prefab, or an out-of-range error, results.
-				return prefabs_wizardHouses[(int)objType - 6];
+				// Wizard, fireman and humorist house prefabs are indexed the same way, by offset
+				// from the first enum value of each house kind.
+				return prefabs_wizardHouses[(int)objType - (int)ObjectType.Obj_WizardHouse01];
 			}
 			else if(GameConsts.IsFiremanHouse(objType))
 			{
-				return prefabs_firemanHouses[(int)objType - 9];
+				return prefabs_firemanHouses[(int)objType - (int)ObjectType.Obj_FiremanHouse01];
 			}
 			else if(GameConsts.IsHumoristHouse(objType))
 			{
-				return prefabs_humoristHouses[(int)objType - 70];
+				return prefabs_humoristHouses[(int)objType - (int)ObjectType.Obj_HumoristHouse01];
 			}
 			else if(GameConsts.IsWorkshopHouse(objType))
 			{
