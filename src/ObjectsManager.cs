@@ -1177,9 +1177,9 @@ namespace TimeManagerEngine
 			bool kol2 = true;
 			bool kol3 = true;
 			bool kol4 = true;
-			if(target[4]>0)
+			if(target[ResourceType.Res_Worker]>0)
 			{
-				if(target[4]>1)
+				if(target[ResourceType.Res_Worker]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Worker)>1)
 					{
@@ -1190,7 +1190,7 @@ namespace TimeManagerEngine
 						kol1 =false;
 					}
 				}
-				if(target[4]==1)
+				if(target[ResourceType.Res_Worker]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Worker)>=1)
 					{
@@ -1203,9 +1203,9 @@ namespace TimeManagerEngine
 
 				}
 			}
-			if(target[5]>0)
+			if(target[ResourceType.Res_Fireman]>0)
 			{
-				if(target[5]>1)
+				if(target[ResourceType.Res_Fireman]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Fireman)>1)
 					{
@@ -1217,7 +1217,7 @@ namespace TimeManagerEngine
 					}
 				}
 
-				if(target[5]==1)
+				if(target[ResourceType.Res_Fireman]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Fireman)>=1)
 					{
@@ -1231,9 +1231,9 @@ namespace TimeManagerEngine
 				}
 			}
 
-			if(target[6]>0)
+			if(target[ResourceType.Res_Wizard]>0)
 			{
-				if(target[6]>1)
+				if(target[ResourceType.Res_Wizard]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Wizard)>1)
 					{
@@ -1245,7 +1245,7 @@ namespace TimeManagerEngine
 					}
 				}
 
-				if(target[6]==1)
+				if(target[ResourceType.Res_Wizard]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Wizard)>=1)
 					{
@@ -1259,9 +1259,9 @@ namespace TimeManagerEngine
 				}
 			}
 
-			if(target[7]>0)
+			if(target[ResourceType.Res_Humorist]>0)
 			{
-				if(target[7]>1)
+				if(target[ResourceType.Res_Humorist]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Humorist)>1)
 					{
@@ -1273,7 +1273,7 @@ namespace TimeManagerEngine
 					}
 				}
 
-				if(target[7]==1)
+				if(target[ResourceType.Res_Humorist]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Humorist)>=1)
 					{
@@ -1308,77 +1308,76 @@ namespace TimeManagerEngine
 		public ResourcesAmount NeedHealthWorkersList( ResourcesAmount target)
 		{
 			ResourcesAmount workersList = new ResourcesAmount();
-			ResourcesAmount Tar = target;
 
-			if(Tar[4]>0)
+			if(target[ResourceType.Res_Worker]>0)
 			{
-				if(Tar[4]>1)
+				if(target[ResourceType.Res_Worker]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Worker)<=1)
 					{
-						workersList[4] = 1;
+						workersList[ResourceType.Res_Worker] = 1;
 					}
 				}
-				if(Tar[4]==1)
+				if(target[ResourceType.Res_Worker]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Worker)<1)
 					{
-						workersList[4] = 1;
+						workersList[ResourceType.Res_Worker] = 1;
 					}
 				}
 
 			}
-			if(Tar[5]>0)
+			if(target[ResourceType.Res_Fireman]>0)
 			{
-				if(Tar[5]>1)
+				if(target[ResourceType.Res_Fireman]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Fireman)<=1)
 					{
-						workersList[5] = 1;
+						workersList[ResourceType.Res_Fireman] = 1;
 					}
 				}
-				if(Tar[5]==1)
+				if(target[ResourceType.Res_Fireman]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Fireman)<1)
 					{
-						workersList[5] = 1;
+						workersList[ResourceType.Res_Fireman] = 1;
 					}
 				}
 
 
 			}
-			if(Tar[6]>0)
+			if(target[ResourceType.Res_Wizard]>0)
 			{
-				if(Tar[6]>1)
+				if(target[ResourceType.Res_Wizard]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Wizard)<=1)
 					{
-						workersList[6] = 1;
+						workersList[ResourceType.Res_Wizard] = 1;
 					}
 				}
-				if(Tar[6]==1)
+				if(target[ResourceType.Res_Wizard]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Wizard)<1)
 					{
-						workersList[6] = 1;
+						workersList[ResourceType.Res_Wizard] = 1;
 					}
 				}
 
 			}
-			if(Tar[7]>0)
+			if(target[ResourceType.Res_Humorist]>0)
 			{
-				if(Tar[7]>1)
+				if(target[ResourceType.Res_Humorist]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Humorist)<=1)
 					{
-						workersList[7] = 1;
+						workersList[ResourceType.Res_Humorist] = 1;
 					}
 				}
-				if(Tar[7]==1)
+				if(target[ResourceType.Res_Humorist]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Humorist)<1)
 					{
-						workersList[7] = 1;
+						workersList[ResourceType.Res_Humorist] = 1;
 					}
 				}
 
