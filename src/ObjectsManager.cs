@@ -1173,32 +1173,32 @@ namespace TimeManagerEngine
 		/// </summary>
 		public bool countHealWork(ResourcesAmount target)
 		{
-			bool kol1 = true;
-			bool kol2 = true;
-			bool kol3 = true;
-			bool kol4 = true;
+			bool enoughWorkers = true;
+			bool enoughFiremen = true;
+			bool enoughWizards = true;
+			bool enoughHumorists = true;
 			if(target[ResourceType.Res_Worker]>0)
 			{
 				if(target[ResourceType.Res_Worker]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Worker)>1)
 					{
-						kol1 = true;
+						enoughWorkers = true;
 					}
 					else
 					{
-						kol1 =false;
+						enoughWorkers =false;
 					}
 				}
 				if(target[ResourceType.Res_Worker]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Worker)>=1)
 					{
-						kol1 = true;
+						enoughWorkers = true;
 					}
 					else
 					{
-						kol1 =false;
+						enoughWorkers =false;
 					}
 
 				}
@@ -1209,11 +1209,11 @@ namespace TimeManagerEngine
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Fireman)>1)
 					{
-						kol2 = true;
+						enoughFiremen = true;
 					}
 					else
 					{
-						kol2 =false;
+						enoughFiremen =false;
 					}
 				}
 
@@ -1221,11 +1221,11 @@ namespace TimeManagerEngine
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Fireman)>=1)
 					{
-						kol2 = true;
+						enoughFiremen = true;
 					}
 					else
 					{
-						kol2 =false;
+						enoughFiremen =false;
 					}
 
 				}
@@ -1237,11 +1237,11 @@ namespace TimeManagerEngine
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Wizard)>1)
 					{
-						kol3 = true;
+						enoughWizards = true;
 					}
 					else
 					{
-						kol3 =false;
+						enoughWizards =false;
 					}
 				}
 
@@ -1249,11 +1249,11 @@ namespace TimeManagerEngine
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Wizard)>=1)
 					{
-						kol3 = true;
+						enoughWizards = true;
 					}
 					else
 					{
-						kol3 =false;
+						enoughWizards =false;
 					}
 
 				}
@@ -1265,11 +1265,11 @@ namespace TimeManagerEngine
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Humorist)>1)
 					{
-						kol4 = true;
+						enoughHumorists = true;
 					}
 					else
 					{
-						kol4 =false;
+						enoughHumorists =false;
 					}
 				}
 
@@ -1277,11 +1277,11 @@ namespace TimeManagerEngine
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Humorist)>=1)
 					{
-						kol4 = true;
+						enoughHumorists = true;
 					}
 					else
 					{
-						kol4 =false;
+						enoughHumorists =false;
 					}
 
 				}
@@ -1289,7 +1289,7 @@ namespace TimeManagerEngine
 
 
 
-			if(kol1 && kol2 && kol3 && kol4)
+			if(enoughWorkers && enoughFiremen && enoughWizards && enoughHumorists)
 			{
 
 				return true;
