@@ -26,7 +26,7 @@ namespace TimeManagerEngine
 
             Vector3 pos = Vector3.zero;
             // Resource indices 0 to 27 are checked; index i is cast to ResourceType for the icon.
-            for (int i = 0; i < 28; i++)
+            for (int i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
             {
                 if (res[i] <= 0)
                 {
