@@ -203,7 +203,7 @@ namespace TimeManagerEngine
 				// converted type.
 				o.type = GameConsts.UpdateObjType(o.type);
 				GameObject prefab = GetPrefab((ObjectType)o.type);
-				GameObject builded = GameObject.Instantiate(prefab, p, Quaternion.identity) as GameObject;
+				GameObject builded = GameObject.Instantiate(prefab, p, Quaternion.identity);
 				builded.transform.parent = this.transform;
 				BaseObject b = builded.GetComponent<BaseObject>();
 				b.ObjectID = o.id;
@@ -298,18 +298,17 @@ namespace TimeManagerEngine
 			}
 			else if(GameConsts.IsWizardHouse(objType))
 			{
-				// Wizard, fireman and humorist house prefabs are indexed by fixed offsets 6, 9 and
-				// 70; these must match the first enum value of each house kind or the wrong
-				// prefab, or an out-of-range error, results.
-				return prefabs_wizardHouses[(int)objType - 6];
+				// Wizard, fireman and humorist house prefabs are indexed the same way, by offset
+				// from the first enum value of each house kind.
+				return prefabs_wizardHouses[(int)objType - (int)ObjectType.Obj_WizardHouse01];
 			}
 			else if(GameConsts.IsFiremanHouse(objType))
 			{
-				return prefabs_firemanHouses[(int)objType - 9];
+				return prefabs_firemanHouses[(int)objType - (int)ObjectType.Obj_FiremanHouse01];
 			}
 			else if(GameConsts.IsHumoristHouse(objType))
 			{
-				return prefabs_humoristHouses[(int)objType - 70];
+				return prefabs_humoristHouses[(int)objType - (int)ObjectType.Obj_HumoristHouse01];
 			}
 			else if(GameConsts.IsWorkshopHouse(objType))
 			{
@@ -738,7 +737,7 @@ namespace TimeManagerEngine
 
 			// Obstacles produced by another object give that creator's product reward, or the
 			// altar reward when the creator is an altar.
-			if(action == ActionType.Act_Res_Take && !obj.IsHall && (ObjectType)((obj as Obstacle).creator) !=ObjectType.Obj_None)
+			if(action == ActionType.Act_Res_Take && !obj.IsHall && (obj as Obstacle).creator !=ObjectType.Obj_None)
 			{
 				if((obj as Obstacle).creator == ObjectType.Obj_Altar)
 				{
@@ -1129,7 +1128,7 @@ namespace TimeManagerEngine
 		BaseMapObject CreateBuilding(BaseObject insteadOf,ObjectType objType)
 		{
 			GameObject prefab = GetPrefab(objType);
-			GameObject builded = GameObject.Instantiate(prefab, insteadOf.transform.position, Quaternion.identity) as GameObject;
+			GameObject builded = GameObject.Instantiate(prefab, insteadOf.transform.position, Quaternion.identity);
 			builded.transform.parent = this.transform;
 			BaseObject b = builded.GetComponent<BaseObject>();
 			b.ObjectID = insteadOf.ObjectID;
@@ -1174,115 +1173,115 @@ namespace TimeManagerEngine
 		/// </summary>
 		public bool countHealWork(ResourcesAmount target)
 		{
-			bool kol1 = true;
-			bool kol2 = true;
-			bool kol3 = true;
-			bool kol4 = true;
-			if(target[4]>0)
+			bool enoughWorkers = true;
+			bool enoughFiremen = true;
+			bool enoughWizards = true;
+			bool enoughHumorists = true;
+			if(target[ResourceType.Res_Worker]>0)
 			{
-				if(target[4]>1)
+				if(target[ResourceType.Res_Worker]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Worker)>1)
 					{
-						kol1 = true;
+						enoughWorkers = true;
 					}
 					else
 					{
-						kol1 =false;
+						enoughWorkers =false;
 					}
 				}
-				if(target[4]==1)
+				if(target[ResourceType.Res_Worker]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Worker)>=1)
 					{
-						kol1 = true;
+						enoughWorkers = true;
 					}
 					else
 					{
-						kol1 =false;
+						enoughWorkers =false;
 					}
 
 				}
 			}
-			if(target[5]>0)
+			if(target[ResourceType.Res_Fireman]>0)
 			{
-				if(target[5]>1)
+				if(target[ResourceType.Res_Fireman]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Fireman)>1)
 					{
-						kol2 = true;
+						enoughFiremen = true;
 					}
 					else
 					{
-						kol2 =false;
+						enoughFiremen =false;
 					}
 				}
 
-				if(target[5]==1)
+				if(target[ResourceType.Res_Fireman]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Fireman)>=1)
 					{
-						kol2 = true;
+						enoughFiremen = true;
 					}
 					else
 					{
-						kol2 =false;
+						enoughFiremen =false;
 					}
 
 				}
 			}
 
-			if(target[6]>0)
+			if(target[ResourceType.Res_Wizard]>0)
 			{
-				if(target[6]>1)
+				if(target[ResourceType.Res_Wizard]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Wizard)>1)
 					{
-						kol3 = true;
+						enoughWizards = true;
 					}
 					else
 					{
-						kol3 =false;
+						enoughWizards =false;
 					}
 				}
 
-				if(target[6]==1)
+				if(target[ResourceType.Res_Wizard]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Wizard)>=1)
 					{
-						kol3 = true;
+						enoughWizards = true;
 					}
 					else
 					{
-						kol3 =false;
+						enoughWizards =false;
 					}
 
 				}
 			}
 
-			if(target[7]>0)
+			if(target[ResourceType.Res_Humorist]>0)
 			{
-				if(target[7]>1)
+				if(target[ResourceType.Res_Humorist]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Humorist)>1)
 					{
-						kol4 = true;
+						enoughHumorists = true;
 					}
 					else
 					{
-						kol4 =false;
+						enoughHumorists =false;
 					}
 				}
 
-				if(target[7]==1)
+				if(target[ResourceType.Res_Humorist]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Humorist)>=1)
 					{
-						kol4 = true;
+						enoughHumorists = true;
 					}
 					else
 					{
-						kol4 =false;
+						enoughHumorists =false;
 					}
 
 				}
@@ -1290,7 +1289,7 @@ namespace TimeManagerEngine
 
 
 
-			if(kol1 && kol2 && kol3 && kol4)
+			if(enoughWorkers && enoughFiremen && enoughWizards && enoughHumorists)
 			{
 
 				return true;
@@ -1309,77 +1308,76 @@ namespace TimeManagerEngine
 		public ResourcesAmount NeedHealthWorkersList( ResourcesAmount target)
 		{
 			ResourcesAmount workersList = new ResourcesAmount();
-			ResourcesAmount Tar = target;
 
-			if(Tar[4]>0)
+			if(target[ResourceType.Res_Worker]>0)
 			{
-				if(Tar[4]>1)
+				if(target[ResourceType.Res_Worker]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Worker)<=1)
 					{
-						workersList[4] = 1;
+						workersList[ResourceType.Res_Worker] = 1;
 					}
 				}
-				if(Tar[4]==1)
+				if(target[ResourceType.Res_Worker]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Worker)<1)
 					{
-						workersList[4] = 1;
+						workersList[ResourceType.Res_Worker] = 1;
 					}
 				}
 
 			}
-			if(Tar[5]>0)
+			if(target[ResourceType.Res_Fireman]>0)
 			{
-				if(Tar[5]>1)
+				if(target[ResourceType.Res_Fireman]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Fireman)<=1)
 					{
-						workersList[5] = 1;
+						workersList[ResourceType.Res_Fireman] = 1;
 					}
 				}
-				if(Tar[5]==1)
+				if(target[ResourceType.Res_Fireman]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Fireman)<1)
 					{
-						workersList[5] = 1;
+						workersList[ResourceType.Res_Fireman] = 1;
 					}
 				}
 
 
 			}
-			if(Tar[6]>0)
+			if(target[ResourceType.Res_Wizard]>0)
 			{
-				if(Tar[6]>1)
+				if(target[ResourceType.Res_Wizard]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Wizard)<=1)
 					{
-						workersList[6] = 1;
+						workersList[ResourceType.Res_Wizard] = 1;
 					}
 				}
-				if(Tar[6]==1)
+				if(target[ResourceType.Res_Wizard]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Wizard)<1)
 					{
-						workersList[6] = 1;
+						workersList[ResourceType.Res_Wizard] = 1;
 					}
 				}
 
 			}
-			if(Tar[7]>0)
+			if(target[ResourceType.Res_Humorist]>0)
 			{
-				if(Tar[7]>1)
+				if(target[ResourceType.Res_Humorist]>1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Humorist)<=1)
 					{
-						workersList[7] = 1;
+						workersList[ResourceType.Res_Humorist] = 1;
 					}
 				}
-				if(Tar[7]==1)
+				if(target[ResourceType.Res_Humorist]==1)
 				{
 					if(FindObjectOfType<DiseaseUnitManager>().getCountFreeUnit(ResourceType.Res_Humorist)<1)
 					{
-						workersList[7] = 1;
+						workersList[ResourceType.Res_Humorist] = 1;
 					}
 				}
 
