@@ -62,7 +62,7 @@ namespace TimeManagerEngine
 
             // 28 resource slots are scanned; only the first positive reward is shown, because
             // giveIcons and giveValues hold a single entry.
-            for (i = 0; i < 28; i++)
+            for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
             {
                 if (give[i] > 0)
                 {
@@ -86,7 +86,7 @@ namespace TimeManagerEngine
 
             resIndexes.Clear();
 
-            for (i = 0; i < 28; i++)
+            for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
             {
                 if (need[i] > 0)
                 {

@@ -14,7 +14,7 @@ namespace TimeManagerEngine
         {
             // Types outside 0..27 hide the icon; in-range types without a case keep the renderer
             // on with the previous sprite.
-            if ((int)type < 0 || (int)type >= 28)
+            if ((int)type < 0 || (int)type >= (int)ResourceType.Res_MaxIndex)
             {
                 iconSprite.GetComponent<Renderer>().enabled = false;
                 return;

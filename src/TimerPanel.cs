@@ -43,7 +43,7 @@ namespace TimeManagerEngine
         {
             if (Application.loadedLevelName != "MainMenu")
             {
-                Player.Instance.currStarsAmount = 3;
+                Player.Instance.currStarsAmount = Player.MAX_STARS;
 
                 levelNumber.text = string.Format(LocalizationManager.GetLocalizedString("game_txt_level"), Player.Instance.CurrentLevel);
                 levelNumber.Commit();
