@@ -33,9 +33,9 @@ namespace TimeManagerEngine
                 // image.
                 Texture2D logoPicture = new Texture2D(4, 4, TextureFormat.RGB24, false);
                 using FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
-                byte[] b = new byte[fs.Length];
-                fs.Read(b, 0, (int)fs.Length);
-                logoPicture.LoadImage(b);
+                byte[] bytes = new byte[fs.Length];
+                fs.Read(bytes, 0, (int)fs.Length);
+                logoPicture.LoadImage(bytes);
                 logoRender.material.mainTexture = logoPicture;
             }
         }

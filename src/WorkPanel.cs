@@ -27,7 +27,7 @@ namespace TimeManagerEngine
             {
                 // No guard for fullTimeSec of zero; fillAmount is the done fraction, for example
                 // 30 of 120 s gives 0.25.
-                imageFill.fillAmount = (float)(elapsedTimeSec / fullTimeSec);
+                imageFill.fillAmount = elapsedTimeSec / fullTimeSec;
             }
             else
             {
