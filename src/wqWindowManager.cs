@@ -630,15 +630,15 @@ namespace TimeManagerEngine
         public void ChangeWndTo(wqWindow wnd, bool isAnimatedHide = true, bool isAnimatedShow = true, bool showShadow = true)
         {
             int showedWndIndex = -1;
-            int hideWndIndex = -1;
+            int targetWndIndex = -1;
 
             if (this.showedWndList.Count > 0)
             {
                 showedWndIndex = this.allWindowsIndex[this.showedWndList[this.showedWndList.Count - 1]];
             }
 
-            hideWndIndex = this.allWindowsIndex[wnd];
-            if (hideWndIndex > showedWndIndex)
+            targetWndIndex = this.allWindowsIndex[wnd];
+            if (targetWndIndex > showedWndIndex)
             {
                 if (showedWndIndex != -1)
                 {
