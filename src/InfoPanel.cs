@@ -1,5 +1,5 @@
 namespace TimeManagerEngine
 {
-    /// <summary>The hint panel of InfoPanelManager: the first commit's CollectionPanelDescritpion.</summary>
+    /// <summary>The hint panel of InfoPanelManager: a CollectionPanelDescritpion.</summary>
     public class InfoPanel : CollectionPanelDescritpion {}
 }
