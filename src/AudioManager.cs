@@ -253,7 +253,7 @@ namespace TimeManagerEngine
                         gameMusicPlayingNow = false;
                     }
                     if (currentPlayingMusicClip != null)
-                        yield return StartCoroutine(MusicFadeIn());
+                        yield return StartCoroutine(MusicFadeOut());
                     while (true)
                     {
                         if (cachedAudioClipEntities.ContainsKey(musicId))
@@ -264,11 +264,11 @@ namespace TimeManagerEngine
                             musicSource.volume = 0;
                             musicSource.Play();
                         }
-                        yield return StartCoroutine(MusicFadeOut());
+                        yield return StartCoroutine(MusicFadeIn());
                         // If the id is missing, the previous clip is replayed and its length is
                         // used, and this throws when there was no previous clip.
                         yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
-                        yield return StartCoroutine(MusicFadeIn());
+                        yield return StartCoroutine(MusicFadeOut());
                     }
                 }
             }
@@ -281,7 +281,7 @@ namespace TimeManagerEngine
                     gameMusicPlayingNow = false;
                 }
                 if (currentPlayingMusicClip != null)
-                    yield return StartCoroutine(MusicFadeIn());
+                    yield return StartCoroutine(MusicFadeOut());
                 while (true)
                 {
                     if (cachedAudioClipEntities.ContainsKey(musicId))
@@ -292,9 +292,9 @@ namespace TimeManagerEngine
                         musicSource.volume = 0;
                         musicSource.Play();
                     }
-                    yield return StartCoroutine(MusicFadeOut());
-                    yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
                     yield return StartCoroutine(MusicFadeIn());
+                    yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
+                    yield return StartCoroutine(MusicFadeOut());
                 }
             }
 
@@ -308,7 +308,7 @@ namespace TimeManagerEngine
 				}
 
 				if(currentPlayingMusicClip != null)
-					yield return StartCoroutine(MusicFadeIn());
+					yield return StartCoroutine(MusicFadeOut());
 				
 				while (true)
 				{
@@ -321,9 +321,9 @@ namespace TimeManagerEngine
 						musicSource.Play();
 					}
 
-					yield return StartCoroutine(MusicFadeOut());
-					yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
 					yield return StartCoroutine(MusicFadeIn());
+					yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
+					yield return StartCoroutine(MusicFadeOut());
 				}
 			}
 		}
@@ -347,7 +347,7 @@ namespace TimeManagerEngine
 			{
 				StopCoroutine(musicCoroutine);
 
-				yield return StartCoroutine(MusicFadeIn());
+				yield return StartCoroutine(MusicFadeOut());
 
 				musicCoroutine = null;
 			}
@@ -379,9 +379,9 @@ namespace TimeManagerEngine
 					musicSource.volume = 0;
 					musicSource.Play();
 
-					yield return StartCoroutine(MusicFadeOut());
-					yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
 					yield return StartCoroutine(MusicFadeIn());
+					yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - 2f * FADE_TIME_SECONDS);
+					yield return StartCoroutine(MusicFadeOut());
 				}
 
 				yield return new WaitForSeconds(SILENCE_TIME_SECONDS);
@@ -393,10 +393,10 @@ namespace TimeManagerEngine
 		#region Music Controls
 
 		/// <summary>
-		/// This lowers the volume from the current target to 0 over FADE_TIME_SECONDS, despite its
-		/// name, and it re-reads the player volume every frame.
+		/// This lowers the volume from the current target to 0 over FADE_TIME_SECONDS, and it
+		/// re-reads the player volume every frame.
 		/// </summary>
-		private IEnumerator MusicFadeIn()
+		private IEnumerator MusicFadeOut()
 		{
 			float elapsedTime = 0f;
 			while(elapsedTime <= FADE_TIME_SECONDS)
@@ -411,14 +411,14 @@ namespace TimeManagerEngine
 			}
 
 			musicSource.volume = 0;
-		} // IEnumerator MusicFadeIn()
+		} // IEnumerator MusicFadeOut()
 
 
 		/// <summary>
 		/// Raises the volume from its starting level to the target; at the end the volume is
 		/// snapped to the exact target so a late volume change is honoured.
 		/// </summary>
-		private IEnumerator MusicFadeOut()
+		private IEnumerator MusicFadeIn()
 		{
 			float elapsedTime = 0f;
 		    float cachedVolume = musicSource.volume;
@@ -433,7 +433,7 @@ namespace TimeManagerEngine
 			}
 
 			musicSource.volume = currentPlayingMusicClip.Volume * (Player.Instance.MusicVolume / 100f);
-		} // IEnumerator MusicFadeOut()
+		} // IEnumerator MusicFadeIn()
 
 
 
