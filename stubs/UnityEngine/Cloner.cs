@@ -45,7 +45,7 @@ namespace UnityEngine
                 {
                     if (pair.Key is Component)
                     {
-                        CopyFields(pair.Key, pair.Value, ((Component)pair.Key) is Transform ? typeof(Transform) : typeof(Component), map);
+                        CopyFields(pair.Key, pair.Value, pair.Key is Transform ? typeof(Transform) : typeof(Component), map);
                         Behaviour behaviour = pair.Key as Behaviour;
                         if (behaviour != null)
                         {
