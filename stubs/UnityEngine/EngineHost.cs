@@ -255,10 +255,10 @@ namespace UnityEngine
                 component.m_Awoken = true;
                 Call(component, m => m.Awake);
             }
-            Behaviour b = component as Behaviour;
-            if (b != null && b.m_Enabled && !b.m_Live && !b.m_Destroyed && b.m_GameObject.activeInHierarchy)
+            Behaviour behaviour = component as Behaviour;
+            if (behaviour != null && behaviour.m_Enabled && !behaviour.m_Live && !behaviour.m_Destroyed && behaviour.m_GameObject.activeInHierarchy)
             {
-                Enable(b);
+                Enable(behaviour);
             }
         }
 
