@@ -36,9 +36,6 @@ namespace TimeManagerEngine
         public bool Onlevel;
 
 
-        private static Dictionary<string, int> rs;
-        private static Dictionary<string, int> ru;
-
         public bool IsAchivmentPush = true;
 
         /// <summary>

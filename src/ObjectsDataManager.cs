@@ -58,7 +58,6 @@ namespace TimeManagerEngine
             LoadGives(data.gives);
 
         }
-        static System.Action<ODActionResources> qu;
 
         /// <summary>
         /// Rebuilds the cost and duration tables from the parsed rows. Each row name must exactly
