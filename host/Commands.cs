@@ -158,7 +158,7 @@ namespace TimeManagerEngine.Host
             {
                 return false;
             }
-            GameObject blocker = wqLocalSingletonBehaviour<GameGUIManager>.I.uiBlocker;
+            GameObject blocker = GameGUIManager.I.uiBlocker;
             if (blocker == null || !blocker.activeInHierarchy)
             {
                 return false;

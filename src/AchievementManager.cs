@@ -22,42 +22,42 @@ namespace TimeManagerEngine
         {
             // Subscribes only when trophies are enabled; DoDestroy repeats the same check so the
             // unsubscribes mirror these.
-            if (wqGlobalSingletonBehaviour<ProjectSettings>.I.isTrophiesEnabled)
+            if (ProjectSettings.I.isTrophiesEnabled)
             {
                 Player.I.event_resourcesAmountChanged += Handleevent_resourcesAmountChanged;
-                wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated += Handleevent_afterObjectCreated;
-                wqLocalSingletonBehaviour<GameLogicManager>.I.event_beforeObjectDestroyed += Handleevent_beforeObjectDestroyed;
-                wqLocalSingletonBehaviour<TaskManager>.I.event_taskChanged += Handleevent_taskChanged;
-                wqLocalSingletonBehaviour<TaskManager>.I.event_tasksCompleted += Handleevent_tasksCompleted;
-                wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed += Handleevent_boostUsed;
-                wqLocalSingletonBehaviour<EnemyManager>.I.gremlinAchievement += Handleevent_gremlinWasDestroied;
+                GameLogicManager.I.event_afterObjectCreated += Handleevent_afterObjectCreated;
+                GameLogicManager.I.event_beforeObjectDestroyed += Handleevent_beforeObjectDestroyed;
+                TaskManager.I.event_taskChanged += Handleevent_taskChanged;
+                TaskManager.I.event_tasksCompleted += Handleevent_tasksCompleted;
+                BoostsManager.I.event_boostUsed += Handleevent_boostUsed;
+                EnemyManager.I.gremlinAchievement += Handleevent_gremlinWasDestroied;
             }
         }
 
         public override void DoDestroy()
         {
-            if (wqGlobalSingletonBehaviour<ProjectSettings>.I.isTrophiesEnabled)
+            if (ProjectSettings.I.isTrophiesEnabled)
             {
                 Player.I.event_resourcesAmountChanged -= Handleevent_resourcesAmountChanged;
                 // Local singletons may already be torn down at scene unload, so each one is
                 // checked before unsubscribing.
                 if (wqLocalSingletonBehaviour<GameLogicManager>.Inited)
                 {
-                    wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated -= Handleevent_afterObjectCreated;
-                    wqLocalSingletonBehaviour<GameLogicManager>.I.event_beforeObjectDestroyed -= Handleevent_beforeObjectDestroyed;
+                    GameLogicManager.I.event_afterObjectCreated -= Handleevent_afterObjectCreated;
+                    GameLogicManager.I.event_beforeObjectDestroyed -= Handleevent_beforeObjectDestroyed;
                 }
                 if (wqLocalSingletonBehaviour<TaskManager>.Inited)
                 {
-                    wqLocalSingletonBehaviour<TaskManager>.I.event_taskChanged -= Handleevent_taskChanged;
-                    wqLocalSingletonBehaviour<TaskManager>.I.event_tasksCompleted -= Handleevent_tasksCompleted;
+                    TaskManager.I.event_taskChanged -= Handleevent_taskChanged;
+                    TaskManager.I.event_tasksCompleted -= Handleevent_tasksCompleted;
                 }
                 if (wqLocalSingletonBehaviour<BoostsManager>.Inited)
                 {
-                    wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed -= Handleevent_boostUsed;
+                    BoostsManager.I.event_boostUsed -= Handleevent_boostUsed;
                 }
                 if (wqLocalSingletonBehaviour<EnemyManager>.Inited)
                 {
-                    wqLocalSingletonBehaviour<EnemyManager>.I.gremlinAchievement -= Handleevent_gremlinWasDestroied;
+                    EnemyManager.I.gremlinAchievement -= Handleevent_gremlinWasDestroied;
                 }
             }
             base.DoDestroy();
@@ -230,9 +230,9 @@ namespace TimeManagerEngine
 
         void Handleevent_taskChanged()
         {
-            for (i = 0; i < wqLocalSingletonBehaviour<TaskManager>.I.taskType.Length; i++)
+            for (i = 0; i < TaskManager.I.taskType.Length; i++)
             {
-                if (wqLocalSingletonBehaviour<TaskManager>.I.taskAmount[i] <= wqLocalSingletonBehaviour<TaskManager>.I.taskHaveAmount[i])
+                if (TaskManager.I.taskAmount[i] <= TaskManager.I.taskHaveAmount[i])
                 {
 
                 }

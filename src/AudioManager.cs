@@ -448,24 +448,24 @@ namespace TimeManagerEngine
             if (Player.I.CurrentLevel > 0 && Player.I.CurrentLevel <= 13)
             {
 
-                wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_01);
+                AudioManager.I.PlayMusic(AudioClipId.music_01);
             }
 
             else if (Player.I.CurrentLevel > 13 && Player.I.CurrentLevel <= 25)
             {
-                wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_02);
+                AudioManager.I.PlayMusic(AudioClipId.music_02);
             }
             else if (Player.I.CurrentLevel > 25 && Player.I.CurrentLevel <= 37)
             {
-                wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_03);
+                AudioManager.I.PlayMusic(AudioClipId.music_03);
             }
             else if (Player.I.CurrentLevel > 37 && Player.I.CurrentLevel <= 49)
             {
-                wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_04);
+                AudioManager.I.PlayMusic(AudioClipId.music_04);
             }
             else if (Player.I.CurrentLevel > 49 && Player.I.CurrentLevel <= 59)
             {
-                wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_05);
+                AudioManager.I.PlayMusic(AudioClipId.music_05);
             }
         }
 

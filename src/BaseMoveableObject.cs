@@ -44,7 +44,7 @@ namespace TimeManagerEngine
             {
                 if (this is Unit)
                 {
-                    return RunSpeed * wqLocalSingletonBehaviour<BoostsManager>.I.MovementSpeedCoeff;
+                    return RunSpeed * BoostsManager.I.MovementSpeedCoeff;
                 }
                 else if (this is Chest)
                 {
@@ -74,7 +74,7 @@ namespace TimeManagerEngine
         /// </summary>
         protected virtual PathInfo GetPathToPoint(PathPoint point)
         {
-            PathInfo path = wqLocalSingletonBehaviour<PathGraph>.I.CalculatePath(ObjectPathPoint, point, false);
+            PathInfo path = PathGraph.I.CalculatePath(ObjectPathPoint, point, false);
             path.RemoveAt(0);
             PathPoint curPoint = new PathPoint();
             curPoint.PointID = -1;
@@ -227,7 +227,7 @@ namespace TimeManagerEngine
                 }
 
                 // обновляем позицию объекта с учетом дельта-времени и скорости движения
-                SetPosition(transform.position + direction * curRunSpeed * wqGlobalSingletonBehaviour<AppTimer>.I.gameDTime);
+                SetPosition(transform.position + direction * curRunSpeed * AppTimer.I.gameDTime);
 
                 // определяем, достиг ли объект достиг очередной точки назначения (если да - переходим к следующей точке)
                 if ((direction.x > 0f && (transform.position.x > nextPos.x)) ||
@@ -332,11 +332,11 @@ namespace TimeManagerEngine
             {
                 if (animNameHash == Animator.StringToHash("Base Layer.Run"))
                 {
-                    return DefaultAnimatorSpeed * wqLocalSingletonBehaviour<BoostsManager>.I.MovementSpeedCoeff;
+                    return DefaultAnimatorSpeed * BoostsManager.I.MovementSpeedCoeff;
                 }
                 else if (animNameHash != Animator.StringToHash("Base Layer.idle"))
                 {
-                    return DefaultAnimatorSpeed * wqLocalSingletonBehaviour<BoostsManager>.I.WorkSpeedCoeff;
+                    return DefaultAnimatorSpeed * BoostsManager.I.WorkSpeedCoeff;
                 }
             }
             return DefaultAnimatorSpeed;

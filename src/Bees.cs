@@ -19,7 +19,7 @@ namespace TimeManagerEngine
             Vector3 pos = transform.position;
             pos.y -= 60;
             pos.z -= 10;
-            wqLocalSingletonBehaviour<EffectManager>.I.CreateEffect(EffectType.kEffect_CommonMagic, pos, null, true);
+            EffectManager.I.CreateEffect(EffectType.kEffect_CommonMagic, pos, null, true);
             beesParticles.Stop();
         }
     }

@@ -58,7 +58,7 @@ namespace TimeManagerEngine
         /// </summary>
         void Update()
         {
-            if (m_ChestSource.isPlaying || wqGlobalSingletonBehaviour<AppTimer>.I.gameTimeScale == 0) return;
+            if (m_ChestSource.isPlaying || AppTimer.I.gameTimeScale == 0) return;
             HandleOnSoundsVolumeChanged();
             m_ChestSource.Play();
         }
@@ -67,20 +67,20 @@ namespace TimeManagerEngine
         {
             uiItem.OnClick += HandleOnClick;
             Player.I.event_sound_volume_changed += HandleOnSoundsVolumeChanged;
-            wqGlobalSingletonBehaviour<AppTimer>.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
+            AppTimer.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
         }
 
         void OnDisable()
         {
             uiItem.OnClick -= HandleOnClick;
             Player.I.event_sound_volume_changed -= HandleOnSoundsVolumeChanged;
-            wqGlobalSingletonBehaviour<AppTimer>.I.event_GameTimeScaleChanged -= HandleGameTimeScaleChanged;
+            AppTimer.I.event_GameTimeScaleChanged -= HandleGameTimeScaleChanged;
 
             // Reports removal to the enemy manager only while that manager still exists, as on
             // scene teardown.
             if (wqLocalSingletonBehaviour<EnemyManager>.Inited)
             {
-                wqLocalSingletonBehaviour<EnemyManager>.I.HandleEnemyDestroyed(this, false);
+                EnemyManager.I.HandleEnemyDestroyed(this, false);
             }
         }
 
@@ -260,7 +260,7 @@ namespace TimeManagerEngine
             }
             else
             {
-                wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_chest_click, 0f);
+                AudioManager.I.PlaySound(AudioClipId.sound_chest_click, 0f);
             }
         }
 
@@ -277,7 +277,7 @@ namespace TimeManagerEngine
 
         public void OnDead()
         {
-            wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_chest_die, 0f);
+            AudioManager.I.PlaySound(AudioClipId.sound_chest_die, 0f);
             ResourcesAmount resource = new ResourcesAmount();
             // Each resource rolls 3 to 6, since the int Random.Range excludes its upper bound.
             resource.food = Random.Range(3, 7);

@@ -180,7 +180,7 @@ namespace TimeManagerEngine
                 this.OnProductionFinished1();
             }
 
-            wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.meduse, 0f);
+            AudioManager.I.PlaySound(AudioClipId.meduse, 0f);
         }
         
         protected virtual int GetProductionTime()

@@ -49,7 +49,7 @@ namespace TimeManagerEngine
             else if (this.state == State.tree)
             {
                 spriteObject.SetSprite(objectsAtlas, "toy");
-				wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_christmas_toy);
+				AudioManager.I.PlaySound(AudioClipId.sound_christmas_toy);
             }
             spriteObject.ForceCreateCollider();
         }

@@ -51,7 +51,7 @@ namespace TimeManagerEngine
             else if (this.state == State.tree)
             {
                 spriteObject.SetSprite(objectsAtlas, "fir_tree_01");
-				wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_jack_lantern_build);
+				AudioManager.I.PlaySound(AudioClipId.sound_jack_lantern_build);
             }
 			else if (this.state == State.enable)
             {
@@ -61,7 +61,7 @@ namespace TimeManagerEngine
 				shinwSprite.alpha = 0;
 				// Started by name so ShineDown can stop it by name with StopCoroutine.
 				StartCoroutine("ShineUp");
-				wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_christmas_tree);
+				AudioManager.I.PlaySound(AudioClipId.sound_christmas_tree);
             }
             spriteObject.ForceCreateCollider();
         }

@@ -30,7 +30,7 @@ namespace TimeManagerEngine
 		public Color m_DisabledColor = new Color(0.5f, 0.5f, 0.5f, 1);
 		void OnEnable()
         {
-			wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_main_menu);
+			AudioManager.I.PlayMusic(AudioClipId.music_main_menu);
         }
         
         private void Start()

@@ -91,7 +91,7 @@ namespace TimeManagerEngine {
 
 
 		public void OnButtonExit_Clicked() {
-			wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd(this);
+			wqSingleWindowManager.Instance.wndManager.HideWnd(this);
 		}
 		public void OnButtonNext_Clicked() {
 			currentPanel++;
@@ -179,8 +179,8 @@ namespace TimeManagerEngine {
 
 		public void CloseGuidePanel() {
 
-			wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd(this);
-			wqLocalSingletonBehaviour<MainMenuManager>.I.SetExitButtonActive(true);
+			wqSingleWindowManager.Instance.wndManager.HideWnd(this);
+			MainMenuManager.I.SetExitButtonActive(true);
 			gameObject.SetActive(false);
 			CheckDisplaySize ();
 		}
@@ -326,8 +326,8 @@ namespace TimeManagerEngine {
 				MainPanel.SetActive (true);
 				CheckDisplaySize ();
 			} else if (MainPanel.active && !FullSizePanel.active && !LevelsPanel.active) {
-				wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd(this);
-				wqLocalSingletonBehaviour<MainMenuManager>.I.SetExitButtonActive(true);
+				wqSingleWindowManager.Instance.wndManager.HideWnd(this);
+				MainMenuManager.I.SetExitButtonActive(true);
 				gameObject.SetActive(false);
 				CheckDisplaySize ();
 			}

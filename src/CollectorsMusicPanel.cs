@@ -45,7 +45,7 @@ namespace TimeManagerEngine
             }
 
             // Menu music is paused while here and resumed in OnButtonOk_Clicked.
-            wqGlobalSingletonBehaviour<AudioManager>.I.PauseMusic();
+            AudioManager.I.PauseMusic();
         }
 
         public void OnButtonOk_Clicked()
@@ -55,7 +55,7 @@ namespace TimeManagerEngine
                 AudioPlayer.Stop();
             }
 
-            wqGlobalSingletonBehaviour<AudioManager>.I.ResumeMusic();
+            AudioManager.I.ResumeMusic();
         
             wqSingleWindowManager.Instance.wndManager.HideWnd(this);
 

@@ -43,7 +43,7 @@ namespace TimeManagerEngine
         private void Awake()
         {
             if(Application.loadedLevelName.Contains("Comics")){
-                wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_comics);                
+                AudioManager.I.PlayMusic(AudioClipId.music_comics);                
             }
         }
 
@@ -105,7 +105,7 @@ namespace TimeManagerEngine
         
         public void OnButtonClick()
         {
-            wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_btn_click);
+            AudioManager.I.PlaySound(AudioClipId.sound_btn_click);
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace TimeManagerEngine {
 				offPos.x = panels [0].transform.localPosition.x - panels [1].transform.localPosition.x;
 			}
 
-			wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_comics);
+			AudioManager.I.PlayMusic(AudioClipId.music_comics);
 
 			StartCoroutine(FadeIn());
 		}
@@ -63,7 +63,7 @@ namespace TimeManagerEngine {
 			// Moves left at 1600 units per GUI delta time and clamps to the target, so the exact
 			// inequality test ends. This assumes offPos.x is negative.
 			while (currPos.x != nextPos.x) {
-				currPos.x -= 1600 * wqGlobalSingletonBehaviour<AppTimer>.I.guiDTime;
+				currPos.x -= 1600 * AppTimer.I.guiDTime;
 				currPos.x = Mathf.Max (currPos.x, nextPos.x);
 				panelsHolder.transform.localPosition = currPos;
 				yield return 0;

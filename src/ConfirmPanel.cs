@@ -30,7 +30,7 @@ namespace TimeManagerEngine {
 								GUIPanelsParams.OnConfirmYes ();
 								return;
 						}
-						wqLocalSingletonBehaviour<MainMenuManager>.Instance.windowManager.HideWnd (this);
+						MainMenuManager.Instance.windowManager.HideWnd (this);
 
 				}
 
@@ -39,7 +39,7 @@ namespace TimeManagerEngine {
 								GUIPanelsParams.OnConfirmNo ();
 								return;
 						}
-						wqLocalSingletonBehaviour<MainMenuManager>.Instance.windowManager.HideWnd (this);
+						MainMenuManager.Instance.windowManager.HideWnd (this);
 				}
 		}
 

@@ -7,13 +7,13 @@ namespace TimeManagerEngine{
 		public Text m_CopyrightText;
 		void Start () {
 			if (copyrightText) {
-				copyrightText.text = wqGlobalSingletonBehaviour<ProjectSettings>.I.copyright;
+				copyrightText.text = ProjectSettings.I.copyright;
 				copyrightText.Commit ();
 			
 			} else {
 				m_CopyrightText = GetComponent<Text> ();
 				if (m_CopyrightText) {
-					m_CopyrightText.text = wqGlobalSingletonBehaviour<ProjectSettings>.I.copyright;
+					m_CopyrightText.text = ProjectSettings.I.copyright;
 				}
 			}
 		}

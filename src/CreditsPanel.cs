@@ -7,7 +7,7 @@ namespace TimeManagerEngine {
 				/// Returns to the settings window instead of just closing.
 				/// </summary>
 				public void OnButtonOk_Clicked() {
-						wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo ("SettingsPanel");
+						wqSingleWindowManager.Instance.wndManager.ChangeWndTo ("SettingsPanel");
 				}
 
 		}

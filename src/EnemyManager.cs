@@ -49,7 +49,7 @@ namespace TimeManagerEngine
 
 			// Unsubscribes so that a later LoadData, which subscribes again, does not register the
 			// handler twice.
-			wqLocalSingletonBehaviour<GameLogicManager>.Instance.event_beforeObjectDestroyed -= HandleObjectDestroyed;
+			GameLogicManager.Instance.event_beforeObjectDestroyed -= HandleObjectDestroyed;
 		}
 
 		public void LoadData(List<LDEnemyInfo> ldEnemies)
@@ -63,21 +63,21 @@ namespace TimeManagerEngine
 				foreach (var objectToRemove in ldEnemy.conditions.objectsToRemove)
 				{
 					EnemyObjectToRemove o = new EnemyObjectToRemove();
-					o.obj = wqLocalSingletonBehaviour<ObjectsManager>.Instance.GetObjectById(objectToRemove.obj_id);
+					o.obj = ObjectsManager.Instance.GetObjectById(objectToRemove.obj_id);
 					info.conditions.objectsToRemove.Add(o);
 				}
 				foreach (var point in ldEnemy.path.points)
 				{
 					EnemyPathPoint pathPoint = new EnemyPathPoint();
 					pathPoint.delay = point.delay;
-					pathPoint.point = wqLocalSingletonBehaviour<PathGraph>.Instance.GetPathPointById(point.globalPathPoint_id);
+					pathPoint.point = PathGraph.Instance.GetPathPointById(point.globalPathPoint_id);
 					pathPoint.isOneShot = point.isOneShot;
 					info.path.points.Add(pathPoint);
 				}
 				enemies.Add(info);
 			}
 
-			wqLocalSingletonBehaviour<GameLogicManager>.Instance.event_beforeObjectDestroyed += HandleObjectDestroyed;
+			GameLogicManager.Instance.event_beforeObjectDestroyed += HandleObjectDestroyed;
 		}
 
 		private void HandleObjectDestroyed(BaseObject obj)
@@ -116,7 +116,7 @@ namespace TimeManagerEngine
 						gremlinAchievement();
 
 					// Runs the task check after a 0.1 s delay rather than right away.
-					Schedule.Action(() => wqLocalSingletonBehaviour<TaskManager>.I.CheckIfTasksCompleted(), 0.1f, false);
+					Schedule.Action(() => TaskManager.I.CheckIfTasksCompleted(), 0.1f, false);
 				}
             }
         }
@@ -142,7 +142,7 @@ namespace TimeManagerEngine
 				delays[enemy] += AppTimer.I.gameDTime;
 				if (delays[enemy] >= enemy.delay)
 				{
-					GameObject p = wqLocalSingletonBehaviour<ObjectsManager>.I.GetPrefab(enemy.objectType);
+					GameObject p = ObjectsManager.I.GetPrefab(enemy.objectType);
 					GameObject enemyObject = GameObject.Instantiate(p);
 					if (enemy.objectType == ObjectType.kObject_Enemy_Gremlin)
 					{

@@ -41,7 +41,7 @@ namespace TimeManagerEngine
         {
             base.Awake();
 
-            wqLocalSingletonBehaviour<TaskManager>.I.event_tasksCompleted += OnTasksCompleted;
+            TaskManager.I.event_tasksCompleted += OnTasksCompleted;
             gameObject.SetActive(false);
         }
 
@@ -57,9 +57,9 @@ namespace TimeManagerEngine
             isLevelFinished = true;
             finishedLevel = Player.I.CurrentLevel;
 
-            wqGlobalSingletonBehaviour<AppTimer>.I.gameTimeScale = 0;
-            wqLocalSingletonBehaviour<TimerPanel>.I.PauseTimer = true;
-            wqLocalSingletonBehaviour<GameGUIManager>.I.gamePanel.SetActive(false);
+            AppTimer.I.gameTimeScale = 0;
+            TimerPanel.I.PauseTimer = true;
+            GameGUIManager.I.gamePanel.SetActive(false);
             InfoPanelManager.I.HideInfoPanel();
 
             // The current level stays the finished one until the player goes on: SaveLevelData
@@ -68,7 +68,7 @@ namespace TimeManagerEngine
             Player.I.SaveLevelData();
 
             EffectBase effect = EffectManager.I.CreateEffect(EffectType.kEffect_FinishLevel, transform.position);
-            effect.OnFinishEffect += () => wqLocalSingletonBehaviour<GameGUIManager>.I.windowManager.ShowWnd(this);
+            effect.OnFinishEffect += () => GameGUIManager.I.windowManager.ShowWnd(this);
         }
 
         protected override void OnStartShow()
@@ -81,7 +81,7 @@ namespace TimeManagerEngine
                 stars[i].SetActive(i < Player.I.currStarsAmount);
             }
 
-            List<AchievementType> earned = wqLocalSingletonBehaviour<AchievementManager>.I.earnedList;
+            List<AchievementType> earned = AchievementManager.I.earnedList;
             achievementsGroup.SetActive(earned.Count > 0);
             for (int i = 0; i < achievements.Length; i++)
             {
@@ -114,7 +114,7 @@ namespace TimeManagerEngine
         /// </summary>
         private void GoOn(bool isNextLevel)
         {
-            wqLocalSingletonBehaviour<GameGUIManager>.I.windowManager.HideWnd(this);
+            GameGUIManager.I.windowManager.HideWnd(this);
             Player.I.CurrentLevel = finishedLevel + 1;
 
             int comics = System.Array.IndexOf(comicsLevels, finishedLevel + 1);
@@ -130,11 +130,11 @@ namespace TimeManagerEngine
             Player.I.Save();
             if (isNextLevel)
             {
-                wqLocalSingletonBehaviour<GameGUIManager>.I.MoveToGame(true);
+                GameGUIManager.I.MoveToGame(true);
             }
             else
             {
-                wqLocalSingletonBehaviour<GameGUIManager>.I.MoveToMetaMap();
+                GameGUIManager.I.MoveToMetaMap();
             }
         }
     }

@@ -30,7 +30,7 @@ namespace TimeManagerEngine
             
 			// Registered so OnGremlinReached can recall other firemen heading for the same
 			// gremlin.
-			wqLocalSingletonBehaviour<ObjectsManager>.I.firemans.Add(this);
+			ObjectsManager.I.firemans.Add(this);
 			
 			bucket.gameObject.SetActive(false);
 			pipe.gameObject.SetActive(false);
@@ -69,7 +69,7 @@ namespace TimeManagerEngine
             waterColumnWorkPoint = null;
             if (targetIsFireable && !haveWater)
             {
-				var columns = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList
+				var columns = ObjectsManager.I.waterColumnsList
 					.Where(a => !a.isDestroyed)
 					.SortBy((a, b) => a.queue.Count < b.queue.Count, false).ToList();
 
@@ -82,7 +82,7 @@ namespace TimeManagerEngine
 				
 				foreach(var column in columns)
 				{
-					PathInfo path = wqLocalSingletonBehaviour<PathGraph>.I.CalculatePath(ObjectPathPoint, column.ObjectPathPoint, false);
+					PathInfo path = PathGraph.I.CalculatePath(ObjectPathPoint, column.ObjectPathPoint, false);
 					if (path.length != PathPointToFind.PNT_NO_WAY)
 					{
 						if (minPath == null || path.length < minPath.length)
@@ -177,10 +177,10 @@ namespace TimeManagerEngine
 			
 			PlayAnimation(ActionType.Act_None, "idle");
 			targetWaterColumn.bucket.SetActive(true);
-			wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_well, 0f);
+			AudioManager.I.PlaySound(AudioClipId.sound_well, 0f);
 			// The fill time shrinks with the work boost: at a coefficient of 2 it takes 1 s.
-			yield return new WaitForSeconds(2f / wqLocalSingletonBehaviour<BoostsManager>.I.WorkSpeedCoeff);
-			while (wqGlobalSingletonBehaviour<AppTimer>.I.gameTimeScale == 0.0f)
+			yield return new WaitForSeconds(2f / BoostsManager.I.WorkSpeedCoeff);
+			while (AppTimer.I.gameTimeScale == 0.0f)
 			{
 				yield return 0;
 			}
@@ -249,10 +249,10 @@ namespace TimeManagerEngine
 		/// </summary>
 		public void OnGremlinReached(Gremlin enemy)
 		{
-			wqLocalSingletonBehaviour<ActionsQueueManager>.I.RemoveAction(ActionType.Act_Obj_Demolish, enemy);
+			ActionsQueueManager.I.RemoveAction(ActionType.Act_Obj_Demolish, enemy);
 			
 			// отменяем выполнение нескольких действий. Теперь либо один Fireman подходит к Gremlin, а второй другой 
-			foreach(var fireman in wqLocalSingletonBehaviour<ObjectsManager>.I.firemans)
+			foreach(var fireman in ObjectsManager.I.firemans)
 			{
 				if (fireman == this)
 				{
@@ -460,11 +460,11 @@ namespace TimeManagerEngine
         {
             if (animName.Equals("hit"))
             {
-                wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_fireman_water, 0f);
+                AudioManager.I.PlaySound(AudioClipId.sound_fireman_water, 0f);
             }
             else if (animName.Equals("honk"))
             {
-                wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_fireman_horn, 0f);
+                AudioManager.I.PlaySound(AudioClipId.sound_fireman_horn, 0f);
             }
         }
     }

@@ -22,7 +22,7 @@ namespace TimeManagerEngine
 
         private void OnEnable()
         {
-            var om = wqLocalSingletonBehaviour<ObjectsManager>.I;
+            var om = ObjectsManager.I;
             clip_alpha = om.clip_fog_alpha;
             clip_scale = om.clip_fog_scale;
             ResetTimeInfo(ref alphaTimeInfo);

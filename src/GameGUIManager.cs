@@ -47,7 +47,7 @@ namespace TimeManagerEngine
         {
             gamePanel.SetActive(true);
 
-            wqGlobalSingletonBehaviour<AppTimer>.I.gameTimeScale = 1f;
+            AppTimer.I.gameTimeScale = 1f;
         }
 
         /// <summary>

@@ -142,9 +142,9 @@ namespace TimeManagerEngine
                 // Pressing an object that already has this exact action queued on it cancels that
                 // action and stops here. So a second press acts as a toggle, and it never
                 // re-prices or re-queues the action.
-                if (wqLocalSingletonBehaviour<ActionsQueueManager>.I.actionsQueue.Any(a => a.action == defaultAction && a.target == obj))
+                if (ActionsQueueManager.I.actionsQueue.Any(a => a.action == defaultAction && a.target == obj))
                 {
-                    wqLocalSingletonBehaviour<ActionsQueueManager>.I.RemoveAction(defaultAction, obj);
+                    ActionsQueueManager.I.RemoveAction(defaultAction, obj);
                     return;
                 }
                 else
@@ -201,29 +201,29 @@ namespace TimeManagerEngine
                                             // not destroyed and can be reached by one fireman. If
                                             // the list is empty, or no well has a path, the well
                                             // panel is shown and nothing is queued.
-                                            List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
-                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
+                                            List<WaterColumn> tempList = ObjectsManager.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
+                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
                                             {
                                                 ActionPanelsManager.I.ShowPanel_NoWell(obj);
                                                 return;
                                             }
                                         }
                                         CallAudioClipAccordingToObject(obj);
-                                        wqLocalSingletonBehaviour<ActionsQueueManager>.I.AddAction(defaultAction, obj);
+                                        ActionsQueueManager.I.AddAction(defaultAction, obj);
                                     }
                                     else if (obj.IsQuest_tables)
                                     {
                                         if ((obj as QuestTables).state == QuestTables.State.sprout)
                                         {
-                                            List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
-                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
+                                            List<WaterColumn> tempList = ObjectsManager.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
+                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
                                             {
                                                 ActionPanelsManager.I.ShowPanel_NoWell(obj);
                                                 return;
                                             }
                                         }
                                         CallAudioClipAccordingToObject(obj);
-                                        wqLocalSingletonBehaviour<ActionsQueueManager>.I.AddAction(defaultAction, obj);
+                                        ActionsQueueManager.I.AddAction(defaultAction, obj);
 
                                     }
 
@@ -234,15 +234,15 @@ namespace TimeManagerEngine
                                         // runtime type here would make the as-cast return null.
                                         if ((obj as QuestTables).state == QuestTables.State.sprout)
                                         {
-                                            List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
-                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
+                                            List<WaterColumn> tempList = ObjectsManager.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
+                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
                                             {
                                                 ActionPanelsManager.I.ShowPanel_NoWell(obj);
                                                 return;
                                             }
                                         }
                                         CallAudioClipAccordingToObject(obj);
-                                        wqLocalSingletonBehaviour<ActionsQueueManager>.I.AddAction(defaultAction, obj);
+                                        ActionsQueueManager.I.AddAction(defaultAction, obj);
 
 
                                     }
@@ -250,14 +250,14 @@ namespace TimeManagerEngine
                                     {
                                         // A barn needs a reachable well in every state, unlike the
                                         // trees, which check only at the sprout stage.
-                                        List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
-                                        if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
+                                        List<WaterColumn> tempList = ObjectsManager.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
+                                        if (tempList.Count == 0 || tempList.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
                                         {
                                             ActionPanelsManager.I.ShowPanel_NoWell(obj);
                                             return;
                                         }
                                         CallAudioClipAccordingToObject(obj);
-                                        wqLocalSingletonBehaviour<ActionsQueueManager>.I.AddAction(defaultAction, obj);
+                                        ActionsQueueManager.I.AddAction(defaultAction, obj);
 
                                     }
 
@@ -265,15 +265,15 @@ namespace TimeManagerEngine
                                     {
                                         if ((obj as JackLantern).state == JackLantern.State.sprout)
                                         {
-                                            List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
-                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
+                                            List<WaterColumn> tempList = ObjectsManager.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
+                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
                                             {
                                                 ActionPanelsManager.I.ShowPanel_NoWell(obj);
                                                 return;
                                             }
                                         }
                                         CallAudioClipAccordingToObject(obj);
-                                        wqLocalSingletonBehaviour<ActionsQueueManager>.I.AddAction(defaultAction, obj);
+                                        ActionsQueueManager.I.AddAction(defaultAction, obj);
 
                                     }
                                     else if (obj.IsChristmasTree)
@@ -282,35 +282,35 @@ namespace TimeManagerEngine
                                         // not at sprout as the other plants do.
                                         if ((obj as ChristmasTree).state == ChristmasTree.State.bed)
                                         {
-                                            List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
-                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
+                                            List<WaterColumn> tempList = ObjectsManager.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
+                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
                                             {
                                                 ActionPanelsManager.I.ShowPanel_NoWell(obj);
                                                 return;
                                             }
                                         }
                                         CallAudioClipAccordingToObject(obj);
-                                        wqLocalSingletonBehaviour<ActionsQueueManager>.I.AddAction(defaultAction, obj);
+                                        ActionsQueueManager.I.AddAction(defaultAction, obj);
 
                                     }
                                     else if (obj.IsChristmasBall)
                                     {
                                         if ((obj as ChristmasBall).state == ChristmasBall.State.sprout)
                                         {
-                                            List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
-                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
+                                            List<WaterColumn> tempList = ObjectsManager.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
+                                            if (tempList.Count == 0 || tempList.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
                                             {
                                                 ActionPanelsManager.I.ShowPanel_NoWell(obj);
                                                 return;
                                             }
                                         }
                                         CallAudioClipAccordingToObject(obj);
-                                        wqLocalSingletonBehaviour<ActionsQueueManager>.I.AddAction(defaultAction, obj);
+                                        ActionsQueueManager.I.AddAction(defaultAction, obj);
                                     }
                                     else
                                     {
                                         CallAudioClipAccordingToObject(obj);
-                                        wqLocalSingletonBehaviour<ActionsQueueManager>.I.AddAction(defaultAction, obj);
+                                        ActionsQueueManager.I.AddAction(defaultAction, obj);
                                     }
                                 }
                                 
@@ -324,7 +324,7 @@ namespace TimeManagerEngine
             {
                 // Clearing the selection, or picking an object whose UI item is disabled, removes
                 // the path highlight by passing null.
-                wqLocalSingletonBehaviour<PathesUtility>.I.HighlightPathesForObject(null);
+                PathesUtility.I.HighlightPathesForObject(null);
             }
         }
 
@@ -480,132 +480,132 @@ namespace TimeManagerEngine
             }
             if (obj.IsProductionBuilding && action == ActionType.Act_Obj_SpeedUpProduction)
             {
-                return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetSpeedUpProductionCost();
+                return ObjectsDataManager.I.GetSpeedUpProductionCost();
             }
             if (obj.IsHouse || obj.IsWizardHouse || obj.IsFiremanHouse || obj.IsHumoristHouse)
             {
                 if (obj.GetComponent<House>().workerDiseased && action == ActionType.Act_Obj_HealWorker)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetHealWorkerCost();
+                    return ObjectsDataManager.I.GetHealWorkerCost();
                 }
             }
             if (obj.IsProductionBuilding && action == ActionType.Act_Obj_RepairBuilding)
             {
-                return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetRepairBuildingCost();
+                return ObjectsDataManager.I.GetRepairBuildingCost();
             }
             if (action == ActionType.Act_Obst_Remove || action == ActionType.Act_Res_Take)
             {
                 // обработка кракена на правой крутилке - различие по дополнительной переменой из таблицы объектов
                 if (obj.IsWaterlily && obj.additionalInfo_1 == 1)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetRemoveKrakenCost();
+                    return ObjectsDataManager.I.GetRemoveKrakenCost();
                 }
                 if (obj.IsResource && obj.additionalInfo_3 == 44)
                 {
                 }
-                return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetObstRemoveCost(obj.ObjectType);
+                return ObjectsDataManager.I.GetObstRemoveCost(obj.ObjectType);
             }
             if (action == ActionType.Act_Obj_Build)
             {
                 if (obj.IsDeadTree)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetTreeRestoreCost();
+                    return ObjectsDataManager.I.GetTreeRestoreCost();
                 }
                 if (obj.IsGardenTree)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsQuest_tables)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsObst_gapr)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsObst_crystalr)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsStoneheadge)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsMagicTree)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsWaterColumn)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsBeeHives)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsMagicLamp)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsBarn)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsFishNet)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 // A tower's build action is priced as burning the signal, not from the building
                 // cost table.
                 if (obj.IsTower)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetSignalTowerBurnCost();
+                    return ObjectsDataManager.I.GetSignalTowerBurnCost();
                 }
                 if (obj.IsWharf)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsPortal)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsAltar)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsStatue)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsLantern)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsCableway)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsCastle)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsJackLantern)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsChristmasTree)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 if (obj.IsChristmasBall)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetBuildingCost(obj.ObjectType);
                 }
                 // Any build target not matched above must be a BuildingArea. The price is the cost
                 // of the object it will build, not of the place itself. Any other type makes this
                 // cast throw.
                 ObjectType objType = ((BuildingArea)obj).objToBuild;
-                return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBuildingCost(objType); //Call GetBuildingCost, passing objToBuild id
+                return ObjectsDataManager.I.GetBuildingCost(objType); //Call GetBuildingCost, passing objToBuild id
             }
 
             // Acr_Obj_Enable is the spelling the ActionType enum uses here. Objects other than
@@ -614,15 +614,15 @@ namespace TimeManagerEngine
             {
                 if (obj.IsJackLantern)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetEnableCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetEnableCost(obj.ObjectType);
                 }
                 if (obj.IsChristmasTree)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetEnableCost(obj.ObjectType);
+                    return ObjectsDataManager.I.GetEnableCost(obj.ObjectType);
                 }
                 if (obj.IsChestProduct)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetChestProductOpenCost();
+                    return ObjectsDataManager.I.GetChestProductOpenCost();
                 }
             }
 
@@ -631,35 +631,35 @@ namespace TimeManagerEngine
                 // if tree or another obj
                 if (obj.IsGardenTree)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetTreeGrowCost();
+                    return ObjectsDataManager.I.GetTreeGrowCost();
                 }
                 if (obj.IsQuest_tables)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetTreeGrowCost2();
+                    return ObjectsDataManager.I.GetTreeGrowCost2();
                 }
                 if (obj.IsBarn)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetBarnCost();
+                    return ObjectsDataManager.I.GetBarnCost();
                 }
                 if (obj.IsObst_gapr)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetTreeGrowCost3();
+                    return ObjectsDataManager.I.GetTreeGrowCost3();
                 }
                 if (obj.IsObst_crystalr)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetTreeGrowCost4();
+                    return ObjectsDataManager.I.GetTreeGrowCost4();
                 }
                 if (obj.IsJackLantern)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetJackLanternGrowCost();
+                    return ObjectsDataManager.I.GetJackLanternGrowCost();
                 }
                 if (obj.IsChristmasTree)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetChristmasTreeGrowCost();
+                    return ObjectsDataManager.I.GetChristmasTreeGrowCost();
                 }
                 if (obj.IsChristmasBall)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetChristmasBallGrowCost();
+                    return ObjectsDataManager.I.GetChristmasBallGrowCost();
                 }
                 // These quest object types share one upgrade price, which is worked out from the
                 // object itself.
@@ -675,17 +675,17 @@ namespace TimeManagerEngine
                     GameConsts.IsTables(obj.ObjectType) ||
                     GameConsts.IsKuvshin(obj.ObjectType))
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetQuestObjUpgradeCost(obj);
+                    return ObjectsDataManager.I.GetQuestObjUpgradeCost(obj);
                 }
 
 
                 // else a building upgrade
-                return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetUpgradeCost(obj.ObjectType, ((BaseBuilding)obj).level);
+                return ObjectsDataManager.I.GetUpgradeCost(obj.ObjectType, ((BaseBuilding)obj).level);
 
             }
             if (obj.IsGremlin && action == ActionType.Act_Obj_Demolish)
             {
-                return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetGremlinKillCost();
+                return ObjectsDataManager.I.GetGremlinKillCost();
             }
             // Collecting a finished farm or production run always takes exactly one worker.
             if (action == ActionType.Act_Obj_Work)
@@ -709,25 +709,25 @@ namespace TimeManagerEngine
             }
             if (obj.IsObstacle && action == ActionType.Act_Obst_Remove)
             {
-                return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetReward(obj.ObjectType, action);
+                return ObjectsDataManager.I.GetReward(obj.ObjectType, action);
             }
             if (obj.IsProductionBuilding || obj.IsFarm)
             {
                 if (action == ActionType.Act_Obj_Work)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetReward(obj.ObjectType, action);
+                    return ObjectsDataManager.I.GetReward(obj.ObjectType, action);
                 }
             }
             if (action == ActionType.Act_Obj_Build)
             {
                 if (obj.IsHouse)
                 {
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetReward(obj.ObjectType, action);
+                    return ObjectsDataManager.I.GetReward(obj.ObjectType, action);
                 }
                 if (obj.ObjectType == ObjectType.Obj_BuildingPlace)
                 {
                     ObjectType objToBuild = ((BuildingArea)obj).objToBuild;
-                    return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetReward(objToBuild, action);
+                    return ObjectsDataManager.I.GetReward(objToBuild, action);
                 }
             }
             if (obj.IsGremlin)
@@ -746,7 +746,7 @@ namespace TimeManagerEngine
                 return new ResourcesAmount();
             }
             //Default return value
-            return wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetReward(obj.ObjectType, action);
+            return ObjectsDataManager.I.GetReward(obj.ObjectType, action);
         }
 
         #endregion
@@ -787,7 +787,7 @@ namespace TimeManagerEngine
                 // diseased building gets no action from this branch. OnSelectedObjectChanged adds
                 // the repair and heal actions itself.
                 if (((BaseBuilding)obj).level < ((BaseBuilding)obj).maxLevel  &&
-                    wqLocalSingletonBehaviour<LevelDataManager>.I.IsBuildingPresent(obj.ObjectType + 1))
+                    LevelDataManager.I.IsBuildingPresent(obj.ObjectType + 1))
                 {
                     if (obj.IsProductionBuilding && obj.GetComponent<ProductionBuilding>().isBroken)
                     {
@@ -1112,8 +1112,8 @@ namespace TimeManagerEngine
 
             if (obj.IsGardenTree)
             {
-                List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
-                if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
+                List<WaterColumn> tempList = ObjectsManager.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
+                if (tempList.Count == 0 || tempList.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
                 {
                     ActionPanelsManager.I.ShowPanel_NoWell(obj);
                     return false;
@@ -1121,8 +1121,8 @@ namespace TimeManagerEngine
             }
             if (obj.IsQuest_tables)
             {
-                List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
-                if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
+                List<WaterColumn> tempList = ObjectsManager.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
+                if (tempList.Count == 0 || tempList.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
                 {
                     ActionPanelsManager.I.ShowPanel_NoWell(obj);
                     return false;
@@ -1130,8 +1130,8 @@ namespace TimeManagerEngine
             }
             if (obj.IsObst_gapr)
             {
-                List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
-                if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
+                List<WaterColumn> tempList = ObjectsManager.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
+                if (tempList.Count == 0 || tempList.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
                 {
                     ActionPanelsManager.I.ShowPanel_NoWell(obj);
 
@@ -1140,8 +1140,8 @@ namespace TimeManagerEngine
             }
             if (obj.IsBarn)
             {
-                List<WaterColumn> tempList = wqLocalSingletonBehaviour<ObjectsManager>.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
-                if (tempList.Count == 0 || tempList.FirstOrDefault(x => wqLocalSingletonBehaviour<ObjectsManager>.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
+                List<WaterColumn> tempList = ObjectsManager.I.waterColumnsList.Where(a => !(a.isDestroyed)).ToList();
+                if (tempList.Count == 0 || tempList.FirstOrDefault(x => ObjectsManager.I.PathExists(x, new ResourcesAmount { fireman = 1 }) == true) == null)
                 {
                     ActionPanelsManager.I.ShowPanel_NoWell(obj);
 

@@ -62,7 +62,7 @@ namespace TimeManagerEngine
             Vector3 pos = transform.position;
             pos.y -= 60;
             pos.z -= 10;
-				wqLocalSingletonBehaviour<EffectManager>.I.CreateEffect(EffectType.kEffect_CommonMagic, pos, null, true);
+				EffectManager.I.CreateEffect(EffectType.kEffect_CommonMagic, pos, null, true);
                 beesParticles.Stop();
         }
         /// <summary>
@@ -73,7 +73,7 @@ namespace TimeManagerEngine
 			Vector3 pos = transform.position;
 			pos.y -= 60;
 			pos.z -= 10;
-			wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.angry_guse,0);
+			AudioManager.I.PlaySound(AudioClipId.angry_guse,0);
 		}
     }
 }

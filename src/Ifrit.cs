@@ -43,7 +43,7 @@ namespace TimeManagerEngine
             Vector3 pos = transform.position;
             pos.y -= 60;
             pos.z -= 10;
-				wqLocalSingletonBehaviour<EffectManager>.I.CreateEffect(EffectType.kEffect_CommonMagic, pos, null, true);
+				EffectManager.I.CreateEffect(EffectType.kEffect_CommonMagic, pos, null, true);
                 beesParticles.Stop();
         }
         public void HideIfrit()
@@ -55,22 +55,22 @@ namespace TimeManagerEngine
 			int rand = Random.RandomRange (0,6);
 			switch (rand) {
 			case 0:
-				wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound (AudioClipId.ifrit_0);
+				AudioManager.I.PlaySound (AudioClipId.ifrit_0);
 				break;
 			case 1:
-				wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.ifrit_1);
+				AudioManager.I.PlaySound(AudioClipId.ifrit_1);
 				break;
 			case 2:
-				wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.ifrit_2);
+				AudioManager.I.PlaySound(AudioClipId.ifrit_2);
 				break;
 			case 3:
-				wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.ifrit_3);
+				AudioManager.I.PlaySound(AudioClipId.ifrit_3);
 				break;
 			case 4:
-				wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.ifrit_4);
+				AudioManager.I.PlaySound(AudioClipId.ifrit_4);
 				break;
 			case 5:
-				wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.ifrit_5);
+				AudioManager.I.PlaySound(AudioClipId.ifrit_5);
 				break;
 			}
         }

@@ -72,17 +72,17 @@ namespace TimeManagerEngine
 			// Child 2 of ObjectsManager is taken here as the tutorial object; it is hidden only
 			// when no dialog is running.
 			this.IsTutorialActiveOnStart = this.ObjectsManager.transform.GetChild (2).gameObject.activeSelf;
-			if(wqLocalSingletonBehaviour<DialogsManager>.I.DialogIsActive==false){
+			if(DialogsManager.I.DialogIsActive==false){
 				Debug.Log("DIALOG IS NOT ACTIVE1");
 				this.ObjectsManager.transform.GetChild (2).gameObject.SetActive (false);
 			} 
 
 			// A blocker that was already up belongs to someone else and is left up on close.
-			if(wqLocalSingletonBehaviour<GameGUIManager>.I.IsBlockUI){
+			if(GameGUIManager.I.IsBlockUI){
 				IsUIBlockerActiveOnStart = true;
 			}else{
 				IsUIBlockerActiveOnStart = false;
-				wqLocalSingletonBehaviour<GameGUIManager>.I.UIBlockerSetActive (true);
+				GameGUIManager.I.UIBlockerSetActive (true);
 			}
 		}
 
@@ -140,16 +140,16 @@ namespace TimeManagerEngine
 			TopPanel.SetActive (true);
 			BottomPanel.SetActive (true);
 
-			if(IsTutorialActiveOnStart && wqLocalSingletonBehaviour<DialogsManager>.I.DialogIsActive==false){
+			if(IsTutorialActiveOnStart && DialogsManager.I.DialogIsActive==false){
 				this.ObjectsManager.transform.GetChild (2).gameObject.SetActive (true);
 			} 
 
 			if(!IsUIBlockerActiveOnStart){
-				wqLocalSingletonBehaviour<GameGUIManager>.I.UIBlockerSetActive (false);
+				GameGUIManager.I.UIBlockerSetActive (false);
 			}
 			CheckDisplaySize();
-			wqGlobalSingletonBehaviour<AppTimer>.Instance.gameTimeScale = 1f;
-			wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd(this);
+			AppTimer.Instance.gameTimeScale = 1f;
+			wqSingleWindowManager.Instance.wndManager.HideWnd(this);
 		}
 	}
 

@@ -52,16 +52,16 @@ namespace TimeManagerEngine
             }
             StartCoroutine(FadeIn());
 
-            wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_main_menu);
+            AudioManager.I.PlayMusic(AudioClipId.music_main_menu);
 
-            if (!wqGlobalSingletonBehaviour<ProjectSettings>.I.isTrophiesEnabled)
+            if (!ProjectSettings.I.isTrophiesEnabled)
             {
                 trophyButton.SetActive(false);
             }
 
             if (gameNameText)
             {
-                gameNameText.SetActive(wqGlobalSingletonBehaviour<ProjectSettings>.I.showLocalizedGameName);
+                gameNameText.SetActive(ProjectSettings.I.showLocalizedGameName);
             }
 
         }

@@ -29,7 +29,7 @@ namespace TimeManagerEngine {
 				GUIPanelsParams.OnMessageOk();
 				return;
 			}
-			wqLocalSingletonBehaviour<MainMenuManager>.Instance.windowManager.HideWnd(this);
+			MainMenuManager.Instance.windowManager.HideWnd(this);
 		}
 
 	}

@@ -36,7 +36,7 @@ namespace TimeManagerEngine
             UpdateButtons();
             StartCoroutine(FadeIn());
 
-            wqGlobalSingletonBehaviour<AudioManager>.I.PlayMusic(AudioClipId.music_main_menu);
+            AudioManager.I.PlayMusic(AudioClipId.music_main_menu);
         }
 
         public void OnButtonLevel_Clicked(tk2dUIItem item)

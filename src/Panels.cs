@@ -39,9 +39,9 @@ namespace TimeManagerEngine
 	{
 		public void OnButtonContinue_Click()
 		{
-			wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd(this);
+			wqSingleWindowManager.Instance.wndManager.HideWnd(this);
             // Unpauses by restoring normal game speed after closing the window.
-            wqGlobalSingletonBehaviour<AppTimer>.Instance.gameTimeScale = 1;
+            AppTimer.Instance.gameTimeScale = 1;
 		}
 		
 		public void OnButtonRestart_Click()
@@ -54,14 +54,14 @@ namespace TimeManagerEngine
 			GUIPanelsParams.OnConfirmYes = OnRestartConfirmYes_Clicked;
 			GUIPanelsParams.OnConfirmNo = OnConfirmNo_Clicked;
 			
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.ChangeWndTo("ConfirmPanel");
+			GameGUIManager.Instance.windowManager.ChangeWndTo("ConfirmPanel");
 		}
 		
 		// ---------------------------------------------------- extra panels -------------
 		
 		public void OnButtonSettings_Clicked()
 		{
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.ChangeWndTo("SettingsPanel");
+			GameGUIManager.Instance.windowManager.ChangeWndTo("SettingsPanel");
 		}
 
 		public void OnButtonMap_Clicked()
@@ -72,7 +72,7 @@ namespace TimeManagerEngine
 			GUIPanelsParams.OnConfirmYes = OnMapConfirmYes_Clicked;
 			GUIPanelsParams.OnConfirmNo = OnConfirmNo_Clicked;
 			
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.ChangeWndTo("ConfirmPanel");
+			GameGUIManager.Instance.windowManager.ChangeWndTo("ConfirmPanel");
 		}
 		
 		public void OnButtonMenu_Clicked()
@@ -83,7 +83,7 @@ namespace TimeManagerEngine
 			GUIPanelsParams.OnConfirmYes = OnMenupConfirmYes_Clicked;
 			GUIPanelsParams.OnConfirmNo = OnConfirmNo_Clicked;
 			
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.ChangeWndTo("ConfirmPanel");
+			GameGUIManager.Instance.windowManager.ChangeWndTo("ConfirmPanel");
 		}
 		
 		public void OnRestartConfirmYes_Clicked()
@@ -93,28 +93,28 @@ namespace TimeManagerEngine
 			// The level is restarted before the confirm window (which replaced this one) is hidden
 			// and the view returns to the game.
 			LevelDataManager.Instance.RestartLevel();
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd("ConfirmPanel");
+			GameGUIManager.Instance.windowManager.HideWnd("ConfirmPanel");
 			
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.MoveToGame(true);
+			GameGUIManager.Instance.MoveToGame(true);
 		}
 		
 		public void OnMapConfirmYes_Clicked()
 		{
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd("ConfirmPanel");
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.MoveToMetaMap();
+			GameGUIManager.Instance.windowManager.HideWnd("ConfirmPanel");
+			GameGUIManager.Instance.MoveToMetaMap();
 		}
 		
 		public void OnMenupConfirmYes_Clicked()
 		{
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd("ConfirmPanel");
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.MoveToMainMenu();
+			GameGUIManager.Instance.windowManager.HideWnd("ConfirmPanel");
+			GameGUIManager.Instance.MoveToMainMenu();
 		}
 		
 		public void OnConfirmNo_Clicked()
 		{
 			// Declining returns to the pause menu rather than to the game, so the game stays
 			// paused.
-			wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.ChangeWndTo("PausePanel");
+			GameGUIManager.Instance.windowManager.ChangeWndTo("PausePanel");
 		}
 	}
 

@@ -70,7 +70,7 @@ namespace TimeManagerEngine {
 						if (Player.Instance.SystemCursor) {
 								Cursor.SetCursor (null, Vector2.zero, CursorMode.Auto);
 						} else {
-								Cursor.SetCursor (wqGlobalSingletonBehaviour<ProjectSettings>.I.cursorTexture, Vector2.zero, CursorMode.Auto);
+								Cursor.SetCursor (ProjectSettings.I.cursorTexture, Vector2.zero, CursorMode.Auto);
 						}
 				}
 
@@ -109,9 +109,9 @@ namespace TimeManagerEngine {
 						// In the main menu and the map the window simply closes; elsewhere the pause
 						// panel comes back.
 						if (Application.loadedLevelName.Equals ("MetaMap") || Application.loadedLevelName.Equals ("MainMenu")) {
-								wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd (this);
+								wqSingleWindowManager.Instance.wndManager.HideWnd (this);
 						} else {
-								wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo ("PausePanel");
+								wqSingleWindowManager.Instance.wndManager.ChangeWndTo ("PausePanel");
 						}
 
 				}
@@ -121,9 +121,9 @@ namespace TimeManagerEngine {
 						Player.Instance.Save ();
 
 						if ( Application.loadedLevelName.Equals ("MetaMap") || Application.loadedLevelName.Equals("MainMenu")) {
-								wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.HideWnd (this);
+								wqSingleWindowManager.Instance.wndManager.HideWnd (this);
 						} else {
-								wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo ("PausePanel");
+								wqSingleWindowManager.Instance.wndManager.ChangeWndTo ("PausePanel");
 						}
 
 				}
@@ -133,7 +133,7 @@ namespace TimeManagerEngine {
 				}
 
 				public void OnButtonComplexity_Clicked() {
-					wqLocalSingletonBehaviour<wqSingleWindowManager>.Instance.wndManager.ChangeWndTo ("ComplexityPanel");
+					wqSingleWindowManager.Instance.wndManager.ChangeWndTo ("ComplexityPanel");
 				}
 				private void UpdateScrollbars() {
 						soundSlider.Value = Player.Instance.SoundVolume / 100f;
@@ -146,7 +146,7 @@ namespace TimeManagerEngine {
 
 						// The complexity icon shows the Visited state once the TimerPanel reports
 						// the level has started.
-						complexityButton.ButtonState = wqLocalSingletonBehaviour<TimerPanel>.I._levelstart ? tk2dSpriteButton.eButtonState.Visited : tk2dSpriteButton.eButtonState.Default;
+						complexityButton.ButtonState = TimerPanel.I._levelstart ? tk2dSpriteButton.eButtonState.Visited : tk2dSpriteButton.eButtonState.Default;
 				}
 		}
 

@@ -14,18 +14,18 @@ namespace TimeManagerEngine
         public bool gamestart;
         public void OnButtonOk_Click()
         {
-            wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.hideshadow = true;
+            GameGUIManager.Instance.windowManager.hideshadow = true;
             // While other windows are still queued, only this window is hidden and the start steps
             // run from OnStartHide instead.
-            if (!wqLocalSingletonBehaviour<GameGUIManager>.I.windowManager.isContainersEmpty())
+            if (!GameGUIManager.I.windowManager.isContainersEmpty())
             {
-                wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd(this, true);
+                GameGUIManager.Instance.windowManager.HideWnd(this, true);
                 return;
             }
 
             gameObject.SetActive(false);
             // Restores normal game speed; the timer panel scales its ticks by this value.
-            wqGlobalSingletonBehaviour<AppTimer>.Instance.gameTimeScale = 1;
+            AppTimer.Instance.gameTimeScale = 1;
             gamestart = true;
             FindObjectOfType<DiseaseUnitManager>().gamestart = true;
             FindObjectOfType<BreakingBuildManager>().gamestart = true;
@@ -41,8 +41,8 @@ namespace TimeManagerEngine
         protected override void OnStartHide()
         {
             base.OnStartHide();
-            wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.hideshadow = true;
-            wqGlobalSingletonBehaviour<AppTimer>.Instance.gameTimeScale = 1;
+            GameGUIManager.Instance.windowManager.hideshadow = true;
+            AppTimer.Instance.gameTimeScale = 1;
             gamestart = true;
             FindObjectOfType<DiseaseUnitManager>().gamestart = true;
             FindObjectOfType<BreakingBuildManager>().gamestart = true;

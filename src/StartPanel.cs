@@ -58,14 +58,14 @@ namespace TimeManagerEngine
 
             i = 0;
             // Assumes tasks has at least as many entries as TaskManager.taskType.
-            for (; i < wqLocalSingletonBehaviour<TaskManager>.Instance.taskType.Length; ++i)
+            for (; i < TaskManager.Instance.taskType.Length; ++i)
             {
                 // Every row is hidden first and only rows with a real goal are shown again, so
                 // goals left from an earlier level never stay visible.
                 tasks[i].gameObject.transform.parent.gameObject.SetActive(false);
-                if (wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i] != 0)
+                if (TaskManager.Instance.taskType[i] != 0)
                 {
-                    tasks[i].text = "^c620F" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i])) + "^c00DF (" + wqLocalSingletonBehaviour<TaskManager>.Instance.taskAmount[i] + ")";
+                    tasks[i].text = "^c620F" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i])) + "^c00DF (" + TaskManager.Instance.taskAmount[i] + ")";
                     tasks[i].Commit();
                     tasks[i].gameObject.transform.parent.gameObject.SetActive(true);
                 }
@@ -75,11 +75,11 @@ namespace TimeManagerEngine
         public void OnButtonOk_Click()
         {
             if (Player.I.DialogEnabled)
-                wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.hideshadow = false;
-            wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd(this, true);
-            wqLocalSingletonBehaviour<GameGUIManager>.Instance.ShowGamePanel();
+                GameGUIManager.Instance.windowManager.hideshadow = false;
+            GameGUIManager.Instance.windowManager.HideWnd(this, true);
+            GameGUIManager.Instance.ShowGamePanel();
             // The timer panel only takes stars away once _levelstart is set here.
-            wqLocalSingletonBehaviour<TimerPanel>.I._levelstart = true;
+            TimerPanel.I._levelstart = true;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace TimeManagerEngine
             // complexityHardDelta each time it is read. For example, a stored 10 with a delta of 2
             // reads as 8. The result is not clamped, so a stored value smaller than the delta
             // reads as negative.
-            get { return PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].complexity == 2 ? _endConditionAmountTotal - wqGlobalSingletonBehaviour<ProjectSettings>.I.complexityHardDelta : _endConditionAmountTotal; }
+            get { return PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].complexity == 2 ? _endConditionAmountTotal - ProjectSettings.I.complexityHardDelta : _endConditionAmountTotal; }
             // The setter stores the raw value. The hard-difficulty reduction is applied only on
             // read, so every read through the getter is reduced again from the raw value.
             set { _endConditionAmountTotal = value; }
@@ -31,13 +31,13 @@ namespace TimeManagerEngine
 
         public int endCodtitionAmount03
         {
-            get { return PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].complexity == 2 ? _endCodtitionAmount03 - wqGlobalSingletonBehaviour<ProjectSettings>.I.complexityHardDelta : _endCodtitionAmount03; }
+            get { return PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].complexity == 2 ? _endCodtitionAmount03 - ProjectSettings.I.complexityHardDelta : _endCodtitionAmount03; }
             set { _endCodtitionAmount03 = value; }
         }
 
         public int endCodtitionAmount02
         {
-            get { return PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].complexity == 2 ? _endCodtitionAmount02 - wqGlobalSingletonBehaviour<ProjectSettings>.I.complexityHardDelta : _endCodtitionAmount02; }
+            get { return PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].complexity == 2 ? _endCodtitionAmount02 - ProjectSettings.I.complexityHardDelta : _endCodtitionAmount02; }
             set { _endCodtitionAmount02 = value; }
         }
 
@@ -45,7 +45,7 @@ namespace TimeManagerEngine
         {
             // As with the other amounts, this reads the player profile at the selected id on every
             // access, so that profile entry must exist whenever the property is read.
-            get { return PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].complexity == 2 ? _endCodtitionAmount01 - wqGlobalSingletonBehaviour<ProjectSettings>.I.complexityHardDelta : _endCodtitionAmount01; }
+            get { return PlayerProfile.I.data.ids[PlayerProfile.I.data.selectedId].complexity == 2 ? _endCodtitionAmount01 - ProjectSettings.I.complexityHardDelta : _endCodtitionAmount01; }
             set { _endCodtitionAmount01 = value; }
         }
 

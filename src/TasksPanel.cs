@@ -32,7 +32,7 @@ namespace TimeManagerEngine
 
         private void Start()
         {
-            wqLocalSingletonBehaviour<TaskManager>.Instance.event_taskChanged += UpdateTasks;
+            TaskManager.Instance.event_taskChanged += UpdateTasks;
 
             // Arrays are sized from tasks, and UpdateTasks indexes them by TaskManager.taskType,
             // so that list must not be longer than tasks.
@@ -50,27 +50,27 @@ namespace TimeManagerEngine
 
         private void UpdateTasks()
         {
-            for (i = 0; i < wqLocalSingletonBehaviour<TaskManager>.Instance.taskType.Length; ++i)
+            for (i = 0; i < TaskManager.Instance.taskType.Length; ++i)
             {
-                if (!isTaskFinished[i] && wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i] != 0)
+                if (!isTaskFinished[i] && TaskManager.Instance.taskType[i] != 0)
                 {
                     // Clamped at zero so collecting more than required still counts as done
                     // instead of showing a negative amount.
-                    taskTotalAmount = Mathf.Max(0, wqLocalSingletonBehaviour<TaskManager>.Instance.taskAmount[i] - wqLocalSingletonBehaviour<TaskManager>.Instance.taskHaveAmount[i]);
+                    taskTotalAmount = Mathf.Max(0, TaskManager.Instance.taskAmount[i] - TaskManager.Instance.taskHaveAmount[i]);
                     if (taskTotalAmount > 0)
                     {
-                        tasks[i].text = "^c620F" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i])) + "^c00DF (" + taskTotalAmount.ToString() + ")";
+                        tasks[i].text = "^c620F" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i])) + "^c00DF (" + taskTotalAmount.ToString() + ")";
                     }
                     else if (!isTaskAnimate[i])
                     {
 
                         tasksIcons[i].SetSprite(taskIconsAtlas, "task_solved");
-                        tasks[i].text = "^c440F" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i])) + " (" + taskTotalAmount.ToString() + ")";
+                        tasks[i].text = "^c440F" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i])) + " (" + taskTotalAmount.ToString() + ")";
                         // Zeroing the target keeps the remaining amount at zero on later updates.
-                        wqLocalSingletonBehaviour<TaskManager>.I.taskAmount[i] = 0;
+                        TaskManager.I.taskAmount[i] = 0;
                         isTaskAnimate[i] = true;
                         StartCoroutine(IE_AnimTaskEnd(i));
-                        wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_task_completed);
+                        AudioManager.I.PlaySound(AudioClipId.sound_task_completed);
                     }
                     tasks[i].Commit();
 
@@ -135,7 +135,7 @@ namespace TimeManagerEngine
             tasksEndEffect[index].Play();
             while (tasksEndEffect[index].isPlaying)
             {
-                effectPos.x += dir * moveEffectSpeed * wqGlobalSingletonBehaviour<AppTimer>.Instance.guiDTime;
+                effectPos.x += dir * moveEffectSpeed * AppTimer.Instance.guiDTime;
                 if (dir > 0.0f && (effectPos.x > endEffectPos.x))
                 {
                     effectPos.x = endEffectPos.x;

@@ -78,11 +78,11 @@ namespace TimeManagerEngine
 
                     float freezTime = 1.0f;
                     // The freeze boost only halts the clock on levels above 18.
-                    if (wqLocalSingletonBehaviour<BoostsManager>.I.boosts[BoostsManager.BoostType.FreezeTime].isWorking && Player.I.CurrentLevel>18)
+                    if (BoostsManager.I.boosts[BoostsManager.BoostType.FreezeTime].isWorking && Player.I.CurrentLevel>18)
                         freezTime = 0.0f;
                     else freezTime = 1.0f;
 
-                    float curDTime = 0.1f * wqGlobalSingletonBehaviour<AppTimer>.Instance.gameTimeScale * freezTime;
+                    float curDTime = 0.1f * AppTimer.Instance.gameTimeScale * freezTime;
 
                     if (PauseTimer)
                         curDTime = 0;
@@ -91,19 +91,19 @@ namespace TimeManagerEngine
 
                     //анимация
 
-                    if (isNeedAnimating[0] && offLevelTimeToAnim > wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 - levelTime)
+                    if (isNeedAnimating[0] && offLevelTimeToAnim > TaskManager.Instance.endCodtitionAmount03 - levelTime)
                     {
                         starsAnims[0].Play();
                         isNeedAnimating[0] = false;
                     }
 
-                    else if (isNeedAnimating[1] && offLevelTimeToAnim > wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 - levelTime)
+                    else if (isNeedAnimating[1] && offLevelTimeToAnim > TaskManager.Instance.endCodtitionAmount02 - levelTime)
                     {
                         starsAnims[1].Play();
                         isNeedAnimating[1] = false;
                     }
 
-                    else if (isNeedAnimating[2] && offLevelTimeToAnim > wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 - levelTime)
+                    else if (isNeedAnimating[2] && offLevelTimeToAnim > TaskManager.Instance.endCodtitionAmount01 - levelTime)
                     {
                         starsAnims[2].Play();                        
                         isNeedAnimating[2] = false;
@@ -112,53 +112,53 @@ namespace TimeManagerEngine
 
                     //звуки
                     
-                    if (isNeedAlert[0] && (levelTime + alertDelaySeconds) >= wqLocalSingletonBehaviour<TaskManager>.I.endCodtitionAmount03)
+                    if (isNeedAlert[0] && (levelTime + alertDelaySeconds) >= TaskManager.I.endCodtitionAmount03)
                     {
                         Debug.Log("===>timer start audio 1 ");
                         isNeedAlert[0] = false;
 
-                        wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_clocking);
+                        AudioManager.I.PlaySound(AudioClipId.sound_clocking);
 
                     }
 
-                    if (isNeedAlert[1] && (levelTime + alertDelaySeconds) >= wqLocalSingletonBehaviour<TaskManager>.I.endCodtitionAmount02)
+                    if (isNeedAlert[1] && (levelTime + alertDelaySeconds) >= TaskManager.I.endCodtitionAmount02)
                     {
                         Debug.Log("===>timer start audio 2 ");
                         isNeedAlert[1] = false;
-                        wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_clocking);
+                        AudioManager.I.PlaySound(AudioClipId.sound_clocking);
 
                     }
 
-                    if (isNeedAlert[2] && (levelTime + alertDelaySeconds) >= wqLocalSingletonBehaviour<TaskManager>.I.endCodtitionAmount01)
+                    if (isNeedAlert[2] && (levelTime + alertDelaySeconds) >= TaskManager.I.endCodtitionAmount01)
                     {
                         Debug.Log("===>timer start audio 3 ");
                         isNeedAlert[2] = false;
-                        wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_clocking);
+                        AudioManager.I.PlaySound(AudioClipId.sound_clocking);
 
                     }                  
                     
                     //оставить в костыле для гарантированной работы скрытия последней звезды
-                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 == 0)
+                    if (TaskManager.Instance.endCodtitionAmount03 == 0)
                     {
                         Debug.Log("===>timer start kostil1 ");
-                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03 = 100;
+                        TaskManager.Instance.endCodtitionAmount03 = 100;
                     }
 
-                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 == 0)
+                    if (TaskManager.Instance.endCodtitionAmount02 == 0)
                     {
                         Debug.Log("===>timer start kostil2 ");
-                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 = 100; 
+                        TaskManager.Instance.endCodtitionAmount02 = 100; 
                     }
 
-                    if (wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 == 0)
+                    if (TaskManager.Instance.endCodtitionAmount01 == 0)
                     {
                         Debug.Log("===>timer start kostil3 ");
-                        wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 = 100;
+                        TaskManager.Instance.endCodtitionAmount01 = 100;
                     }
 
                     // Stars go in order from amount03 to amount02 to amount01, at most one per
                     // pass, and only after the start panel set _levelstart.
-                    if (isNeedHidding[0] && levelTime >= wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03&& _levelstart)
+                    if (isNeedHidding[0] && levelTime >= TaskManager.Instance.endCodtitionAmount03&& _levelstart)
                     {
                         Debug.Log("===>timer start hide1 " );
                         Player.Instance.currStarsAmount = 2;
@@ -167,7 +167,7 @@ namespace TimeManagerEngine
                         currIndex = 1;
                     }
 
-                    else if (isNeedHidding[1] && levelTime >= wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 && _levelstart)
+                    else if (isNeedHidding[1] && levelTime >= TaskManager.Instance.endCodtitionAmount02 && _levelstart)
                     {
                         Debug.Log("===>timer start hide2 ");
                         Player.Instance.currStarsAmount = 1;
@@ -177,7 +177,7 @@ namespace TimeManagerEngine
                         currIndex = 2;
                     }
 
-                    else if (isNeedHidding[2] && levelTime >= wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 && _levelstart)
+                    else if (isNeedHidding[2] && levelTime >= TaskManager.Instance.endCodtitionAmount01 && _levelstart)
                     {
                         Debug.Log("===>timer start hide3 ");
                         Player.Instance.currStarsAmount = 0;
@@ -190,19 +190,19 @@ namespace TimeManagerEngine
                     // levelTime = 30, the value is 1 - 0.5 * 0.5 = 0.75.
                     if (currIndex == 0)
                     {
-                        timeProgress.Value = 1 - (1 - progressValue[0]) * (levelTime / wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03);
+                        timeProgress.Value = 1 - (1 - progressValue[0]) * (levelTime / TaskManager.Instance.endCodtitionAmount03);
                     }
                     else if (currIndex == 1)
                     {
                         Debug.Log("===>timer start progress2 ");
                         // Divides by amount02 - amount03, taken as at least 1, so equal limits (the
                         // fallback above sets unset ones to 100 alike) pass the band at once.
-                        timeProgress.Value = progressValue[0] - (progressValue[0] - progressValue[1]) * (levelTime - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03) / Mathf.Max(1, wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02 - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount03);
+                        timeProgress.Value = progressValue[0] - (progressValue[0] - progressValue[1]) * (levelTime - TaskManager.Instance.endCodtitionAmount03) / Mathf.Max(1, TaskManager.Instance.endCodtitionAmount02 - TaskManager.Instance.endCodtitionAmount03);
                     }
                     else if (currIndex == 2)
                     {
                         Debug.Log("===>timer start progress3 ");
-                        timeProgress.Value = progressValue[1] - (progressValue[1] - progressValue[2]) * (levelTime - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02) / Mathf.Max(1, wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount01 - wqLocalSingletonBehaviour<TaskManager>.Instance.endCodtitionAmount02);
+                        timeProgress.Value = progressValue[1] - (progressValue[1] - progressValue[2]) * (levelTime - TaskManager.Instance.endCodtitionAmount02) / Mathf.Max(1, TaskManager.Instance.endCodtitionAmount01 - TaskManager.Instance.endCodtitionAmount02);
                     }
                     else if (currIndex == 3)
                     {

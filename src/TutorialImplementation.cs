@@ -58,11 +58,11 @@ namespace TimeManagerEngine
             if (curStepIndex < steps.Count)
             {
                 steps[curStepIndex].SetActive(true);
-                wqLocalSingletonBehaviour<GameGUIManager>.I.UIBlockerSetActive(true);
+                GameGUIManager.I.UIBlockerSetActive(true);
             }
             else
             {
-                wqLocalSingletonBehaviour<GameGUIManager>.I.UIBlockerSetActive(false);
+                GameGUIManager.I.UIBlockerSetActive(false);
                 gameObject.SetActive(false);
             }
         }

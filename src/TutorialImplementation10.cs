@@ -52,7 +52,7 @@ namespace TimeManagerEngine
             workFinishedEventAssociated = true;
             cachedHall.workFinished_event += WorkFinished_handler;
 
-            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+            GameGUIManager.I.UIBlockerSetActive(false);
         }
 
         /// <summary>

@@ -25,8 +25,8 @@ namespace TimeManagerEngine
         private void OnEnable()
         {
             gremlinWasCreatedHandlerCalled = false;
-            wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasCreated_event += GremlinWasCreated_handler;
-            wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasDestroied_event += Next;
+            EnemyManager.I.gremlinWasCreated_event += GremlinWasCreated_handler;
+            EnemyManager.I.gremlinWasDestroied_event += Next;
         }
 
         private void OnDisable()
@@ -35,12 +35,12 @@ namespace TimeManagerEngine
             // here, and Inited guards against the manager already being gone.
             if (!gremlinWasCreatedHandlerCalled && wqLocalSingletonBehaviour<EnemyManager>.Inited)
             {
-                wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasCreated_event -= GremlinWasCreated_handler;
+                EnemyManager.I.gremlinWasCreated_event -= GremlinWasCreated_handler;
             }
 
             if (wqLocalSingletonBehaviour<EnemyManager>.Inited)
             {
-                wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasDestroied_event -= Next;
+                EnemyManager.I.gremlinWasDestroied_event -= Next;
             }
         }
 
@@ -50,7 +50,7 @@ namespace TimeManagerEngine
         public override void Launch()
         {
             arrow.gameObject.SetActive(false);
-            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+            GameGUIManager.I.UIBlockerSetActive(false);
            
             tip.gameObject.SetActive(false);
 
@@ -69,9 +69,9 @@ namespace TimeManagerEngine
         {
             gremlinWasCreatedHandlerCalled = true;
 
-            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(true);
+            GameGUIManager.I.UIBlockerSetActive(true);
 
-            wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasCreated_event -= GremlinWasCreated_handler;
+            EnemyManager.I.gremlinWasCreated_event -= GremlinWasCreated_handler;
             arrow.gameObject.SetActive(true);
             tip.gameObject.SetActive(true);
             arrow.parent = gremlin.transform;
@@ -95,7 +95,7 @@ namespace TimeManagerEngine
         public void OnActionOKButton_Clicked(tk2dUIItem btn)
         {
             HideCurrent();
-            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+            GameGUIManager.I.UIBlockerSetActive(false);
         }
 
         public void HideGremlinTutorial()

@@ -11,20 +11,20 @@ namespace TimeManagerEngine
 
         private void OnEnable()
         {
-            wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasDestroied_event += Next;
+            EnemyManager.I.gremlinWasDestroied_event += Next;
         }
 
         private void OnDisable()
         {
             if (wqLocalSingletonBehaviour<EnemyManager>.Inited)
             {
-                wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasDestroied_event -= Next;
+                EnemyManager.I.gremlinWasDestroied_event -= Next;
             }
         }
 
         public override void Launch()
         {
-            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+            GameGUIManager.I.UIBlockerSetActive(false);
 
             TimerPanel timerPanel = FindObjectOfType<TimerPanel>();
             if (timerPanel)
@@ -36,7 +36,7 @@ namespace TimeManagerEngine
         public void OnActionOKButton_Clicked(tk2dUIItem btn)
         {
             HideCurrent();
-            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+            GameGUIManager.I.UIBlockerSetActive(false);
         }
 
         /// <summary>
@@ -47,12 +47,12 @@ namespace TimeManagerEngine
         {
             if (!isUsedBonus && (curStepIndex == -1))
             {
-                foreach (var item in wqLocalSingletonBehaviour<BoostsManager>.I.boosts.Values)
+                foreach (var item in BoostsManager.I.boosts.Values)
                 {
                     if ((item.type == BoostsManager.BoostType.FreezeTime) && (item.isReadyToUse))
                     {
                         base.Launch();
-                        wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed += Handleevent_boostUsed;
+                        BoostsManager.I.event_boostUsed += Handleevent_boostUsed;
                     }
                 }
             }
@@ -68,8 +68,8 @@ namespace TimeManagerEngine
             {
                 isUsedBonus = true;
                 HideCurrent();
-                wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
-                wqLocalSingletonBehaviour<BoostsManager>.I.event_boostUsed -= Handleevent_boostUsed;
+                GameGUIManager.I.UIBlockerSetActive(false);
+                BoostsManager.I.event_boostUsed -= Handleevent_boostUsed;
             }
         }
     }

@@ -29,9 +29,9 @@ namespace TimeManagerEngine
         {
             base.Awake();
 
-            wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated += HandleRestoreObject;
+            GameLogicManager.I.event_afterObjectCreated += HandleRestoreObject;
             Player.I.event_resourcesAmountChanged += OnResourcesAmountChangedHandler;
-            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+            GameGUIManager.I.UIBlockerSetActive(false);
 
         }
 
@@ -41,7 +41,7 @@ namespace TimeManagerEngine
         /// </summary>
         void Update()
         {
-            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+            GameGUIManager.I.UIBlockerSetActive(false);
 
             if (FindObjectOfType<DiseaseUnitManager>().firstdiseased)
             {
@@ -57,20 +57,20 @@ namespace TimeManagerEngine
         {
             HideCurrent();
             ObjButton_Clicked(btn);
-            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+            GameGUIManager.I.UIBlockerSetActive(false);
         }
 
         public void OnTutorialButton_ClickedFromHumoristHouse(tk2dUIItem btn)
         {
             HideCurrent();
             ObjButton_Clicked(btn);
-            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+            GameGUIManager.I.UIBlockerSetActive(false);
         }
 
         public void OnTutorialButton_ClickedFromHumoristHouse2(tk2dUIItem btn)
         {
             HideCurrent();
-            wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+            GameGUIManager.I.UIBlockerSetActive(false);
         }
 
         public void OnTutorialButton_ClickedFromSawmill(tk2dUIItem btn)
@@ -141,7 +141,7 @@ namespace TimeManagerEngine
             Player.I.event_resourcesAmountChanged -= OnResourcesAmountChangedHandler;
             if (wqLocalSingletonBehaviour<GameLogicManager>.Inited)
             {
-                wqLocalSingletonBehaviour<GameLogicManager>.I.event_afterObjectCreated -= HandleRestoreObject;
+                GameLogicManager.I.event_afterObjectCreated -= HandleRestoreObject;
             }
         }
     }

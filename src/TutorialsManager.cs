@@ -40,7 +40,7 @@ namespace TimeManagerEngine
 
             NeedToLaunchTutorial = false;
 
-            wqLocalSingletonBehaviour<GameLogicManager>.I.event_levelStarted += LevelStarted_handler;
+            GameLogicManager.I.event_levelStarted += LevelStarted_handler;
         }
 
         private void OnEnable()
@@ -54,7 +54,7 @@ namespace TimeManagerEngine
         /// </summary>
         private void LevelStarted_handler(int targetLevel)
         {
-            wqLocalSingletonBehaviour<GameLogicManager>.I.event_levelStarted -= LevelStarted_handler;
+            GameLogicManager.I.event_levelStarted -= LevelStarted_handler;
 
             if (!Player.I.TutorialEnabled)
             {
@@ -78,7 +78,7 @@ namespace TimeManagerEngine
                     implementation.transform.localPosition = new Vector3(0.0f, 0.0f, -10.0f);
 
                 gameTimeEventAssociated = true;
-                wqGlobalSingletonBehaviour<AppTimer>.I.event_GameTimeScaleChanged += GameTimeScaled_handler;
+                AppTimer.I.event_GameTimeScaleChanged += GameTimeScaled_handler;
             }
         }
 
@@ -100,7 +100,7 @@ namespace TimeManagerEngine
                     implementation.gameObject.SetActive(false);
                 }
 
-                wqLocalSingletonBehaviour<TimeManagerEngine.GameGUIManager>.I.UIBlockerSetActive(false);
+                GameGUIManager.I.UIBlockerSetActive(false);
             }
         }
 
@@ -111,7 +111,7 @@ namespace TimeManagerEngine
             if (gameTimeEventAssociated)
             {
                 gameTimeEventAssociated = false;
-                wqGlobalSingletonBehaviour<AppTimer>.I.event_GameTimeScaleChanged -= GameTimeScaled_handler;
+                AppTimer.I.event_GameTimeScaleChanged -= GameTimeScaled_handler;
             }
         }
 
@@ -123,7 +123,7 @@ namespace TimeManagerEngine
         {
             if (val.Equals(1))
             {
-                wqGlobalSingletonBehaviour<AppTimer>.I.event_GameTimeScaleChanged -= GameTimeScaled_handler;
+                AppTimer.I.event_GameTimeScaleChanged -= GameTimeScaled_handler;
                 LaunchImplementation();
             }
         }

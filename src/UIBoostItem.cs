@@ -26,9 +26,9 @@ namespace TimeManagerEngine
 
 		public BoostsManager.Boost boost { 
 			get {
-				if (wqLocalSingletonBehaviour<BoostsManager>.I.boosts == null)
+				if (BoostsManager.I.boosts == null)
 					return null;
-				return wqLocalSingletonBehaviour<BoostsManager>.I.boosts[boostType];
+				return BoostsManager.I.boosts[boostType];
 			}	
 		}
 
@@ -93,19 +93,19 @@ namespace TimeManagerEngine
 		void OnBoostCooldownComplete()
 		{
 
-			wqLocalSingletonBehaviour<EffectManager>.I.CreateEffect(EffectType.kEffect_BoostAvailable,
+			EffectManager.I.CreateEffect(EffectType.kEffect_BoostAvailable,
                 transform.position + effectSpawnLocalPos, null, true);
             
 
 		
 
 			
-			wqGlobalSingletonBehaviour<AudioManager>.I.PlaySound(AudioClipId.sound_bonus_ready);
+			AudioManager.I.PlaySound(AudioClipId.sound_bonus_ready);
 		}
 		
 		void OnClick()
 		{
-			wqLocalSingletonBehaviour<BoostsManager>.I.UseBoost(boostType);
+			BoostsManager.I.UseBoost(boostType);
 		}
 		
 	}

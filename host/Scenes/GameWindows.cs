@@ -146,13 +146,13 @@ namespace TimeManagerEngine.Host.Scenes
             // running again, so opening it stops game time.
             SceneKit.Button("PauseButton", gamePanel, "Pause", () =>
             {
-                wqGlobalSingletonBehaviour<AppTimer>.I.gameTimeScale = 0;
+                AppTimer.I.gameTimeScale = 0;
                 windowManager.ShowWnd("PausePanel");
             }, 940, 560);
             // Nor for the level's guide, whose Close sets game time running again.
             SceneKit.Button("GuideButton", gamePanel, "Guide", () =>
             {
-                wqGlobalSingletonBehaviour<AppTimer>.I.gameTimeScale = 0;
+                AppTimer.I.gameTimeScale = 0;
                 windowManager.ShowWnd("LevelCollectorsGuidePanel");
             }, 800, 560);
             Boost(gamePanel, "BoostFreeze", BoostsManager.BoostType.FreezeTime, -900);
